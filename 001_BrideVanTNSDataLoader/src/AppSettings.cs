@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using BrideVan.Components.Serialization;
+
+namespace BrideVan.TNSDataLoader
+{
+    class AppSettings
+    {
+        internal static void LoadConfig()
+        {
+            string configXml = string.Empty;
+            string configFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Constants.ConfigurationDirectory,
+                                                 Constants.ConfigurationFileName);
+            // If config file doesn't exists, continue with an empty
+            // string for config xml as SetProperty handles this and
+            // initialises Entity with default settings.
+            if (System.IO.File.Exists(configFile))
+            {
+                configXml = System.IO.File.ReadAllText(configFile);
+            }
+
+            Unity.TNSProperties = new PropertyDictionary(configXml);
+        }
+
+        internal static void SaveConfig()
+        {
+            string configPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Constants.ConfigurationDirectory);
+            string configFile = Path.Combine(configPath, Constants.ConfigurationFileName);
+
+            // File.WriteAllText does not create missing folders, so the folder is made before the
+            // first save.
+            if (!Directory.Exists(configPath)) Directory.CreateDirectory(configPath);
+
+            System.IO.File.WriteAllText(configFile, Unity.TNSProperties.SerializeToXML());
+        }
+
+        /// <summary>
+        /// When a key is absent, each setting falls back to the value given to GetProperty: false,
+        /// false and 250 respectively.
+        /// </summary>
+        public static Boolean EnableLogging
+        {
+            get { return Unity.TNSProperties.GetProperty<Boolean>("EnableLogging", false); }
+            set { Unity.TNSProperties.SetProperty("EnableLogging", value); }
+        }
+
+        public static Boolean OnlyActiveRecords
+        {
+            get { return Unity.TNSProperties.GetProperty<Boolean>("OnlyActiveRecords", false); }
+            set { Unity.TNSProperties.SetProperty("OnlyActiveRecords", value); }
+        }
+
+        public static int RecordPageSize
+        {
+            get { return Unity.TNSProperties.GetProperty<Int32>("RecordPageSize", 250); }
+            set { Unity.TNSProperties.SetProperty("RecordPageSize", value); }
+        }
+    }
+}

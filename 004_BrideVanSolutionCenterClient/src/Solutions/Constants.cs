@@ -1,0 +1,7 @@
+namespace BrideVan.SolutionCenter.Client.Solutions
+{
+	internal static class Constants
+	{
+		internal static string SolutionFileLocation = @"\BrideVan Software\Solution Center\Solutions";
+	}
+}

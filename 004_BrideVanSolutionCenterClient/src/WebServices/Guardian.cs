@@ -1,0 +1,84 @@
+using System;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.Xml;
+using BrideVan.SolutionCenter.Client.GuardianWebService;
+namespace BrideVan.SolutionCenter.Client.WebServices
+{
+	public class Guardian
+	{
+		GuardianClient client;
+		Exception lastException;
+		public Exception LastException
+		{
+			get
+			{
+				return lastException;
+			}
+		}
+		public bool Connect()
+		{
+			return ConnectToService();
+		}
+		public bool Disconnect()
+		{
+			return DisconnectFromService();
+		}
+		public void GetWebServiceStatus(string ServiceName)
+		{
+			var SI = new ServiceInfoRequest();
+			SI.SecurityToken = WebConstants.AuthorizationKey;
+			SI.WebServiceName = ServiceName;
+			client.GetServiceInfo(SI);
+		}
+		private bool ConnectToService()
+		{
+			if (client != null && client.State == CommunicationState.Opened)
+			{
+				return true;
+			}
+			var NTB = new BasicHttpBinding(BasicHttpSecurityMode.None);
+			var Wqs = new XmlDictionaryReaderQuotas();
+			Wqs.MaxStringContentLength = WebConstants.WebClientMaxStringLengthQuota;
+			NTB.ReaderQuotas = Wqs;
+			var Addr1 = new EndpointAddress(new UriBuilder(@"http", WebConstants.ServicePrimaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString());
+			var E1 = OpenWebServiceConnection(NTB, Addr1);
+			if (E1 == null)
+			{
+				client.InnerChannel.OperationTimeout = TimeSpan.FromSeconds(WebConstants.ClientServiceTimeout);
+				return true;
+			}
+			var Addr2 = new EndpointAddress(new UriBuilder(@"http", WebConstants.ServiceSecondaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString());
+			var E2 = OpenWebServiceConnection(NTB, Addr2);
+			if (E2 == null)
+			{
+				client.InnerChannel.OperationTimeout = TimeSpan.FromSeconds(WebConstants.ClientServiceTimeout);
+				return true;
+			}
+			lastException = E2;
+			return false;
+		}
+		private Exception OpenWebServiceConnection(Binding ConnectionBinding, EndpointAddress ServiceAddress)
+		{
+			try
+			{
+				client = new GuardianClient(ConnectionBinding, ServiceAddress);
+				client.Open();
+				client.PingService();
+				return null;
+			}
+			catch (Exception E)
+			{
+				return E;
+			}
+		}
+		private bool DisconnectFromService()
+		{
+			if (client != null && client.State == CommunicationState.Opened)
+			{
+				client.Close();
+			}
+			return true;
+		}
+	}
+}
