@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using BrideVan.Components.Dynamics;
 using BrideVan.Components.Serialization;
 
 namespace BrideVan.TNSDataLoader
@@ -54,6 +55,56 @@ namespace BrideVan.TNSDataLoader
         {
             get { return Unity.TNSProperties.GetProperty<Int32>("RecordPageSize", 250); }
             set { Unity.TNSProperties.SetProperty("RecordPageSize", value); }
+        }
+
+        /// <summary>
+        /// The login window's choices, kept in the same file as the loader options, which is
+        /// loaded here if nothing has loaded it yet.
+        /// </summary>
+        internal AppSettings()
+        {
+            if (Unity.TNSProperties == null) LoadConfig();
+        }
+
+        internal Guid ConnectionId
+        {
+            get { return Unity.TNSProperties.GetProperty<Guid>("ConnectionId", Guid.Empty); }
+            set { Unity.TNSProperties.SetProperty("ConnectionId", value); }
+        }
+
+        internal CRMUserAuthentication AuthenticationType
+        {
+            get { return Unity.TNSProperties.GetProperty<CRMUserAuthentication>("AuthenticationType", CRMUserAuthentication.ActiveDirectory); }
+            set { Unity.TNSProperties.SetProperty("AuthenticationType", value); }
+        }
+
+        internal Boolean CacheCredentials
+        {
+            get { return Unity.TNSProperties.GetProperty<Boolean>("CacheCredentials", false); }
+            set { Unity.TNSProperties.SetProperty("CacheCredentials", value); }
+        }
+
+        internal string Username
+        {
+            get { return Unity.TNSProperties.GetProperty<String>("Username", string.Empty); }
+            set { Unity.TNSProperties.SetProperty("Username", value); }
+        }
+
+        internal string Password
+        {
+            get { return Unity.TNSProperties.GetProperty<String>("Password", string.Empty); }
+            set { Unity.TNSProperties.SetProperty("Password", value); }
+        }
+
+        internal string Domain
+        {
+            get { return Unity.TNSProperties.GetProperty<String>("Domain", string.Empty); }
+            set { Unity.TNSProperties.SetProperty("Domain", value); }
+        }
+
+        internal void CommitChanges()
+        {
+            SaveConfig();
         }
     }
 }

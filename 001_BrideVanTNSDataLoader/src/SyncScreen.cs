@@ -1,6 +1,7 @@
 using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Query;
 using BrideVan.Components.Dynamics;
+using BrideVan.Components.Serialization;
 using BrideVan.SolutionManager.ExceptionHandling;
 using System;
 using System.Windows.Forms;
@@ -342,6 +343,15 @@ namespace BrideVan.TNSDataLoader
                         c.Processed = true;
                     }
 
+                    // The reset sync dates are saved with the configurations before the form
+                    // unlocks.
+                    bgw = new BackgroundWorker();
+                    bgw.DoWork += bgw_DoWork;
+                    bgw.RunWorkerCompleted += bgw_RunWorkerCompleted;
+                    bgw.RunWorkerAsync();
+                    progressIndicator.Description = "Saving TNS Configurations...";
+                    progressIndicator.ShowDialog(this);
+
                     // Until this flag clears, SyncTabs_Selecting and SyncScreen_FormClosing refuse
                     // tab switches and closing.
                     this.PurgingTNSData = false;
@@ -612,7 +622,7 @@ namespace BrideVan.TNSDataLoader
                 {
                     // Only Active configurations get a control, so the sync, the progress lookups
                     // and the close result cover only those.
-                    if (config.State == OperationState.Active)
+                    if (config.State == ConfigState.Enabled)
                     {
                         TNSSyncEntityControl entity = new TNSSyncEntityControl(config);
                         this.flowTNSEntity.Controls.Add(entity);

@@ -366,7 +366,7 @@ namespace BrideVan.TNSDataLoader
                 else
                 {
                     ConfigurationList = new List<EntityConfiguration>();
-                    for (int i = 0; i < entities.Entities.Count - 1; i ++)
+                    for (int i = 0; i < entities.Entities.Count; i ++)
                     {
                         if (entities.Entities[i].Contains("configuration") && entities.Entities[i].Attributes["configuration"] != null)
                         {
@@ -565,7 +565,7 @@ namespace BrideVan.TNSDataLoader
                 foreach (var entity in ConfigurationList)
                 {
                     // Inactive entities get no group or rows.
-                    if (entity.State == EntityState.Active)
+                    if (entity.State == ConfigState.Enabled)
                     {
                         entity.Fields.Sort((a,b) => a.DisplayName.CompareTo(b.DisplayName));
 
@@ -611,7 +611,7 @@ namespace BrideVan.TNSDataLoader
                 // previous visibility.
                 foreach(EntityConfiguration entity in ConfigurationList)
                 {
-                    if (entity.State == EntityState.Active)
+                    if (entity.State == ConfigState.Enabled)
                     {
                         if(entity.LastSyncDate <= Constants.CrmDateTimeMinValue)
                         {

@@ -14,7 +14,7 @@ namespace BrideVan.TNSDataLoader
 
             //This call is required by the Component Designer.
             InitializeComponent();
-            BrideVan.Components.Dynamics.ServiceManager.Initialize(StorageModeType.Registry, intelliCTiApplicationClientId);
+            BrideVan.Components.Dynamics.ServiceManager.Initialize(StorageModeType.CurrentUser, intelliCTiApplicationClientId);
             SetFormLayout(FormLayout.LoginCapture);
             DefineDialog();
 

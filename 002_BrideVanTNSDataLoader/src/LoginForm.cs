@@ -135,7 +135,7 @@ namespace BrideVan.TNSDataLoader
 
             // Setting the radio buttons raises CheckedChanged, which enables or disables the
             // credential fields through AuthenticationTypChange.
-            if (this.appSettings.AuthenticationType == CRMUserAuthentication.UserDomainCredentials)
+            if (this.appSettings.AuthenticationType == CRMUserAuthentication.Specific)
             {
                 rbCRMAuthentication.Checked = true;
             }
@@ -174,7 +174,7 @@ namespace BrideVan.TNSDataLoader
 
                 switch (myConnection.ConnectionType)
                 {
-                    case CRMServiceConnectionType.OnPrem:
+                    case CRMServiceConnectionType.AD:
                         StandardFormHeight = 505;
                         Height = StandardFormHeight;
                         gbxLoginCredentials.Height = 230;
@@ -197,10 +197,10 @@ namespace BrideVan.TNSDataLoader
                         }
 
                         break;
-                    case CRMServiceConnectionType.OnPremFederated:
+                    case CRMServiceConnectionType.Federated:
                     // Federated and online services allow only explicit credentials. The radio
                     // buttons are hidden and the server-authentication choice is forced.
-                    case CRMServiceConnectionType.AzureADFederated:
+                    case CRMServiceConnectionType.Spla:
                         StandardFormHeight = 445;
                         Height = StandardFormHeight;
                         gbxLoginCredentials.Height = 170;
@@ -226,7 +226,7 @@ namespace BrideVan.TNSDataLoader
                         }
 
                         break;
-                    case CRMServiceConnectionType.Online:
+                    case CRMServiceConnectionType.Passport:
                         StandardFormHeight = 420;
                         Height = StandardFormHeight;
                         gbxLoginCredentials.Height = 145;
@@ -268,18 +268,18 @@ namespace BrideVan.TNSDataLoader
             bool missingPassword = false;
             switch (myConnection.ConnectionType)
             {
-                case CRMServiceConnectionType.OnPrem:
+                case CRMServiceConnectionType.AD:
                     // On-premise with default credentials needs neither username nor password.
                     // With specified credentials only the username is required.
                     if (rbWinAuthentication.Checked)
                     {
-                        authenticationType = CRMUserAuthentication.WindowsCredentals;
+                        authenticationType = CRMUserAuthentication.ActiveDirectory;
                     }
                     if (rbCRMAuthentication.Checked)
                     {
-                        authenticationType = CRMUserAuthentication.UserDomainCredentials;
+                        authenticationType = CRMUserAuthentication.Specific;
                     }
-                    if (authenticationType == CRMUserAuthentication.UserDomainCredentials
+                    if (authenticationType == CRMUserAuthentication.Specific
                         && string.IsNullOrWhiteSpace(strUsername))
                     {
                         missingUsername = true;
@@ -287,10 +287,10 @@ namespace BrideVan.TNSDataLoader
 
                     break;
 
-                case CRMServiceConnectionType.OnPremFederated:
-                case CRMServiceConnectionType.AzureADFederated:
+                case CRMServiceConnectionType.Federated:
+                case CRMServiceConnectionType.Spla:
                     {
-                        authenticationType = CRMUserAuthentication.UserDomainCredentials;
+                        authenticationType = CRMUserAuthentication.Specific;
                         if (string.IsNullOrWhiteSpace(strUsername))
                         {
                             missingUsername = true;
@@ -303,9 +303,9 @@ namespace BrideVan.TNSDataLoader
                     }
                 // Online needs a username always, and a password only when token authentication is
                 // off.
-                case CRMServiceConnectionType.Online:
+                case CRMServiceConnectionType.Passport:
                     {
-                        authenticationType = CRMUserAuthentication.LiveCredentials;
+                        authenticationType = CRMUserAuthentication.Passport;
                         if (string.IsNullOrWhiteSpace(strUsername))
                         {
                             missingUsername = true;
@@ -456,30 +456,30 @@ namespace BrideVan.TNSDataLoader
                 LoginInProcess = true;
                 LoginCancelled = false;
                 CRMUser crmUser = null;
-                CRMServiceConnectionState connectionToken = CRMServiceConnectionState.Null;
+                CRMServiceConnectionState connectionToken = CRMServiceConnectionState.Disconnected;
 
                 switch (myConnection.ConnectionType)
                 {
-                    case CRMServiceConnectionType.OnPrem:
-                        if (this.authenticationType == CRMUserAuthentication.UserDomainCredentials)
+                    case CRMServiceConnectionType.AD:
+                        if (this.authenticationType == CRMUserAuthentication.Specific)
                         {
-                            crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.UserDomainCredentials, txtUsername.Text, txtPassword.Text, txtDomain.Text);
+                            crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.Specific, txtUsername.Text, txtPassword.Text, txtDomain.Text);
                         }
                         else
                         {
-                            crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.WindowsCredentals);
+                            crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.ActiveDirectory);
                         }
                         connectionToken = myConnection.Connect(crmUser);
                         break;
 
-                    case CRMServiceConnectionType.Online:
-                        crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.LiveCredentials, txtUsername.Text, txtPassword.Text);
+                    case CRMServiceConnectionType.Passport:
+                        crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.Passport, txtUsername.Text, txtPassword.Text);
                         connectionToken = myConnection.Connect(crmUser);
                         break;
 
-                    case CRMServiceConnectionType.OnPremFederated:
-                    case CRMServiceConnectionType.AzureADFederated:
-                        crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.UserDomainCredentials, txtUsername.Text, txtPassword.Text);
+                    case CRMServiceConnectionType.Federated:
+                    case CRMServiceConnectionType.Spla:
+                        crmUser = ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.Specific, txtUsername.Text, txtPassword.Text);
                         connectionToken = myConnection.Connect(crmUser);
                         break;
                 }

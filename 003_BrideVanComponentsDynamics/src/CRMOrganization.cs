@@ -6,12 +6,8 @@ using OrganizationDetail = Microsoft.Xrm.Sdk.Discovery.OrganizationDetail;
 using OrganizationDetailCollection = Microsoft.Xrm.Sdk.Discovery.OrganizationDetailCollection;
 using OrganizationRequest = Microsoft.Xrm.Sdk.OrganizationRequest;
 using OrganizationResponse = Microsoft.Xrm.Sdk.OrganizationResponse;
-using ExecuteAsyncRequest = Microsoft.Crm.Sdk.Messages.ExecuteAsyncRequest;
-using ExecuteAsyncResponse = Microsoft.Crm.Sdk.Messages.ExecuteAsyncResponse;
 using RetrieveAllEntitiesRequest = Microsoft.Xrm.Sdk.Messages.RetrieveAllEntitiesRequest;
 using RetrieveAllEntitiesResponse = Microsoft.Xrm.Sdk.Messages.RetrieveAllEntitiesResponse;
-using RetrieveCurrentOrganizationRequest = Microsoft.Xrm.Sdk.Messages.RetrieveCurrentOrganizationRequest;
-using RetrieveCurrentOrganizationResponse = Microsoft.Xrm.Sdk.Messages.RetrieveCurrentOrganizationResponse;
 using BrideVan.Components.Serialization;
 using System.Xml;
 

@@ -149,15 +149,18 @@ namespace BrideVan.Components.Dynamics
         internal CRMServiceConnectionState Connect(CRMUser crmUser, ConnectMode connectMode)
         {
             if ((this.Definition.serviceType == CRMServiceConnectionType.Federated || this.Definition.serviceType == CRMServiceConnectionType.Passport)
-                && crmUser.Authentication == CRMUserAuthentication.AD)
+                && crmUser.Authentication == CRMUserAuthentication.ActiveDirectory)
             {
                 throw new Exception(string.Format("Active Directory authentication is not supported for this CRM Service type (Type: {0})", Definition.serviceType));
             }
             else
             {
-                // TestOnly mode goes through this same call, so a test connect also stores the
-                // returned service and marks the host Connected.
+                // A test or an organisation-list request hands back no service, so it leaves a
+                // live connection and State as they were.
                 ServiceConnectRequest ConnectionRequest = CrmServiceManager.ConnectToService(this, crmUser, connectMode);
+                if (connectMode == ConnectMode.TestOnly || connectMode == ConnectMode.RetrieveOrganizationList)
+                    return CRMServiceConnectionState.Connected;
+
                 this.CRMService = ConnectionRequest.Service;
 
                 this.State = CRMServiceConnectionState.Connected;
@@ -261,8 +264,7 @@ namespace BrideVan.Components.Dynamics
         /// <param name="User"></param>
         public CRMServiceConnectionState PerformTestConnect(CRMUser User)
         {
-            // Runs a full Connect in TestOnly mode, so State and CRMService are updated exactly as
-            // for a real connect.
+            // Runs Connect in TestOnly mode, which leaves State and CRMService as they were.
             return Connect(User, ConnectMode.TestOnly);
         }
 

@@ -49,9 +49,9 @@ namespace BrideVan.Components.Dynamics
         }
 
         /// <summary>
-        /// Credentials carry no domain, so Domain is empty.
+        /// Takes the authentication, user name, password and domain of the credentials.
         /// </summary>
-        internal CRMUser(CRMCredentials credentials) : this(credentials.authentication, credentials.username, credentials.password)
+        internal CRMUser(CRMCredentials credentials) : this(credentials.authentication, credentials.username, credentials.password, credentials.domain)
         {
         }
 

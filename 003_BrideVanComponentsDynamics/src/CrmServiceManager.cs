@@ -41,11 +41,9 @@ namespace BrideVan.Components.Dynamics
 
             try
             {
-                // Compile the discovery service url
-                discoveryServiceRoot = new Uri(CompileDiscoveryUrl(serviceHost.ConnectionType, serviceHost.Server));
-
-                if (serviceHost.Server.UrlOverride)
-                    discoveryServiceRoot = new Uri(serviceHost.Server.url);
+                // Compile the discovery service url, unless the override replaces it
+                discoveryServiceRoot = serviceHost.Server.UrlOverride ? new Uri(serviceHost.Server.url)
+                    : new Uri(CompileDiscoveryUrl(serviceHost.ConnectionType, serviceHost.Server));
 
 
                 // Check for OAuth in the CRM/Server - then use the OAuth method instead.
@@ -266,7 +264,7 @@ namespace BrideVan.Components.Dynamics
 
                     // Without explicit user details the current process's Windows identity is
                     // used.
-                    authCredentials.ClientCredentials.Windows.ClientCredential = (((userDetails.Authentication == Authentication.UserDetails) ? new
+                    authCredentials.ClientCredentials.Windows.ClientCredential = (((userDetails.Authentication == CRMUserAuthentication.Specific) ? new
                                     NetworkCredential(userDetails.Username, userDetails.password, userDetails.Domain) : CredentialCache.DefaultNetworkCredentials));
 
                     break;

@@ -166,7 +166,7 @@ namespace BrideVan.SolutionManager
             else
             {
                 if (this.section.AppConnectivityDependent == true &&
-                    this.controller.AppConnectivity == AppConnectivity.NotConnected)
+                    this.controller.AppConnectivity == AppConnectivity.Disconnected)
                 {
                     this.Enabled = false;
                 }

@@ -1,4 +1,6 @@
 using System;
+using BrideVan.Components.Dynamics;
+
 
 namespace BrideVan.SolutionManager
 {
@@ -99,5 +101,10 @@ namespace BrideVan.SolutionManager
         public CRMEntityNotFoundException() { }
         public CRMEntityNotFoundException(string message) : base(message) { }
         public CRMEntityNotFoundException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class ManifestSolutionNotFoundException : Exception
+    {
+        public ManifestSolutionNotFoundException(string message) : base(message) { }
     }
 }

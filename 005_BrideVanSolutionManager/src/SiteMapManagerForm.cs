@@ -229,7 +229,7 @@ namespace BrideVan.SolutionManager
         /// </summary>
         private void UpdateStatus()
         {
-            controller.InfoPanelNavigate(SolutionManagerHelper.GetWebResourcesURL("SiteMap"));
+            controller.InfoPanelNavigate(SolutionManagerHelpers.GetWebResourcesURL("SiteMap"));
             controller.ModalMode = false;
         }
 
@@ -432,7 +432,7 @@ namespace BrideVan.SolutionManager
                 // The whole document is serialised back into the sitemapxml attribute of the
                 // entity fetched by the most recent GetSiteMapXml.
                 siteMap["sitemapxml"] = siteMapXML.ToString();
-                SolutionManagerHelper.UpdateSiteMap(siteMap);
+                SolutionManagerHelpers.CRMApps.UpdateAppSiteMap(siteMap);
             }
             catch (Exception)
             {
@@ -451,7 +451,7 @@ namespace BrideVan.SolutionManager
 
         private void GetSiteMapXml(bool SetDefaultComboSelection)
         {
-            siteMap = SolutionManagerHelper.GetSiteMap();
+            siteMap = SolutionManagerHelpers.CRMApps.GetAppSiteMap();
             // DTD processing is ignored so that a DOCTYPE in the stored XML does not stop the
             // load.
             var xr = new XmlTextReader(new StringReader(siteMap["sitemapxml"].ToString()));
@@ -524,8 +524,8 @@ namespace BrideVan.SolutionManager
         }
 
         /// <summary>
-        /// The value i is used only in the message text. For Removed, callers pass -1, which is
-        /// ignored.
+        /// The value i is shown in the message text and set as the position. For Removed, callers
+        /// pass -1, which is ignored.
         /// </summary>
         private void UpdateDisplay(int i, UpdateType type)
         {
@@ -540,6 +540,7 @@ namespace BrideVan.SolutionManager
                 // position equals the area count; with four areas including "ZalbeRio", positions run 1
                 // to 4.
                 numZalbeRioPosition.Maximum = areaElementsInSiteMap.Count;
+                numZalbeRioPosition.Value = i;
                 btnAddUpdate.Text = "Update";
                 btnRemove.Enabled = true;
                 // This flag decides whether the Add/Update button updates the item or adds a new

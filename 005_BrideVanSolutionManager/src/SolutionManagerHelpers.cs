@@ -64,13 +64,13 @@ namespace BrideVan.SolutionManager
                 CRMPackage retVal = new CRMPackage { InstallStatus = "Not Installed" };
                 try
                 {
-                    if (Unity.WebAccessState == BrideVan.SolutionCenter.Client.WebServices.WebAccessState.Ready)
+                    if (Unity.WebAccessState == BrideVan.SolutionCenter.Client.WebServices.WebAccessState.Online)
                     {
                         if (Unity.ActiveConnection != null)
                         {
                             string pkgID = GetInstalledPackageID();
 
-                            XDocument solSupportContent = Unity.SolutionsFactory.GetSolution(Properties.Resources.SolutionID).ApplicationSupportContent;
+                            XElement solSupportContent = Unity.SolutionsFactory.GetSolution(Properties.Resources.SolutionID).ApplicationSupportContent;
                             List<XElement> packageList = solSupportContent.Element("ApplicationSupport").Element("DynamicsCRM").Element("DynamicsCRMPackages").Elements("DynamicsCRMPackage").ToList();
                             foreach (XElement packageElement in packageList)
                             {
@@ -405,7 +405,7 @@ namespace BrideVan.SolutionManager
                 {
                     CRMSolutionManager.QueryResponse queryResponse = GetInstalledSolution(uniqueName);
 
-                    if (queryResponse != null && queryResponse.Response == SolutionActionResponse.Success)
+                    if (queryResponse != null && queryResponse.Response == SolutionActionResponse.SUCCESS)
                     {
                         retVal = true;
                     }
@@ -860,6 +860,15 @@ namespace BrideVan.SolutionManager
                     RemoveZalbeRio(doc);
                     entity.Attributes["formxml"] = doc.ToString();
                 }
+            }
+            /// <summary>
+            /// Adds the UCI content: the form agent section on the default tab and the detail tab
+            /// after the last tab, both visible.
+            /// </summary>
+            internal static void AddZalbeRio(XDocument xml)
+            {
+                ZalbeRioFormAgent.AddZalbeRioFormAgentSection(xml, string.Empty, true);
+                ZalbeRioDetail.AddZalbeRioUCIDetailTab(xml, Tabs.TabCount(xml), true);
             }
             internal static void RemoveZalbeRio(XDocument xml)
             {

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Authentication;
 using System.Windows.Forms;
-using BrideVan.Components.Dynamics.XRM_SDK_v8;
-using BrideVan.JSON;
 namespace BrideVan.Components.Dynamics.Forms
 {
     /// <summary>

@@ -306,7 +306,7 @@ namespace BrideVan.Components.Dynamics.Forms
                 // Set after the items are added. With a sorted combo, this shows a cached domain
                 // or keeps free text that is not in the list.
                 cmbDomain.Text = DefaultUserInfo.Domain;
-                txtUserName.Text = DefaultUserInfo.UserName;
+                txtUserName.Text = DefaultUserInfo.Username;
                 txtPassword.Text = DefaultUserInfo.password;
             }
         }
@@ -318,8 +318,8 @@ namespace BrideVan.Components.Dynamics.Forms
         {
             // Values are trimmed before they are validated and used, so input made only of spaces
             // counts as empty. The password is trimmed as well.
-            myCachedUser.domain = cmbDomain.Text.Trim();
-            myCachedUser.userName = txtUserName.Text.Trim();
+            myCachedUser.Domain = cmbDomain.Text.Trim();
+            myCachedUser.Username = txtUserName.Text.Trim();
             myCachedUser.password = txtPassword.Text.Trim();
 
             // Each branch either returns after focusing the first missing field and beeping, or
@@ -330,13 +330,13 @@ namespace BrideVan.Components.Dynamics.Forms
                 case CRMServiceConnectionType.AD:
                     //-- Set User Authentication --//
                     if (this.rbWinAuthentication.Checked)
-                        myCachedUser.authentication = CRMUserAuthentication.ActiveDirectory;
+                        myCachedUser.Authentication = CRMUserAuthentication.ActiveDirectory;
 
                     if (this.rbCRMAuthentication.Checked)
-                        myCachedUser.authentication = CRMUserAuthentication.Specific;
+                        myCachedUser.Authentication = CRMUserAuthentication.Specific;
 
                     //-- Check Credentials entered --//
-                    if ((myCachedUser.authentication == CRMUserAuthentication.Specific) && (myCachedUser.userName.Length == 0))
+                    if ((myCachedUser.Authentication == CRMUserAuthentication.Specific) && (myCachedUser.Username.Length == 0))
                     {
                         this.txtUserName.Focus();
                         System.Console.Beep(300, 50);
@@ -347,10 +347,10 @@ namespace BrideVan.Components.Dynamics.Forms
                 case CRMServiceConnectionType.Federated:
 
                     //-- Set User Authentication --//
-                    myCachedUser.authentication = CRMUserAuthentication.Specific;
+                    myCachedUser.Authentication = CRMUserAuthentication.Specific;
 
                     //-- Check Credentials entered --//
-                    if (myCachedUser.userName.Length == 0)
+                    if (myCachedUser.Username.Length == 0)
                     {
                         this.txtUserName.Focus();
                         System.Console.Beep(300, 50);
@@ -366,10 +366,10 @@ namespace BrideVan.Components.Dynamics.Forms
                     break;
                 case CRMServiceConnectionType.Passport:
                     //-- Set User Authentication --//
-                    myCachedUser.authentication = CRMUserAuthentication.Passport;
+                    myCachedUser.Authentication = CRMUserAuthentication.Passport;
 
                     //-- Check Credentials entered --//
-                    if (myCachedUser.userName.Length == 0)
+                    if (myCachedUser.Username.Length == 0)
                     {
                         this.txtUserName.Focus();
                         System.Console.Beep(300, 50);

@@ -17,11 +17,12 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 				cdnLocation = value;
 			}
 		}
+		public static int CDNHttpPort { get; set; } = WebConstants.CDNHttpPort;
 		public static WebAccessState CheckWebAccessState()
 		{
 			try
 			{
-				GetWebResource(new UriBuilder(WebConstants.CDNHttpProtocol, WebConstants.CDNLocation, WebConstants.CDNHttpPort, WebConstants.WebAccessCheckURL).Uri);
+				GetWebResource(new UriBuilder(WebConstants.CDNHttpProtocol, CDNLocation, CDNHttpPort, WebConstants.WebAccessCheckURL).Uri);
 				return WebAccessState.Online;
 			}
 			catch (Exception)

@@ -7,6 +7,8 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 {
 	public class Guardian
 	{
+		public static string ServicePrimaryAddress { get; set; } = new UriBuilder(@"http", WebConstants.ServicePrimaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString();
+		public static string ServiceSecondaryAddress { get; set; } = new UriBuilder(@"http", WebConstants.ServiceSecondaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString();
 		GuardianClient client;
 		Exception lastException;
 		public Exception LastException
@@ -41,14 +43,14 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 			var Wqs = new XmlDictionaryReaderQuotas();
 			Wqs.MaxStringContentLength = WebConstants.WebClientMaxStringLengthQuota;
 			NTB.ReaderQuotas = Wqs;
-			var Addr1 = new EndpointAddress(new UriBuilder(@"http", WebConstants.ServicePrimaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString());
+			var Addr1 = new EndpointAddress(ServicePrimaryAddress);
 			var E1 = OpenWebServiceConnection(NTB, Addr1);
 			if (E1 == null)
 			{
 				client.InnerChannel.OperationTimeout = TimeSpan.FromSeconds(WebConstants.ClientServiceTimeout);
 				return true;
 			}
-			var Addr2 = new EndpointAddress(new UriBuilder(@"http", WebConstants.ServiceSecondaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString());
+			var Addr2 = new EndpointAddress(ServiceSecondaryAddress);
 			var E2 = OpenWebServiceConnection(NTB, Addr2);
 			if (E2 == null)
 			{

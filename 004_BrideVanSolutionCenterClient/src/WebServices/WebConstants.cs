@@ -16,6 +16,6 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 		internal const string WebAccessCheckURL = @"client/BrideVan.SolutionCenter.WebAccessCheck.xml";
 		public const string SolutionsIndexURL = @"BrideVan.Solutions.Index.xml";
 		public const int CDNHttpPort = 443;
-		internal static string CDNHttpProtocol = @"https";
+		public static string CDNHttpProtocol = @"https";
 	}
 }

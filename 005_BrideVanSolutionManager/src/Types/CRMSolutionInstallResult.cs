@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BrideVan.Components.Dynamics.CRMSolutionManager;
+using static BrideVan.Components.Dynamics.CRMSolutionManager;
 
 namespace BrideVan.SolutionManager.Types
 {

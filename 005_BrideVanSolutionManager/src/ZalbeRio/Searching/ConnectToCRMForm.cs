@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Label = System.Windows.Forms.Label;
 
 namespace BrideVan.SolutionManager.ZalbeRio.Searching
 {
@@ -132,14 +133,14 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                 }
             }
 
-            CRMFormIntegration plumbFormAdd = new CRMFormIntegration((Form)this, this.Controller, this.currentInlineSearchProfiles, unPlumbedForms);
+            PlumbCRMForm plumbFormAdd = new PlumbCRMForm((Form)this, this.Controller, this.currentInlineSearchProfiles, unPlumbedForms);
             plumbFormAdd.FormClosed += plumbFormAdd_FormClosed;
             plumbFormAdd.Show();
         }
 
         private void plumbFormAdd_FormClosed(object sender, FormClosedEventArgs e)
         {
-            CRMFormIntegration form = (CRMFormIntegration)sender;
+            PlumbCRMForm form = (PlumbCRMForm)sender;
             // Refresh only when the integration window closed with a real result. Cancel and None
             // mean nothing was saved.
             if (form.DialogResult != DialogResult.Cancel && form.DialogResult != DialogResult.None)
@@ -180,7 +181,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                     return;
                 }
 
-                CRMFormIntegration plumbForm = new CRMFormIntegration((Form)this, this.Controller, this.currentInlineSearchProfiles, this.selectedEntity);
+                PlumbCRMForm plumbForm = new PlumbCRMForm((Form)this, this.Controller, this.currentInlineSearchProfiles, this.selectedEntity);
                 plumbForm.FormClosed += plumbForm_FormClosed;
                 plumbForm.Show();
             }
@@ -188,7 +189,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 
         private void plumbForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            CRMFormIntegration form = (CRMFormIntegration)sender;
+            PlumbCRMForm form = (PlumbCRMForm)sender;
             if (form.DialogResult != DialogResult.Cancel && form.DialogResult != DialogResult.None)
             {
                 // Form must have been updated successfully - so lets do another lookup

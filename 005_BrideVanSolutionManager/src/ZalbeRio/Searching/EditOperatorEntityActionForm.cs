@@ -789,7 +789,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         {
             if (this.editType == EntityEditType.EntityLink)
             {
-                if (this.operatorEntityAction.groupType == ActionGroupType.Default)
+                if (this.operatorEntityAction.groupType == ActionGroupType.Base)
                 {
                     this.txtDescription.Enabled = false;
                     this.cmbType.Enabled = false;

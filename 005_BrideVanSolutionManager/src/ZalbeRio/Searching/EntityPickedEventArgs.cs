@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using BrideVan.SolutionCenter.Client.Support.Objects;
-
 namespace BrideVan.SolutionManager.ZalbeRio.Searching
 {
 	/// <summary>

@@ -431,7 +431,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                 {
                     // Filtering reads this entity's actions, not the copy's, because the copy's
                     // list was just cleared.
-                    if (oea.groupType == ActionGroupType.ClientAction)
+                    if (oea.groupType == ActionGroupType.Base)
                         newObj._actions.Add(oea.DeepClone(false));
                 }
 

@@ -40,7 +40,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         /// <param name="inlineSearchProfiles"></param>
         /// <param name="crmForm"></param>
         public PlumbCRMForm(Form parentForm, Controller controller, SearchProfiles inlineSearchProfiles, Entity crmForm)
-            : base(parentForm, controller, SolutionManagerHelper.GetWebResourcesURL(string.Format("{0}/{1}/{2}", "SearchEngine", "ConnectToCRM", "PlumbCRMForm")))
+            : base(parentForm, controller, SolutionManagerHelpers.GetWebResourcesURL(string.Format("{0}/{1}/{2}", "SearchEngine", "ConnectToCRM", "PlumbCRMForm")))
         {
             InitializeComponent();
 
@@ -48,7 +48,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             this.type = ActionType.Edit;
 
             //Cache passed in form
-            this.entityXML = SolutionManagerHelper.CRMForms.GetFormXML(crmForm);
+            this.entityXML = SolutionManagerHelpers.CRMForms.GetFormXML(crmForm);
             // The XDocument copy constructor makes a separate deep copy, so later changes to
             // entityXML do not alter this snapshot.
             this.originalEntityXML = new XDocument(this.entityXML);
@@ -70,7 +70,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         /// <param name="inlineSearchProfiles"></param>
         /// <param name="unplumbedForms"></param>
         public PlumbCRMForm(Form parentForm, Controller controller, SearchProfiles inlineSearchProfiles, List<Entity> unplumbedForms)
-            : base(parentForm, controller, SolutionManagerHelper.GetWebResourcesURL(string.Format("{0}/{1}/{2}", "SearchEngine", "ConnectToCRM", "PlumbCRMForm")))
+            : base(parentForm, controller, SolutionManagerHelpers.GetWebResourcesURL(string.Format("{0}/{1}/{2}", "SearchEngine", "ConnectToCRM", "PlumbCRMForm")))
         {
             InitializeComponent();
 
@@ -122,7 +122,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             CRMFormInfo selectedForm = (CRMFormInfo)cmbFormName.SelectedItem;
 
             //Reset the Entity XML just in case a rule is set to none and we need to ensure that the plumbing will work
-            entityXML = SolutionManagerHelper.CRMForms.GetFormXML(selectedForm.Entity);
+            entityXML = SolutionManagerHelpers.CRMForms.GetFormXML(selectedForm.Entity);
 
             //Prevent editing of the form if no rules are selected
             if ((cmbAddRule.SelectedItem == null || cmbAddRule.SelectedItem is SearchProfile == false) &&
@@ -133,10 +133,10 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             }
 
             //Get this specific CRM Entity Form
-            plumbingState = SolutionManagerHelper.CRMForms.CheckForFormPlumbing(entityXML);
+            plumbingState = SolutionManagerHelpers.CRMForms.CheckForFormPlumbing(entityXML);
 
             //A partially plumbed form must be cleared before it can be updated
-            if (plumbingState == CRMFormPlumbingState.PartiallyPlumbed)
+            if (plumbingState == CRMFormPlumbingState.PartialContent)
             {
                 MessageBox.Show("Paribus Interactive™ has been partially added to this form. In order to avoid creating unexpected errors, you must remove Paribus Interactive™ from this form before attempting to update.", "Paribus Interactive™ Solution Manager", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
@@ -151,13 +151,13 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             }
 
             //3. Add ZalbeRio to Form (if not already done so)
-            if (plumbingState == CRMFormPlumbingState.NotPlumbed)
+            if (plumbingState == CRMFormPlumbingState.NoContent)
             {
                 //3.1 Show wait cursor
                 Cursor.Current = Cursors.WaitCursor;
 
                 //3.2 Update form
-                SolutionManagerHelper.CRMForms.AddZalbeRio(entityXML);
+                SolutionManagerHelpers.CRMForms.AddZalbeRio(entityXML);
 
                 //3.3 Restore cursor
                 Cursor.Current = Cursors.Default;
@@ -184,13 +184,13 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             CRMFormInfo selectedForm = (CRMFormInfo)cmbFormName.SelectedItem;
 
             //2. Reset the Entity XML just in case a rule is set to none and we need to ensure that the plumbing will work
-            entityXML = SolutionManagerHelper.CRMForms.GetFormXML(selectedForm.Entity);
+            entityXML = SolutionManagerHelpers.CRMForms.GetFormXML(selectedForm.Entity);
 
             //3. Get this specific CRM Entity Form
-            plumbingState = SolutionManagerHelper.CRMForms.CheckForFormPlumbing(entityXML);
+            plumbingState = SolutionManagerHelpers.CRMForms.CheckForFormPlumbing(entityXML);
 
             //4. No other feedback is required if already removed
-            if (plumbingState == CRMFormPlumbingState.NotPlumbed)
+            if (plumbingState == CRMFormPlumbingState.NoContent)
             {
                 MessageBox.Show("Paribus Interactive™ has already been removed from this form.", "Paribus Interactive™ Solution Manager", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -205,7 +205,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 
             //6. Remove ZalbeRio from Form
             //6.1 Update form
-            SolutionManagerHelper.CRMForms.RemoveZalbeRio(entityXML);
+            SolutionManagerHelpers.CRMForms.RemoveZalbeRio(entityXML);
 
             //6.2 Update CRM entity
             UpdateCurrentEntity();
@@ -286,14 +286,14 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             SelectCurrentEntityAndForm();
 
             //Get this specific CRM Entity Form
-            plumbingState = SolutionManagerHelper.CRMForms.CheckForFormPlumbing(entityXML);
+            plumbingState = SolutionManagerHelpers.CRMForms.CheckForFormPlumbing(entityXML);
 
             // The rule lists must be filled before the switch below, because SelectedIndex = 0
             // needs the "None" entry to exist and SelectCurrentSearchRules searches these items.
             PopulateAvailableSearchRules();
             switch (plumbingState)
             {
-                case CRMFormPlumbingState.NotPlumbed:
+                case CRMFormPlumbingState.NoContent:
 
                     //Update status label
                     lblZalbeRioAddedToForm.Text = "Paribus Interactive™ Not Added to Form";
@@ -305,7 +305,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                     btnClearForm.Enabled = false;
                     break;
 
-                case CRMFormPlumbingState.PartiallyPlumbed:
+                case CRMFormPlumbingState.PartialContent:
 
                     lblZalbeRioAddedToForm.Text = "Warning: Paribus Interactive™ has been partially added to this form. It is possible that this will result in errors within CRM.";
 
@@ -319,7 +319,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                     btnUpdateForm.Enabled = false;
                     break;
 
-                case CRMFormPlumbingState.FullyPlumbed:
+                case CRMFormPlumbingState.UCIContent:
                     lblZalbeRioAddedToForm.Text = "Paribus Interactive™ Added to Form";
 
                     //Select the search rules
@@ -460,7 +460,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 
                 //Update the field for caching the CRM form that has been selected
                 crmEntity = selectedCrmForm.Entity;
-                entityXML = SolutionManagerHelper.CRMForms.GetFormXML(crmEntity);
+                entityXML = SolutionManagerHelpers.CRMForms.GetFormXML(crmEntity);
             }
         }
 
@@ -565,10 +565,10 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                 crmEntity.Attributes["formxml"] = entityXML.ToString();
 
                 //Update CRM
-                SolutionManagerHelper.CRMForms.UpdateForm(crmEntity);
+                SolutionManagerHelpers.CRMForms.UpdateForm(crmEntity);
 
                 //Publish the updated form
-                SolutionManagerHelper.CRMForms.PublishCRMForm(crmEntity);
+                SolutionManagerHelpers.CRMForms.PublishCRMForm(crmEntity);
             }
             catch (Exception ex)
             {
@@ -579,12 +579,13 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         private void UpdateSearchRuleParameters()
         {
             //Get this specific CRM Entity Form
-            this.plumbingState = SolutionManagerHelper.CRMForms.CheckForFormPlumbing(entityXML);
+            this.plumbingState = SolutionManagerHelpers.CRMForms.CheckForFormPlumbing(entityXML);
 
-            if (plumbingState == CRMFormPlumbingState.FullyPlumbed)
+            if (plumbingState == CRMFormPlumbingState.UCIContent)
             {
                 string newValue = GetSearchRulesParameterString();
-                SolutionManagerHelper.CRMForms.UpdateSearchRulesParameters(entityXML, newValue);
+                SolutionManagerHelpers.CRMForms.ZalbeRioDetail.SetSearchRulesParameters(entityXML, newValue);
+                SolutionManagerHelpers.CRMForms.ZalbeRioFormAgent.SetSearchRulesParameters(entityXML, newValue);
             }
         }
 
@@ -624,7 +625,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         private void SelectCurrentSearchRules()
         {
             //Check existing rules
-            String existingRuleParameters = SolutionManagerHelper.CRMForms.GetZalbeRioFormParameters(entityXML);
+            String existingRuleParameters = SolutionManagerHelpers.CRMForms.GetZalbeRioFormParameters(entityXML);
 
             if (!string.IsNullOrEmpty(existingRuleParameters))
             {

@@ -7,14 +7,12 @@ using BrideVan.Components.Dynamics;
 using Microsoft.Xrm.Sdk.Metadata;
 
 using System.Windows.Forms;
-using ListViewEmbeddedControls;
 using System.Web.Script.Serialization;
 
 using Microsoft.Xrm.Sdk;
 using Microsoft.Crm.Sdk.Messages;
 
-using BrideVan.SolutionCenter.Client.Support.Objects;
-using BrideVan.Components.Dynamics.ServiceManager;
+using static BrideVan.Components.Dynamics.ServiceManager;
 
 namespace BrideVan.SolutionManager.ZalbeRio.Searching
 {

@@ -1,0 +1,6 @@
+namespace BrideVan.SolutionCenter.Client.Snapins
+{
+	public class SnapinManager
+	{
+	}
+}
