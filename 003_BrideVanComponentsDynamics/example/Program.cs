@@ -16,6 +16,7 @@ namespace BrideVan.Components.Dynamics.Example
     {
         static TextBox output;
         static ListBox connections;
+        static TextBox userName, password;
 
         [STAThread]
         static void Main()
@@ -24,7 +25,7 @@ namespace BrideVan.Components.Dynamics.Example
             ServiceManager.Initialize(StorageModeType.CurrentUser);
 
             var form = new Form { Text = "BrideVan.Components.Dynamics example", Width = 760, Height = 520 };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 64 };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 96 };
             connections = new ListBox { Dock = DockStyle.Left, Width = 220 };
             output = new TextBox { Dock = DockStyle.Fill, Multiline = true, ScrollBars = ScrollBars.Both, ReadOnly = true };
             form.Controls.Add(output);
@@ -33,7 +34,9 @@ namespace BrideVan.Components.Dynamics.Example
 
             Add(buttons, "Store XML", () => Show(ServiceManager.GetXml()));
             Add(buttons, "Manage connections", () => { ServiceManager.CRMServices.ManageServices(form); Reload(); });
-            Add(buttons, "Login dialog", () => Show(Selected().ConnectLogin(form) + ": " + State()));
+            buttons.Controls.Add(userName = new TextBox { Width = 160 });
+            buttons.Controls.Add(password = new TextBox { Width = 80, UseSystemPasswordChar = true });
+            Add(buttons, "Login dialog", () => Show(Selected().ConnectLogin(form, ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.Specific, userName.Text, password.Text)) + ": " + State()));
             Add(buttons, "Connect with cached credentials", () =>
             {
                 var credentials = ServiceManager.CRMUsers.CachedCredentials.FirstOrDefault();

@@ -51,6 +51,8 @@ namespace BrideVan.SolutionManager
         {
             InitializeComponent();
 
+            // The stored connections are the user's own, as in the data loader.
+            ServiceManager.Initialize(StorageModeType.CurrentUser);
             ApplySolutionCenterSettings();
             Unity.WebAccessState = CDNClient.CheckWebAccessState();
             if (Unity.WebAccessState == WebAccessState.Online)

@@ -33,7 +33,7 @@ namespace CrmStandIn
                 {
                     if (current == null)
                     {
-                        string folder = Path.GetDirectoryName(typeof(StandInOrganization).Assembly.Location);
+                        string folder = Path.GetDirectoryName(new Uri(typeof(StandInOrganization).Assembly.CodeBase).LocalPath);
                         current = new StandInOrganization(XDocument.Load(Path.Combine(folder, "organization.xml")));
                     }
                     return current;

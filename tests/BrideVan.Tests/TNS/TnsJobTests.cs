@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using BrideVan.Components.Dynamics;
+using BrideVan.intelliCTi.NumberSupport;
+using BrideVan.TNSDataLoader;
+using Microsoft.Xrm.Sdk;
+using Microsoft.Xrm.Sdk.Query;
+using Xunit;
+using static BrideVan.Tests.TNS.TnsTest;
+using Label = System.Windows.Forms.Label;
+using Unity = BrideVan.TNSDataLoader.Unity;
+
+namespace BrideVan.Tests.TNS
+{
+    /// <summary>The TNS Data Loader's jobs, each from the program's own windows on the CRM stand-in.</summary>
+    [Collection("TNS")]
+    public class TnsJobTests
+    {
+        /// <summary>Shows the main window and waits until it shows the configuration.</summary>
+        private static BrideVan.TNSDataLoader.TNSDataLoader ShowMainWindow()
+        {
+            var main = new BrideVan.TNSDataLoader.TNSDataLoader();
+            Assert.Empty(Drive(() =>
+            {
+                main.Show();
+                PumpUntil(() => Get<List<EntityConfiguration>>(main, "ConfigurationList") != null || Get<Panel>(main, "pnlLockScreen").Visible);
+            }));
+            return main;
+        }
+
+        private static Dictionary<string, string[]> ListedFields(BrideVan.TNSDataLoader.TNSDataLoader main) =>
+            Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().ToDictionary(g => g.Name,
+                g => g.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(1).Select(s => s.Text))).OrderBy(t => t).ToArray());
+
+        /// <summary>Runs a sync (or, with purge, a purge) in the sync window, as its buttons do, and closes it.</summary>
+        private static List<string> RunSyncWindow(List<EntityConfiguration> configurations, bool purge = false)
+        {
+            using (var sync = new SyncScreen(configurations))
+            {
+                List<string> shown = Drive(() =>
+                {
+                    sync.Show();
+                    if (purge)
+                    {
+                        Click(sync, "btnPurgeTNSData_Click");
+                        PumpUntil(() => !Get<bool>(sync, "PurgingTNSData") && !Get<Progress>(sync, "progressIndicator").Visible);
+                    }
+                    else
+                    {
+                        Click(sync, "btnStart_Click");
+                        PumpUntil(() => !Get<bool>(sync, "LoadingTNSData"));
+                    }
+                    sync.Close();
+                }, answer: DialogResult.Yes);
+                Assert.Equal(DialogResult.OK, sync.DialogResult);
+                return shown;
+            }
+        }
+
+        [Fact]
+        public void Login_RefusesAMissingUserNameOrPassword_ConnectsWithTheSavedConnection_AndOpensTheMainWindow()
+        {
+            CRMServiceHost stored = Start(connect: false);
+            using (var login = new LoginForm())
+            {
+                // The main window is closed once it shows the configuration.
+                List<string> shown = Drive(() =>
+                {
+                    login.Show();
+                    Application.DoEvents();
+                    Assert.Equal(stored.ID, ((CRMServiceOutline)login.cmbServices.SelectedItem).ID);
+
+                    Get<CheckBox>(login, "chkTokenAuthentication").Checked = false;
+                    login.txtUsername.Text = StandInUser;
+                    login.txtPassword.Text = " ";
+                    Call(login, "ActionLogin");
+                    Assert.False(login.thread_Logon.IsBusy);
+                    Assert.Equal(Color.White, login.txtUsername.BackColor);
+                    Assert.NotEqual(Color.White, login.txtPassword.BackColor);
+
+                    Get<CheckBox>(login, "chkTokenAuthentication").Checked = true;
+                    login.txtUsername.Text = string.Empty;
+                    Call(login, "ActionLogin");
+                    Assert.False(login.thread_Logon.IsBusy);
+                    Assert.NotEqual(Color.White, login.txtUsername.BackColor);
+
+                    // With OAuth the password may stay empty.
+                    login.txtUsername.Text = StandInUser;
+                    Get<CheckBox>(login, "chkCacheUser").Checked = true;
+                    Call(login, "ActionLogin");
+                    PumpUntil(() => login.DialogResult == DialogResult.OK);
+                }, form =>
+                {
+                    if (form is BrideVan.TNSDataLoader.TNSDataLoader main && Get<ListView>(main, "listEntities").Items.Count > 0
+                        && !Application.OpenForms.OfType<Progress>().Any(p => p.Visible))
+                        main.Close();
+                });
+                Assert.Empty(shown);
+            }
+            Assert.Equal(CRMServiceConnectionState.Connected, Unity.ActiveConnection.State);
+            Unity.TNSProperties = null;
+            var saved = new AppSettings();
+            Assert.Equal(stored.ID, saved.ConnectionId);
+            Assert.Equal(StandInUser, saved.Username);
+        }
+
+        [Fact]
+        public void MainWindow_OnFirstStart_SavesAndShowsTheDefaultConfigurations_AndThatTnsIsEnabled()
+        {
+            Start();
+            using (var main = ShowMainWindow())
+            {
+                Dictionary<string, string[]> listed = ListedFields(main);
+                Assert.Equal(new[] { "account", "contact", "lead" }, listed.Keys.OrderBy(k => k));
+                Assert.Equal(new[] { "fax|Yes|No", "mobilephone|Yes|Yes", "telephone1|Yes|Yes", "telephone2|Yes|Yes" }, listed["contact"]);
+                Assert.Equal("TNS is Enabled", Get<Label>(main, "lblTNSEnabled").Text);
+                Assert.True(Get<Label>(main, "lblSyncRequired").Visible);
+                Assert.Equal(9, Rows("sdkmessageprocessingstep").Count);
+            }
+        }
+
+        [Fact]
+        public void EnableTns_RecreatesThePluginSteps_DisabledWhenOff_AndEnabledWhenOn()
+        {
+            Start();
+            using (var main = ShowMainWindow())
+            {
+                Assert.Empty(Drive(() => Click(main, "btnTNSEnabled_Click")));
+                Assert.Equal("TNS is Disabled", Get<Label>(main, "lblTNSEnabled").Text);
+                List<Entity> steps = Rows("sdkmessageprocessingstep");
+                Assert.Equal(9, steps.Count);
+                Assert.All(steps, s => Assert.Equal(1, s.GetAttributeValue<OptionSetValue>("statecode").Value));
+                Assert.All(StoredConfigurations().Values, c => Assert.False(c.TNSEnabled));
+
+                Assert.Empty(Drive(() => Click(main, "btnTNSEnabled_Click")));
+                Assert.Equal("TNS is Enabled", Get<Label>(main, "lblTNSEnabled").Text);
+                Assert.All(Rows("sdkmessageprocessingstep"), s => Assert.Equal(0, s.GetAttributeValue<OptionSetValue>("statecode").Value));
+                Assert.All(StoredConfigurations().Values, c => Assert.True(c.TNSEnabled));
+            }
+        }
+
+        [Fact]
+        public void Configure_AddsEditsAndRemoves_AndOkSavesAndTheMainWindowShowsIt()
+        {
+            Start();
+            using (var main = ShowMainWindow())
+            {
+                // The Configure window is driven through its buttons: add contact.telephone3, turn
+                // off dialling for contact.mobilephone, disable lead, remove account.fax.
+                List<string> shown = Drive(() => Click(main, "btnConfigSync_Click"), form =>
+                {
+                    if (form.Tag != null) return;
+                    form.Tag = "driven";
+                    if (form is TNSConfiguration config)
+                    {
+                        form.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            TreeView tree = Get<TreeView>(config, "treeConfiguration");
+                            tree.SelectedNode = tree.Nodes["contact"];
+                            Get<Button>(config, "btnAdd").PerformClick();
+                            tree.SelectedNode = tree.Nodes["contact"].Nodes["mobilephone"];
+                            Get<Button>(config, "btnEdit").PerformClick();
+                            tree.SelectedNode = tree.Nodes["lead"];
+                            Get<Button>(config, "btnEdit").PerformClick();
+                            tree.SelectedNode = tree.Nodes["account"].Nodes["fax"];
+                            Get<Button>(config, "btnRemove").PerformClick();
+                            Get<Button>(config, "btnOK").PerformClick();
+                        }));
+                    }
+                    else if (form is TNSEntity_Add add)
+                    {
+                        form.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            Get<ListView>(add, "listCRMFields").Items["telephone3"].Selected = true;
+                            Get<Button>(add, "button1").PerformClick();
+                        }));
+                    }
+                    else if (form is TNSEntity_Edit edit)
+                    {
+                        form.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            if (Get<TextBox>(edit, "txtFieldName").Text == "mobilephone")
+                                Get<CheckBox>(edit, "chkEnableDialling").Checked = false;
+                            else if (Get<TextBox>(edit, "txtFieldName").Text == string.Empty)
+                                Get<ComboBox>(edit, "cmbFieldState").SelectedItem = ConfigState.Disabled;
+                            Get<Button>(edit, "btnOK").PerformClick();
+                        }));
+                    }
+                });
+                Assert.Empty(shown);
+
+                Dictionary<string, string[]> listed = ListedFields(main);
+                Assert.Equal(new[] { "account", "contact" }, listed.Keys.OrderBy(k => k));
+                Assert.DoesNotContain(listed["account"], f => f.StartsWith("fax|"));
+                Assert.Contains("mobilephone|Yes|No", listed["contact"]);
+                Assert.Contains("telephone3|Yes|Yes", listed["contact"]);
+                Dictionary<string, EntityConfiguration> stored = StoredConfigurations();
+                Assert.Equal(ConfigState.Disabled, stored["lead"].State);
+                Assert.Equal(5, stored["contact"].Fields.Count);
+                Assert.Equal("telephone1,telephone2,telephone3", Rows("sdkmessageprocessingstep", new ConditionExpression("name", ConditionOperator.Equal,
+                    "BrideVan.intelliCTi.ManageTnsEntries: Update of account"))[0].GetAttributeValue<string>("filteringattributes"));
+            }
+        }
+
+        [Fact]
+        public void Sync_CreatesTheTnsRowsFromThePhoneNumbers_MovesTheSyncDates_AndRedoesOnlyAChangedRecord()
+        {
+            Start();
+            using (var main = ShowMainWindow())
+            {
+                Assert.Empty(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList")));
+
+                var expected = new List<string>();
+                foreach (string entity in new[] { "account", "contact", "lead" })
+                {
+                    foreach (Entity record in Rows(entity))
+                    {
+                        foreach (string field in new[] { "telephone1", "telephone2", "telephone3", "mobilephone", "fax" })
+                        {
+                            bool configured = field != (entity == "account" ? "mobilephone" : "telephone3");
+                            if (configured && record.Contains(field))
+                                expected.Add(string.Join("|", entity, record.Id, field, NumberUtils.CreateInternationalCLI(NumberUtils.CleanNumber(record.GetAttributeValue<string>(field)))));
+                        }
+                    }
+                }
+                List<Entity> rows = Rows("qgcti_intellitns");
+                Assert.Equal(expected.OrderBy(r => r), rows.Select(Describe).OrderBy(r => r));
+
+                Dictionary<string, EntityConfiguration> stored = StoredConfigurations();
+                Assert.Equal(new DateTime(2024, 6, 3, 16, 0, 0), stored["account"].LastSyncDate.ToUniversalTime());
+                Assert.Equal(new DateTime(2024, 6, 11, 17, 40, 0), stored["contact"].LastSyncDate.ToUniversalTime());
+                Assert.DoesNotContain("Never", Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().Select(g => g.Header).First());
+
+                // A second sync after one contact changes redoes only that contact's rows.
+                Guid changed = new Guid("21000000-0000-4000-8000-000000000001");
+                Service.Update(new Entity("contact", changed) { ["telephone1"] = "+61 2 9876 5432" });
+                Assert.Empty(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList")));
+
+                List<Entity> after = Rows("qgcti_intellitns");
+                Assert.Equal(rows.Where(r => r.GetAttributeValue<string>("qgcti_entityid") != changed.ToString()).Select(r => r.Id).OrderBy(i => i),
+                    after.Where(r => r.GetAttributeValue<string>("qgcti_entityid") != changed.ToString()).Select(r => r.Id).OrderBy(i => i));
+                Assert.Equal(new[] { "contact|" + changed + "|mobilephone|07700900123", "contact|" + changed + "|telephone1|0298765432" },
+                    after.Where(r => r.GetAttributeValue<string>("qgcti_entityid") == changed.ToString()).Select(Describe).OrderBy(r => r));
+                Assert.True(StoredConfigurations()["contact"].LastSyncDate > DateTime.Now.AddMinutes(-5));
+            }
+        }
+
+        private static string Describe(Entity row) => string.Join("|", row.GetAttributeValue<string>("qgcti_entitytype"),
+            row.GetAttributeValue<string>("qgcti_entityid"), row.GetAttributeValue<string>("qgcti_numbertype"), row.GetAttributeValue<string>("qgcti_cli"));
+
+        [Fact]
+        public void Purge_DeletesAllTnsRows_AndTheSyncDatesResetAndStayReset()
+        {
+            Start();
+            using (var main = ShowMainWindow())
+            {
+                Assert.Empty(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList")));
+                Assert.NotEmpty(Rows("qgcti_intellitns"));
+
+                Assert.Single(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList"), purge: true));
+                Assert.Empty(Rows("qgcti_intellitns"));
+                Assert.All(StoredConfigurations().Values, c => Assert.Equal(new DateTime(1900, 1, 1), c.LastSyncDate));
+            }
+            Unity.CRMEntityData = null;
+            using (var main = ShowMainWindow())
+            {
+                Assert.All(Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>(), g => Assert.EndsWith("[Last Sync Date: Never]", g.Header));
+            }
+        }
+
+        [Fact]
+        public void LoaderOptions_AreSaved_AndReadBackOnTheNextStart()
+        {
+            Start();
+            AppSettings.LoadConfig();
+            var configurations = new List<EntityConfiguration>();
+            using (var sync = new SyncScreen(configurations))
+            {
+                Assert.Empty(Drive(() =>
+                {
+                    sync.Show();
+                    Get<NumericUpDown>(sync, "numPageSize").Value = 100;
+                    Get<CheckBox>(sync, "chkOnlyActiveRecords").Checked = true;
+                    Get<CheckBox>(sync, "chkEnableLogging").Checked = true;
+                    sync.Close();
+                }));
+            }
+
+            Unity.TNSProperties = null;
+            AppSettings.LoadConfig();
+            using (var sync = new SyncScreen(configurations))
+            {
+                Assert.Empty(Drive(() => sync.Show()));
+                Assert.Equal(100, Get<NumericUpDown>(sync, "numPageSize").Value);
+                Assert.True(Get<CheckBox>(sync, "chkOnlyActiveRecords").Checked);
+                Assert.True(Get<CheckBox>(sync, "chkEnableLogging").Checked);
+                Assert.Equal(100, Unity.RecordPageSize);
+                sync.Close();
+            }
+        }
+    }
+}
