@@ -421,8 +421,8 @@ namespace BrideVan.Components.Dynamics.Forms
             }
             else
             {
-                // Setting None overrides the OK button's own DialogResult, so a failed validation
-                // keeps the dialog open instead of closing it with OK.
+                // The OK button has no DialogResult of its own, so a failed validation keeps the
+                // dialog open.
                 DialogResult = DialogResult.None;
             }
         }
@@ -670,7 +670,6 @@ namespace BrideVan.Components.Dynamics.Forms
             // btnOK
             // 
             btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            btnOK.DialogResult = DialogResult.OK;
             btnOK.Location = new Point(198, 4);
             btnOK.Name = "btnOK";
             btnOK.Size = new Size(75, 24);
