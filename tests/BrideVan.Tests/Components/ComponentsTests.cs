@@ -67,6 +67,27 @@ namespace BrideVan.Tests.Components
         }
 
         [Fact]
+        public void ConnectionEditor_FindsTheOrganisationByDiscovery_AndKeepsItOnOK()
+        {
+            var host = new CRMServiceHost(Guid.NewGuid(), "", CRMServiceConnectionType.AD, new CRMServer());
+            using (var form = new ConnectionEditForm(host))
+            {
+                Call(form, "ConnectionEditForm_Load", null, EventArgs.Empty);
+                form.txtName.Text = "Stand-in";
+                form.cmbConnectionType.SelectedItem = CRMServiceConnectionType.Passport;
+                form.txtServerAddress.Text = "localhost";
+                form.chkOAuth.Checked = true;
+                Call(form, "btnRetrieve_Click", null, EventArgs.Empty);
+                Assert.Equal("BrideVan", form.cmbOrganization.Text);
+                Call(form, "btnOK_Click", null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+            Assert.Equal("bridevan", host.Server.Organization.OrganizationName);
+            Assert.Equal(StandInOrganization.Current.WebApplicationUrl, host.Server.Organization.WebApplicationUrl);
+            Assert.Equal(CRMServiceConnectionState.Disconnected, host.State);
+        }
+
+        [Fact]
         public void Connect_WithUserOrCredentials_ReachesTheOrganisation_AndDisconnect_ReleasesIt()
         {
             var host = StandInHost();
