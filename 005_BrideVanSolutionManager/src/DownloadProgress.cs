@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -25,6 +26,19 @@ namespace BrideVan.SolutionManager
         {
             get { return this.lblDescription.Text; }
             set { this.lblDescription.Text = value; }
+        }
+
+        /// <summary>
+        /// Hiding a modal form ends ShowDialog in the .NET Framework; Mono keeps the modal loop
+        /// running with the box hidden, so the hide ends it here.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!this.Visible && this.Modal)
+            {
+                this.DialogResult = DialogResult.OK;
+            }
         }
 
         private void InitializeComponent()

@@ -136,6 +136,8 @@ namespace BrideVan.SolutionManager
                 {
                     child.Hide();
                 }
+
+                DisplayURLInBrowser(null, false);
             }
 
             UpdateStatus();

@@ -515,6 +515,11 @@ namespace BrideVan.SolutionManager
 
                     //"ZalbeRio" element exists in list
                     UpdateDisplay(index + 1, UpdateType.Added);
+                    // The position shown is the area's own, except when refreshing before an
+                    // update, where it is the position the user chose.
+                    if (SetDefaultComboSelection)
+                        numZalbeRioPosition.Value = index + 1;
+
 
                     return;
                 }
@@ -524,8 +529,8 @@ namespace BrideVan.SolutionManager
         }
 
         /// <summary>
-        /// The value i is shown in the message text and set as the position. For Removed, callers
-        /// pass -1, which is ignored.
+        /// The value i is used only in the message text. For Removed, callers pass -1, which is
+        /// ignored.
         /// </summary>
         private void UpdateDisplay(int i, UpdateType type)
         {
@@ -540,7 +545,6 @@ namespace BrideVan.SolutionManager
                 // position equals the area count; with four areas including "ZalbeRio", positions run 1
                 // to 4.
                 numZalbeRioPosition.Maximum = areaElementsInSiteMap.Count;
-                numZalbeRioPosition.Value = i;
                 btnAddUpdate.Text = "Update";
                 btnRemove.Enabled = true;
                 // This flag decides whether the Add/Update button updates the item or adds a new

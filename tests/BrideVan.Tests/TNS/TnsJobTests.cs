@@ -33,7 +33,7 @@ namespace BrideVan.Tests.TNS
         }
 
         private static Dictionary<string, string[]> ListedFields(BrideVan.TNSDataLoader.TNSDataLoader main) =>
-            Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().ToDictionary(g => g.Name,
+            Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().Where(g => g.Items.Count > 0).ToDictionary(g => g.Name,
                 g => g.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(1).Select(s => s.Text))).OrderBy(t => t).ToArray());
 
         /// <summary>Runs a sync (or, with purge, a purge) in the sync window, as its buttons do, and closes it.</summary>

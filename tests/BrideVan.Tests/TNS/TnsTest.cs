@@ -80,9 +80,9 @@ namespace BrideVan.Tests.TNS
                 .GroupBy(c => c.Name).ToDictionary(g => g.Key, g => g.First());
 
         /// <summary>
-        /// Runs the action while a timer calls handle for every open window (at most every 100 ms)
-        /// and closes every error window and answers every message box with answer. Returns the
-        /// texts of the error windows and message boxes.
+        /// Runs the action while a timer calls handle for every open window (every 100 ms), closes
+        /// every error window and answers every message box with answer. Returns the texts of the
+        /// error windows and message boxes.
         /// </summary>
         internal static List<string> Drive(Action action, Action<Form> handle = null, DialogResult answer = DialogResult.No)
         {
@@ -92,6 +92,7 @@ namespace BrideVan.Tests.TNS
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
+                    System.IO.File.AppendAllText("/tmp/drive.log", DateTime.Now.ToString("HH:mm:ss.fff") + " T" + Thread.CurrentThread.ManagedThreadId + " " + form.GetType().Name + " visible=" + form.Visible + " items=" + (form is Loader.TNSDataLoader m ? Get<ListView>(m, "listEntities").Items.Count : -1) + "\n");
                     if (!form.Visible || form.IsDisposed) continue;
                     if (form is frmApplicationException error)
                     {
@@ -109,6 +110,11 @@ namespace BrideVan.Tests.TNS
                     }
                 }
             };
+            // The program's workers report back through the window messages of this thread, as
+            // in the program, not through the test framework's context.
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/trace.log")); System.Diagnostics.Trace.AutoFlush = true;
             timer.Start();
             try
             {
@@ -118,6 +124,7 @@ namespace BrideVan.Tests.TNS
             {
                 timer.Stop();
                 timer.Dispose();
+                SynchronizationContext.SetSynchronizationContext(testContext);
             }
             return shown;
         }

@@ -778,7 +778,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                 this.chkAllCRMVersions.Checked = false;
             }
 
-            // Runs last because the handlers above re-enable controls. For a Default-group action
+            // Runs last because the handlers above re-enable controls. For a Base-group action
             // in EntityLink mode, the fields are then locked against editing.
             this.SetFormControlsEnabledState();
 

@@ -410,7 +410,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         /// <summary>
         /// Copies by JSON round-trip, so only public read/write properties survive and event
         /// subscriptions are dropped. When exactCopy is false, the copy gets a new id and keeps
-        /// only client actions, each re-cloned with a new id.
+        /// only Base-group actions, each re-cloned with a new id.
         /// </summary>
         internal OperatorEntity DeepClone(bool exactCopy)
         {
