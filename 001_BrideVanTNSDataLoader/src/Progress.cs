@@ -21,6 +21,24 @@ namespace BrideVan.TNSDataLoader
             InitializeComponent();
         }
 
+        /// <summary>
+        /// A Hide that ends ShowDialog also sets the dialog result, so the dialog ends as a closed
+        /// one and the windows it disabled are enabled again (Mono leaves them disabled after a
+        /// plain Hide). Each showing starts without a result, as Mono keeps the last one.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                DialogResult = DialogResult.None;
+            }
+            else if (Modal && DialogResult == DialogResult.None)
+            {
+                DialogResult = DialogResult.OK;
+            }
+        }
+
         #region Designer
         private Label lblDescription;
         private ProgressBar progressBar;

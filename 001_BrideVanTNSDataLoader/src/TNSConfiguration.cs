@@ -185,6 +185,11 @@ namespace BrideVan.TNSDataLoader
             ConfigurationList = e.NewConfigList;
             e.NewFieldConfig.Edited = true;
             PopulateConfigurationTree();
+
+            // The add window closes itself while its edit window is still open, which Mono
+            // ignores, so the close is also posted to run once the edit window has gone.
+            Form addForm = (Form)sender;
+            addForm.BeginInvoke(new MethodInvoker(() => { if (!addForm.IsDisposed) addForm.Close(); }));
         }
 
         private void editForm_ConfigUpdated(object sender, ConfigUpdatedEventArgs e)

@@ -83,33 +83,37 @@ namespace BrideVan.TNSDataLoader
 
                 if (listEntities.Focused && e.Item.Selected)
                 {
-                    e.Item.SubItems[2].BackColor = SystemColors.Highlight;
-                    e.Item.SubItems[2].ForeColor = SystemColors.Window;
+                    SetSubItemColors(e.Item.SubItems[2], SystemColors.Highlight, SystemColors.Window);
 
-                    e.Item.SubItems[3].BackColor = SystemColors.Highlight;
-                    e.Item.SubItems[3].ForeColor = SystemColors.Window;
+                    SetSubItemColors(e.Item.SubItems[3], SystemColors.Highlight, SystemColors.Window);
                 }
                 else if (!Unity.TNSEnabled || !listEntities.Enabled)
                 {
-                    e.Item.SubItems[2].BackColor = SystemColors.ButtonFace;
-                    e.Item.SubItems[2].ForeColor = Color.Black;
+                    SetSubItemColors(e.Item.SubItems[2], SystemColors.ButtonFace, Color.Black);
 
-                    e.Item.SubItems[3].BackColor = SystemColors.ButtonFace;
-                    e.Item.SubItems[3].ForeColor = Color.Black;
+                    SetSubItemColors(e.Item.SubItems[3], SystemColors.ButtonFace, Color.Black);
                 }
                 else
                 {
-                    e.Item.SubItems[2].BackColor = SystemColors.Window;
-                    e.Item.SubItems[2].ForeColor = SystemColors.WindowText;
+                    SetSubItemColors(e.Item.SubItems[2], SystemColors.Window, SystemColors.WindowText);
 
-                    e.Item.SubItems[3].BackColor = SystemColors.Window;
-                    e.Item.SubItems[3].ForeColor = SystemColors.WindowText;
+                    SetSubItemColors(e.Item.SubItems[3], SystemColors.Window, SystemColors.WindowText);
                 }
             }
             else
             {
                 e.DrawDefault = true;
             }
+        }
+
+        /// <summary>
+        /// Mono repaints the item on every colour assignment, even of an unchanged colour, which
+        /// would repaint the list without end, so only a changed colour is set.
+        /// </summary>
+        private static void SetSubItemColors(ListViewItem.ListViewSubItem SubItem, Color BackColor, Color ForeColor)
+        {
+            if (SubItem.BackColor != BackColor) SubItem.BackColor = BackColor;
+            if (SubItem.ForeColor != ForeColor) SubItem.ForeColor = ForeColor;
         }
 
         private void listEntities_DrawColumnHeader(object sender, DrawListViewColumnHeaderEventArgs e)

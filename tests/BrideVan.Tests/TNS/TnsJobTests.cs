@@ -20,47 +20,6 @@ namespace BrideVan.Tests.TNS
     [Collection("TNS")]
     public class TnsJobTests
     {
-        /// <summary>Shows the main window and waits until it shows the configuration.</summary>
-        private static BrideVan.TNSDataLoader.TNSDataLoader ShowMainWindow()
-        {
-            var main = new BrideVan.TNSDataLoader.TNSDataLoader();
-            Assert.Empty(Drive(() =>
-            {
-                main.Show();
-                PumpUntil(() => Get<List<EntityConfiguration>>(main, "ConfigurationList") != null || Get<Panel>(main, "pnlLockScreen").Visible);
-            }));
-            return main;
-        }
-
-        private static Dictionary<string, string[]> ListedFields(BrideVan.TNSDataLoader.TNSDataLoader main) =>
-            Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().Where(g => g.Items.Count > 0).ToDictionary(g => g.Name,
-                g => g.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(1).Select(s => s.Text))).OrderBy(t => t).ToArray());
-
-        /// <summary>Runs a sync (or, with purge, a purge) in the sync window, as its buttons do, and closes it.</summary>
-        private static List<string> RunSyncWindow(List<EntityConfiguration> configurations, bool purge = false)
-        {
-            using (var sync = new SyncScreen(configurations))
-            {
-                List<string> shown = Drive(() =>
-                {
-                    sync.Show();
-                    if (purge)
-                    {
-                        Click(sync, "btnPurgeTNSData_Click");
-                        PumpUntil(() => !Get<bool>(sync, "PurgingTNSData") && !Get<Progress>(sync, "progressIndicator").Visible);
-                    }
-                    else
-                    {
-                        Click(sync, "btnStart_Click");
-                        PumpUntil(() => !Get<bool>(sync, "LoadingTNSData"));
-                    }
-                    sync.Close();
-                }, answer: DialogResult.Yes);
-                Assert.Equal(DialogResult.OK, sync.DialogResult);
-                return shown;
-            }
-        }
-
         [Fact]
         public void Login_RefusesAMissingUserNameOrPassword_ConnectsWithTheSavedConnection_AndOpensTheMainWindow()
         {
@@ -97,7 +56,7 @@ namespace BrideVan.Tests.TNS
                 {
                     if (form is BrideVan.TNSDataLoader.TNSDataLoader main && Get<ListView>(main, "listEntities").Items.Count > 0
                         && !Application.OpenForms.OfType<Progress>().Any(p => p.Visible))
-                        main.Close();
+                    main.DialogResult = DialogResult.Cancel;
                 });
                 Assert.Empty(shown);
             }
@@ -120,6 +79,13 @@ namespace BrideVan.Tests.TNS
                 Assert.Equal("TNS is Enabled", Get<Label>(main, "lblTNSEnabled").Text);
                 Assert.True(Get<Label>(main, "lblSyncRequired").Visible);
                 Assert.Equal(9, Rows("sdkmessageprocessingstep").Count);
+
+                // The list is painted again only when it changes, not without end.
+                int paints = 0;
+                Get<ListView>(main, "listEntities").DrawSubItem += (s, e) => paints++;
+                Get<ListView>(main, "listEntities").Invalidate();
+                Wait(TimeSpan.FromSeconds(1));
+                Assert.InRange(paints, 1, 1000);
             }
         }
 
@@ -138,6 +104,7 @@ namespace BrideVan.Tests.TNS
 
                 Assert.Empty(Drive(() => Click(main, "btnTNSEnabled_Click")));
                 Assert.Equal("TNS is Enabled", Get<Label>(main, "lblTNSEnabled").Text);
+                Assert.True(main.Enabled);
                 Assert.All(Rows("sdkmessageprocessingstep"), s => Assert.Equal(0, s.GetAttributeValue<OptionSetValue>("statecode").Value));
                 Assert.All(StoredConfigurations().Values, c => Assert.True(c.TNSEnabled));
             }
@@ -212,7 +179,7 @@ namespace BrideVan.Tests.TNS
             Start();
             using (var main = ShowMainWindow())
             {
-                Assert.Empty(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList")));
+                Assert.Empty(Sync(main));
 
                 var expected = new List<string>();
                 foreach (string entity in new[] { "account", "contact", "lead" })
@@ -233,12 +200,12 @@ namespace BrideVan.Tests.TNS
                 Dictionary<string, EntityConfiguration> stored = StoredConfigurations();
                 Assert.Equal(new DateTime(2024, 6, 3, 16, 0, 0), stored["account"].LastSyncDate.ToUniversalTime());
                 Assert.Equal(new DateTime(2024, 6, 11, 17, 40, 0), stored["contact"].LastSyncDate.ToUniversalTime());
-                Assert.DoesNotContain("Never", Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().Select(g => g.Header).First());
+                Assert.All(ListedGroups(main), g => Assert.DoesNotContain("Never", g.Header));
 
                 // A second sync after one contact changes redoes only that contact's rows.
                 Guid changed = new Guid("21000000-0000-4000-8000-000000000001");
                 Service.Update(new Entity("contact", changed) { ["telephone1"] = "+61 2 9876 5432" });
-                Assert.Empty(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList")));
+                Assert.Empty(Sync(main));
 
                 List<Entity> after = Rows("qgcti_intellitns");
                 Assert.Equal(rows.Where(r => r.GetAttributeValue<string>("qgcti_entityid") != changed.ToString()).Select(r => r.Id).OrderBy(i => i),
@@ -258,17 +225,17 @@ namespace BrideVan.Tests.TNS
             Start();
             using (var main = ShowMainWindow())
             {
-                Assert.Empty(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList")));
+                Assert.Empty(Sync(main));
                 Assert.NotEmpty(Rows("qgcti_intellitns"));
 
-                Assert.Single(RunSyncWindow(Get<List<EntityConfiguration>>(main, "ConfigurationList"), purge: true));
+                Assert.Single(Sync(main, purge: true));
                 Assert.Empty(Rows("qgcti_intellitns"));
                 Assert.All(StoredConfigurations().Values, c => Assert.Equal(new DateTime(1900, 1, 1), c.LastSyncDate));
             }
             Unity.CRMEntityData = null;
             using (var main = ShowMainWindow())
             {
-                Assert.All(Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>(), g => Assert.EndsWith("[Last Sync Date: Never]", g.Header));
+                Assert.All(ListedGroups(main), g => Assert.EndsWith("[Last Sync Date: Never]", g.Header));
             }
         }
 

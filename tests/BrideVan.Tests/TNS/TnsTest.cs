@@ -35,7 +35,9 @@ namespace BrideVan.Tests.TNS
         internal static CRMServiceHost Start(bool keepSeededSteps = false, bool connect = true)
         {
             StandInOrganization.Reset();
-            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tns-tests", Guid.NewGuid().ToString("N"), "config")).FullName;
+            string tests = Path.Combine(Path.GetTempPath(), "tns-tests");
+            if (Directory.Exists(tests)) Directory.Delete(tests, true);
+            string folder = Directory.CreateDirectory(Path.Combine(tests, Guid.NewGuid().ToString("N"), "config")).FullName;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
             if (!keepSeededSteps)
             {
@@ -79,22 +81,70 @@ namespace BrideVan.Tests.TNS
             Rows("sdkmessageprocessingstep").Select(s => new Loader.EntityConfiguration(s.GetAttributeValue<string>("configuration")))
                 .GroupBy(c => c.Name).ToDictionary(g => g.Key, g => g.First());
 
+        /// <summary>Shows the main window and waits until it shows the configuration.</summary>
+        internal static Loader.TNSDataLoader ShowMainWindow()
+        {
+            var main = new Loader.TNSDataLoader();
+            Assert.Empty(Drive(() =>
+            {
+                main.Show();
+                PumpUntil(() => Get<List<Loader.EntityConfiguration>>(main, "ConfigurationList") != null || Get<Panel>(main, "pnlLockScreen").Visible);
+            }));
+            return main;
+        }
+
+        /// <summary>The entity groups the main window lists (the empty groups of earlier fills are not shown).</summary>
+        internal static List<ListViewGroup> ListedGroups(Loader.TNSDataLoader main) =>
+            Get<ListView>(main, "listEntities").Groups.Cast<ListViewGroup>().Where(g => g.Items.Count > 0).ToList();
+
+        internal static Dictionary<string, string[]> ListedFields(Loader.TNSDataLoader main) =>
+            ListedGroups(main).ToDictionary(g => g.Name,
+                g => g.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(1).Select(s => s.Text))).OrderBy(t => t).ToArray());
+
+        /// <summary>
+        /// Opens the sync window from the main window, runs a sync (or, with purge, a purge) with
+        /// its button and closes it when done.
+        /// </summary>
+        internal static List<string> Sync(Loader.TNSDataLoader main, bool purge = false)
+        {
+            bool started = false;
+            return Drive(() => Click(main, "btnSync_Click"), form =>
+            {
+                if (!(form is Loader.SyncScreen sync)) return;
+                if (!started)
+                {
+                    started = true;
+                    sync.BeginInvoke(new MethodInvoker(() => Click(sync, purge ? "btnPurgeTNSData_Click" : "btnStart_Click")));
+                }
+                else if (!Get<bool>(sync, "LoadingTNSData") && !Get<bool>(sync, "PurgingTNSData")
+                    && Get<FlowLayoutPanel>(sync, "flowTNSEntity").Controls.Cast<Loader.TNSSyncEntityControl>().Any(c => c.Processed))
+                {
+                    sync.Close();
+                }
+            }, DialogResult.Yes);
+        }
+
         /// <summary>
         /// Runs the action while a timer calls handle for every open window (every 100 ms), closes
-        /// every error window and answers every message box with answer. Returns the texts of the
-        /// error windows and message boxes.
+        /// every error window and answers every message box with answer, and after two minutes
+        /// cancels every window. Returns the texts of the error windows and message boxes.
         /// </summary>
         internal static List<string> Drive(Action action, Action<Form> handle = null, DialogResult answer = DialogResult.No)
         {
             var shown = new List<string>();
+            DateTime end = DateTime.Now.AddMinutes(2);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    System.IO.File.AppendAllText("/tmp/drive.log", DateTime.Now.ToString("HH:mm:ss.fff") + " T" + Thread.CurrentThread.ManagedThreadId + " " + form.GetType().Name + " visible=" + form.Visible + " items=" + (form is Loader.TNSDataLoader m ? Get<ListView>(m, "listEntities").Items.Count : -1) + "\n");
                     if (!form.Visible || form.IsDisposed) continue;
-                    if (form is frmApplicationException error)
+                    if (DateTime.Now > end)
+                    {
+                        shown.Add("Timed out in " + form.Text);
+                        form.DialogResult = DialogResult.Cancel;
+                    }
+                    else if (form is frmApplicationException error)
                     {
                         shown.Add(error.txtDetails.Text);
                         error.Close();
@@ -114,7 +164,6 @@ namespace BrideVan.Tests.TNS
             // in the program, not through the test framework's context.
             SynchronizationContext testContext = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/trace.log")); System.Diagnostics.Trace.AutoFlush = true;
             timer.Start();
             try
             {
@@ -127,6 +176,18 @@ namespace BrideVan.Tests.TNS
                 SynchronizationContext.SetSynchronizationContext(testContext);
             }
             return shown;
+        }
+
+        /// <summary>Processes window messages for a while, in the program's own wait box.</summary>
+        internal static void Wait(TimeSpan time)
+        {
+            using (var wait = new Loader.Progress())
+            using (var timer = new System.Windows.Forms.Timer { Interval = (int)time.TotalMilliseconds })
+            {
+                timer.Tick += (s, e) => wait.Hide();
+                timer.Start();
+                wait.ShowDialog();
+            }
         }
 
         /// <summary>Processes window messages until done is true; fails after a minute.</summary>
