@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using BrideVan.Components.Dynamics;
 using BrideVan.Components.Serialization;
 
@@ -90,10 +92,17 @@ namespace BrideVan.TNSDataLoader
             set { Unity.TNSProperties.SetProperty("Username", value); }
         }
 
+        /// <summary>
+        /// Stored encrypted for the current user.
+        /// </summary>
         internal string Password
         {
-            get { return Unity.TNSProperties.GetProperty<String>("Password", string.Empty); }
-            set { Unity.TNSProperties.SetProperty("Password", value); }
+            get
+            {
+                string stored = Unity.TNSProperties.GetProperty<String>("Password", string.Empty);
+                return stored.Length == 0 ? stored : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(stored), null, DataProtectionScope.CurrentUser));
+            }
+            set { Unity.TNSProperties.SetProperty("Password", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser))); }
         }
 
         internal string Domain

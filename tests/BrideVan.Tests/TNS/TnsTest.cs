@@ -35,7 +35,7 @@ namespace BrideVan.Tests.TNS
         internal static CRMServiceHost Start(bool keepSeededSteps = false, bool connect = true)
         {
             StandInOrganization.Reset();
-            string tests = Path.Combine(Path.GetTempPath(), "tns-tests");
+            string tests = Path.Combine(Path.GetTempPath(), "tns-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
             if (Directory.Exists(tests)) Directory.Delete(tests, true);
             string folder = Directory.CreateDirectory(Path.Combine(tests, Guid.NewGuid().ToString("N"), "config")).FullName;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
