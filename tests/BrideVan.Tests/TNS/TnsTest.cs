@@ -28,22 +28,17 @@ namespace BrideVan.Tests.TNS
         internal const string StandInUser = "admin@bridevan.local";
 
         /// <summary>
-        /// A fresh organisation (without its seeded TNS steps, as on a first start, unless kept),
-        /// settings in a new folder, and a stored OAuth connection to the stand-in; connected as
-        /// the login window connects unless told not to.
+        /// A fresh organisation (with no TNS steps, as on a first start), settings in a new
+        /// folder, and a stored OAuth connection to the stand-in; connected as the login window
+        /// connects unless told not to.
         /// </summary>
-        internal static CRMServiceHost Start(bool keepSeededSteps = false, bool connect = true)
+        internal static CRMServiceHost Start(bool connect = true)
         {
             StandInOrganization.Reset();
             string tests = Path.Combine(Path.GetTempPath(), "tns-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
             if (Directory.Exists(tests)) Directory.Delete(tests, true);
             string folder = Directory.CreateDirectory(Path.Combine(tests, Guid.NewGuid().ToString("N"), "config")).FullName;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
-            if (!keepSeededSteps)
-            {
-                foreach (Entity step in Rows("sdkmessageprocessingstep"))
-                    Service.Delete(step.LogicalName, step.Id);
-            }
 
             Loader.Unity.ActiveConnection = null;
             Loader.Unity.CRMEntityData = null;
