@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
 using System.Xml;
@@ -12,6 +11,7 @@ using BrideVan.Components.Serialization;
 using CrmStandIn;
 using Microsoft.Crm.Sdk.Messages;
 using Xunit;
+using static BrideVan.Tests.TNS.TnsTest;
 
 namespace BrideVan.Tests.Components
 {
@@ -20,8 +20,6 @@ namespace BrideVan.Tests.Components
     /// </summary>
     public class ComponentsTests
     {
-        internal const string StandInUser = "admin@bridevan.local";
-
         public ComponentsTests()
         {
             StandInOrganization.Reset();
@@ -37,12 +35,6 @@ namespace BrideVan.Tests.Components
             server.organization.webApplicationUrl = StandInOrganization.Current.WebApplicationUrl;
             return new CRMServiceHost(Guid.NewGuid(), "Stand-in", type, server);
         }
-
-        static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-
-        static T Field<T>(object target, string name) =>
-            (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
         [Fact]
         public void Store_SavesAndExportsConnectionsAndCredentials_AndLoadsThemBack()
@@ -72,14 +64,14 @@ namespace BrideVan.Tests.Components
             var host = new CRMServiceHost(Guid.NewGuid(), "", CRMServiceConnectionType.AD, new CRMServer());
             using (var form = new ConnectionEditForm(host))
             {
-                Call(form, "ConnectionEditForm_Load", null, EventArgs.Empty);
+                Click(form, "ConnectionEditForm_Load");
                 form.txtName.Text = "Stand-in";
                 form.cmbConnectionType.SelectedItem = CRMServiceConnectionType.Passport;
                 form.txtServerAddress.Text = "localhost";
                 form.chkOAuth.Checked = true;
-                Call(form, "btnRetrieve_Click", null, EventArgs.Empty);
+                Click(form, "btnRetrieve_Click");
                 Assert.Equal("BrideVan", form.cmbOrganization.Text);
-                Call(form, "btnOK_Click", null, EventArgs.Empty);
+                Click(form, "btnOK_Click");
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
             Assert.Equal("bridevan", host.Server.Organization.OrganizationName);
@@ -174,14 +166,14 @@ namespace BrideVan.Tests.Components
             using (var form = new CachedCredentialsEditForm(credentials))
             {
                 form.txtUserName.Text = "someone";
-                Call(form, "btnOK_Click", null, EventArgs.Empty);
+                Click(form, "btnOK_Click");
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 Assert.Equal("", credentials.username);
 
-                Field<TextBox>(form, "txtAlias").Text = "Someone";
+                Get<TextBox>(form, "txtAlias").Text = "Someone";
                 form.cmbDomain.Text = "BV";
                 form.txtPassword.Text = "pw";
-                Call(form, "btnOK_Click", null, EventArgs.Empty);
+                Click(form, "btnOK_Click");
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
             Assert.Equal(new[] { "Someone", "BV", "someone", "pw" }, new[] { credentials.ItemName, credentials.domain, credentials.username, credentials.password });
