@@ -37,15 +37,15 @@ namespace BrideVan.Components.Dynamics
         /// <param name="owner">Window Owner</param>
         public DialogResult AddEditNewCredentials(IWin32Window owner)
         {
+            // Listed before the edit, so the save that Edit makes on OK holds them; any other
+            // answer takes them out again.
             var credentials = new CRMCredentials();
+            Unity.CachedCredentials.Add(credentials);
             DialogResult result = credentials.Edit(owner);
 
-            if (result == DialogResult.OK)
-            {
-                Unity.CachedCredentials.Add(credentials);
-                Unity.ApplicationSettings.Settingschanged = true;
-                Unity.ApplicationSettings.Save("Manual configuration change");
-            }
+            if (result != DialogResult.OK)
+                Unity.CachedCredentials.Remove(credentials);
+
             return result;
         }
 

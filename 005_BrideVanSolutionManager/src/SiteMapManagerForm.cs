@@ -520,7 +520,6 @@ namespace BrideVan.SolutionManager
                     if (SetDefaultComboSelection)
                         numZalbeRioPosition.Value = index + 1;
 
-
                     return;
                 }
             }

@@ -108,15 +108,14 @@ namespace BrideVan.Components.Dynamics.Forms
         /// </summary>
         private DialogResult PerformAdd()
         {
+            // Listed before the edit, so the save that Edit makes on OK holds it; any other
+            // answer takes it out again.
             var host = new CRMServiceHost(Guid.NewGuid(), "", CRMServiceConnectionType.AD, new CRMServer());
+            Unity.ServiceHosts.Add(host);
             DialogResult result = host.Edit(this);
 
-            if (result == DialogResult.OK)
-            {
-                Unity.ServiceHosts.Add(host);
-                Unity.ApplicationSettings.Settingschanged = true;
-                Unity.ApplicationSettings.Save("Manual configuration change");
-            }
+            if (result != DialogResult.OK)
+                Unity.ServiceHosts.Remove(host);
 
             return result;
         }
