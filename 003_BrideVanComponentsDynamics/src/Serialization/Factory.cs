@@ -52,7 +52,8 @@ namespace BrideVan.Components.Serialization
 
         #region Public Methods
         /// <summary>
-        /// Sets the storage file; nothing is read or written until a serializer loads or saves.
+        /// Sets the storage file, creating its folder and an empty file when there is none yet;
+        /// nothing is read or written until a serializer loads or saves.
         /// </summary>
         /// <param name="path">Full path of the XML file</param>
         /// <param name="description">Description written in the file</param>
@@ -64,6 +65,10 @@ namespace BrideVan.Components.Serialization
             this.owner = owner;
             this.document = null;
             this.changesPending = false;
+
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            if (!File.Exists(path))
+                File.WriteAllText(path, string.Empty);
         }
 
         /// <summary>
@@ -75,8 +80,8 @@ namespace BrideVan.Components.Serialization
         }
 
         /// <summary>
-        /// Writes the definitions saved since the last commit to the storage file, creating its
-        /// folder if needed. The file it replaces is kept beside it as "file.bak".
+        /// Writes the definitions saved since the last commit to the storage file. The file it
+        /// replaces is kept beside it as "file.bak".
         /// </summary>
         public void XMLFileCommitChanges()
         {
@@ -87,9 +92,6 @@ namespace BrideVan.Components.Serialization
             root.SetAttribute("Description", this.description ?? string.Empty);
             root.SetAttribute("Owner", this.owner ?? string.Empty);
             root.SetAttribute("HostingApplication", this.HostingApplicationName ?? string.Empty);
-
-            string folder = Path.GetDirectoryName(Path.GetFullPath(this.storagePath));
-            Directory.CreateDirectory(folder);
 
             if (File.Exists(this.storagePath))
                 File.Copy(this.storagePath, this.storagePath + ".bak", true);

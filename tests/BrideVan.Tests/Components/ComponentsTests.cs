@@ -39,6 +39,11 @@ namespace BrideVan.Tests.Components
         [Fact]
         public void Store_SavesAndExportsConnectionsAndCredentials_AndLoadsThemBack()
         {
+            string user = Path.Combine(Path.GetTempPath(), "store-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", user);
+            ServiceManager.Initialize(StorageModeType.CurrentUser);
+            Assert.Equal(string.Empty, ServiceManager.GetXml());
+
             var host = StandInHost();
             Unity.ServiceHosts.Add(host);
             Unity.CachedCredentials.Add(new CRMCredentials { cacheItemName = "Admin", username = StandInUser, password = "S3cret!" });
@@ -56,6 +61,7 @@ namespace BrideVan.Tests.Components
             Assert.Equal(StandInOrganization.Current.WebApplicationUrl, loaded.Server.Organization.WebApplicationUrl);
             var credentials = Assert.Single(ServiceManager.CRMUsers.CachedCredentials);
             Assert.Equal("S3cret!", credentials.password);
+            Directory.Delete(user, true);
         }
 
         [Fact]
