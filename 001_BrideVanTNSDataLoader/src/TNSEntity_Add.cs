@@ -154,7 +154,7 @@ namespace BrideVan.TNSDataLoader
                 EntityMetadata Entity = (EntityMetadata)EntityListItem.Tag;
 
                 // Populate Fields List with Fields not already in the EntityConfigList
-                foreach (AttributeMetadata attribute in Entity.Attributes)
+                foreach (AttributeMetadata attribute in Unity.CRMEntityData[Entity.LogicalName].AvailableAttributes)
                 {
                     // The key format must match the one built in the constructor, or fields that
                     // are already configured would be offered again.

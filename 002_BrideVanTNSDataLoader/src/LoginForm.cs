@@ -377,6 +377,7 @@ namespace BrideVan.TNSDataLoader
                     lblServerName.Text = string.Empty;
                     lblOrganisation.Text = String.Empty;
                     btnAction.Enabled = false;
+                    UpdateDialog();
 
                     break;
 

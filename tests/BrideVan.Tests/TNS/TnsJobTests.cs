@@ -47,7 +47,12 @@ namespace BrideVan.Tests.TNS
                     Assert.False(login.thread_Logon.IsBusy);
                     Assert.NotEqual(Color.White, login.txtUsername.BackColor);
 
-                    // With OAuth the password may stay empty.
+                    // With OAuth the password may stay empty. A user the organisation does not know
+                    // is refused, and the form is back to entry for the right one.
+                    login.txtUsername.Text = "nobody@bridevan.local";
+                    Call(login, "ActionLogin");
+                    PumpUntil(() => !login.thread_Logon.IsBusy);
+                    Assert.True(login.btnAction.Enabled);
                     login.txtUsername.Text = StandInUser;
                     Get<CheckBox>(login, "chkCacheUser").Checked = true;
                     Call(login, "ActionLogin");
@@ -58,7 +63,7 @@ namespace BrideVan.Tests.TNS
                         && !Application.OpenForms.OfType<Progress>().Any(p => p.Visible))
                     main.DialogResult = DialogResult.Cancel;
                 });
-                Assert.Empty(shown);
+                Assert.Equal(new[] { "Microsoft Dynamics 365 Connection" }, shown);
             }
             Assert.Equal(CRMServiceConnectionState.Connected, Unity.ActiveConnection.State);
             Unity.TNSProperties = null;
@@ -142,6 +147,9 @@ namespace BrideVan.Tests.TNS
                     {
                         form.BeginInvoke(new MethodInvoker(() =>
                         {
+                            // Only text attributes are offered, not the status or the company lookup.
+                            Assert.Null(Get<ListView>(add, "listCRMFields").Items["statecode"]);
+                            Assert.Null(Get<ListView>(add, "listCRMFields").Items["parentcustomerid"]);
                             Get<ListView>(add, "listCRMFields").Items["telephone3"].Selected = true;
                             Get<Button>(add, "button1").PerformClick();
                         }));
