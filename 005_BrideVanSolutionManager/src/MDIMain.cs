@@ -129,12 +129,14 @@ namespace BrideVan.SolutionManager
         private void controller_ConnectivityUpdate(object sender, ConnectivityUpdateEventArgs e)
         {
             // A page left open would act on a connection that is gone; its button is disabled
-            // until the next connect.
+            // until the next connect. It is taken out of the window as well, so that showing it
+            // again activates it and its Activated handler reloads it for the new connection.
             if (e.ConnectivityState == AppConnectivity.Disconnected)
             {
                 foreach (Form child in this.MdiChildren)
                 {
                     child.Hide();
+                    child.MdiParent = null;
                 }
 
                 DisplayURLInBrowser(null, false);

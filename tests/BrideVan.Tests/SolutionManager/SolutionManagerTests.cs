@@ -178,6 +178,14 @@ namespace BrideVan.Tests.SolutionManager
             change(() => position.Value = 1);
             StoredArea(1);
 
+            // After a disconnect and a new connect the page shows the stored area again.
+            Click(main, "btnDisconnect_Click");
+            Connect();
+            Assert.Same(page, ShowSiteMap());
+            Assert.EndsWith("at position 1.", Get<Label>(page, "lblInfo").Text);
+            Assert.Equal(1, position.Value);
+            Assert.Equal("Find", areaTitle.Text);
+
             change(() => Click(page, "btnSitemapDefaults_Click"));
             Assert.Equal(new[] { "Paribus", "Paribus Interactive™", "Enhanced Search" }, Titles(StoredArea(1)));
 
