@@ -106,8 +106,11 @@ namespace BrideVan.SolutionManager
         /// </summary>
         internal void ShowSubForm(Form form)
         {
-            if (form.MdiParent != this)
+            // A page hidden by a disconnect is attached anew: only then is it activated again when
+            // shown, so that its Activated handler reloads it for the new connection.
+            if (form.MdiParent != this || !form.Visible)
             {
+                form.MdiParent = null;
                 form.MdiParent = this;
                 form.Dock = DockStyle.Fill;
             }
@@ -129,14 +132,12 @@ namespace BrideVan.SolutionManager
         private void controller_ConnectivityUpdate(object sender, ConnectivityUpdateEventArgs e)
         {
             // A page left open would act on a connection that is gone; its button is disabled
-            // until the next connect. It is taken out of the window as well, so that showing it
-            // again activates it and its Activated handler reloads it for the new connection.
+            // until the next connect.
             if (e.ConnectivityState == AppConnectivity.Disconnected)
             {
                 foreach (Form child in this.MdiChildren)
                 {
                     child.Hide();
-                    child.MdiParent = null;
                 }
 
                 DisplayURLInBrowser(null, false);

@@ -180,6 +180,7 @@ namespace BrideVan.Tests.SolutionManager
 
             // After a disconnect and a new connect the page shows the stored area again.
             Click(main, "btnDisconnect_Click");
+            Assert.False(page.Visible);
             Connect();
             Assert.Same(page, ShowSiteMap());
             Assert.EndsWith("at position 1.", Get<Label>(page, "lblInfo").Text);
