@@ -81,11 +81,12 @@ namespace BrideVan.SolutionManager {
         {
             base.OnFormClosing(e);
 
-            // Re-enables the owner only when no handler cancelled the close; a cancelled close
-            // leaves the owner disabled.
+            // Re-enables the owner and ends modal mode only when no handler cancelled the close;
+            // a cancelled close leaves the owner disabled.
             if (!e.Cancel)
             {
                 this.parentForm.Enabled = true;
+                this.Controller.ModalMode = false;
                 this.parentForm.Focus();
             }
          }

@@ -19,8 +19,8 @@ namespace BrideVan.SolutionManager
             try
             {
                 // Creating an event source needs administrative rights; without them a
-                // SecurityException is swallowed and the user still gets the debug output and the
-                // dialog.
+                // SecurityException (UnauthorizedAccessException under Mono) is swallowed and the
+                // user still gets the debug output and the dialog.
                 if (!(System.Diagnostics.EventLog.SourceExists(ApplicationExceptionHandlers.LoggingApplicationName)))
                 {
                     System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
@@ -30,6 +30,9 @@ namespace BrideVan.SolutionManager
                 System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
             }
             catch (System.Security.SecurityException)
+            {
+            }
+            catch (UnauthorizedAccessException)
             {
             }
 
@@ -44,16 +47,24 @@ namespace BrideVan.SolutionManager
             // The cast fails when a non-Exception object was thrown.
             Exception ex = (Exception)args.ExceptionObject;
 
-            // Unlike DisplayException, this handler has no SecurityException guard, so a missing
-            // log source without rights throws here before anything is shown.
-            if (!(System.Diagnostics.EventLog.SourceExists(ApplicationExceptionHandlers.LoggingApplicationName)))
-            {
-                System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
-            }
-
             string SourceName = string.Format("Application Unhandled Exception - This application experienced the following unhandled exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
 
-            System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+            // As in DisplayException, a missing log source without rights is passed over.
+            try
+            {
+                if (!(System.Diagnostics.EventLog.SourceExists(ApplicationExceptionHandlers.LoggingApplicationName)))
+                {
+                    System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
+                }
+
+                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+            }
+            catch (System.Security.SecurityException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
 
             OutputDebugString(SourceName);
             // Both branches show the same dialog; whether the runtime is terminating changes
@@ -80,14 +91,24 @@ namespace BrideVan.SolutionManager
         {
             Exception ex = e.Exception;
 
-            if (!(System.Diagnostics.EventLog.SourceExists(ApplicationExceptionHandlers.LoggingApplicationName)))
-            {
-                System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
-            }
-
             string SourceName = string.Format("Application Threading Exception - This application experienced the following threading exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
 
-            System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+            // As in DisplayException, a missing log source without rights is passed over.
+            try
+            {
+                if (!(System.Diagnostics.EventLog.SourceExists(ApplicationExceptionHandlers.LoggingApplicationName)))
+                {
+                    System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
+                }
+
+                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+            }
+            catch (System.Security.SecurityException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
 
             OutputDebugString(SourceName);
             frmApplicationException frm = new frmApplicationException(ex);

@@ -223,9 +223,10 @@ namespace BrideVan.SolutionManager
 
                     Unity.ActiveConnection.CRMService.Create(packageEntity);
                 }
-                catch (Exception exc)
+                catch (Exception)
                 {
-                    ApplicationExceptionHandlers.DisplayException(exc);
+                    // The callers show the error, or retry the insert.
+                    throw;
                 }
             }
 
@@ -258,18 +259,19 @@ namespace BrideVan.SolutionManager
                             {
                                 try
                                 {
-                                    if (response != null)
+                                    if (response != null && response.Response == SolutionActionResponse.SUCCESS)
                                     {
                                         InsertPackageInfo(new CRMPackage());
                                         RecordAudit(AuditType.Information,
                                                     string.Format("The BrideVan Solution Support Library has been installed"),
                                                     string.Format("Installation Log: {0}{1}", Environment.NewLine, response.XMLDoc.InnerXml.ToString())
                                                     );
+                                        exc = null;
                                         break;
                                     }
                                     else
                                     {
-                                        continue;
+                                        break;
                                     }
                                 }
                                 catch (Exception ex2)
@@ -1022,6 +1024,10 @@ namespace BrideVan.SolutionManager
                         return CRMFormPlumbingState.PartialContent;
                     case "Paribus Added":
                         return CRMFormPlumbingState.PartialContent;
+                    case "Legacy Content":
+                        return CRMFormPlumbingState.LegacyContent;
+                    case "Paribus UCI":
+                        return CRMFormPlumbingState.UCIContent;
                     default:
                         return CRMFormPlumbingState.Unknown;
                 }
@@ -2414,7 +2420,7 @@ namespace BrideVan.SolutionManager
         private static string RetrieveXMLAtUrl(string url)
         {
             string retVal = string.Empty;
-            byte[] webBuffer = GetFileViaWeb(Protocol.Http + "://" + url);
+            byte[] webBuffer = GetFileViaWeb(BrideVan.SolutionCenter.Client.WebServices.WebConstants.CDNHttpProtocol + Uri.SchemeDelimiter + url);
             if (webBuffer != null)
             {
                 retVal = System.Text.Encoding.UTF8.GetString(webBuffer);
@@ -2572,7 +2578,7 @@ namespace BrideVan.SolutionManager
             {
                 foreach (string file in fileList)
                 {
-                    CRMSolutionFile item = new CRMSolutionFile { Data = GetFileViaWeb(Protocol.Http + "://" + file) };
+                    CRMSolutionFile item = new CRMSolutionFile { Data = GetFileViaWeb(BrideVan.SolutionCenter.Client.WebServices.WebConstants.CDNHttpProtocol + Uri.SchemeDelimiter + file) };
                     retVal.Add(item);
                 }
             }
@@ -2589,7 +2595,7 @@ namespace BrideVan.SolutionManager
 
             try
             {
-                retVal = new CRMSolutionFile { Data = GetFileViaWeb(Protocol.Http + "://" + file) };
+                retVal = new CRMSolutionFile { Data = GetFileViaWeb(BrideVan.SolutionCenter.Client.WebServices.WebConstants.CDNHttpProtocol + Uri.SchemeDelimiter + file) };
             }
             catch (Exception exc)
             {
@@ -2818,7 +2824,7 @@ namespace BrideVan.SolutionManager
                 {
                     if (searchProfile.Attribute("ID").Value == id)
                     {
-                        byte[] webBuffer = GetFileViaWeb(Protocol.Http + "://" + searchProfile.Value.ToString());
+                        byte[] webBuffer = GetFileViaWeb(BrideVan.SolutionCenter.Client.WebServices.WebConstants.CDNHttpProtocol + Uri.SchemeDelimiter + searchProfile.Value.ToString());
                         if (webBuffer != null)
                         {
                             retVal = System.Text.Encoding.UTF8.GetString(webBuffer);
@@ -2942,6 +2948,11 @@ namespace BrideVan.SolutionManager
             {
                 TimeSpan interval = TimeSpan.FromMinutes(59);
                 currentUser = user;
+                if (connectionMaintenanceTimer != null)
+                {
+                    connectionMaintenanceTimer.Stop();
+                    connectionMaintenanceTimer.Dispose();
+                }
                 connectionMaintenanceTimer = new System.Timers.Timer(interval.TotalMilliseconds);
                 connectionMaintenanceTimer.Elapsed += connectionMaintenance_Elapsed;
                 connectionMaintenanceTimer.Start();
@@ -2962,10 +2973,11 @@ namespace BrideVan.SolutionManager
         {
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                if (currentUser != null)
+                CRMUser user = currentUser;
+                if (user != null)
                 {
                     Unity.ActiveConnection.Disconnect();
-                    Unity.ActiveConnection.Connect(currentUser);
+                    Unity.ActiveConnection.Connect(user);
                 }
             });
         }
@@ -2991,7 +3003,7 @@ namespace BrideVan.SolutionManager
                     }
                 }
 
-                textBox.SelectionStart = textIndex - 1;
+                textBox.SelectionStart = Math.Max(textIndex - 1, 0);
             }
         }
 
@@ -3014,7 +3026,7 @@ namespace BrideVan.SolutionManager
                     }
                 }
 
-                comboBox.SelectionStart = textIndex - 1;
+                comboBox.SelectionStart = Math.Max(textIndex - 1, 0);
             }
         }
 
@@ -3054,7 +3066,7 @@ namespace BrideVan.SolutionManager
             }
             else if (type == CleanseType.UpperCaseLettersOnly)
             {
-                retVal = true;
+                retVal = char.IsLetter(item);
             }
 
             return retVal;

@@ -218,17 +218,62 @@ namespace BrideVan.Tests.SolutionManager
         }
 
         [Fact]
-        public void AnError_IsShownInTheErrorDialog()
+        public void AnError_IsShownInTheErrorDialog_AlsoWhereTheEventLogCannotBeWritten()
         {
-            List<string> shown = Drive(() =>
+            // Mono keeps its event log in the folder named here, one the user has no right to write in.
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:/sys/bridevan-eventlog");
+            List<string> shown;
+            try
             {
-                Assert.Null(SolutionManagerHelpers.GetFileViaWeb("http://127.0.0.1:" + SolutionCenterStandIns.FreePort() + "/file"));
-                BrideVan.SolutionManager.ApplicationExceptionHandlers.ApplicationThreadException(this, new ThreadExceptionEventArgs(new InvalidOperationException("UI thread failure")));
-            });
+                shown = Drive(() =>
+                {
+                    Assert.Null(SolutionManagerHelpers.GetFileViaWeb("http://127.0.0.1:" + SolutionCenterStandIns.FreePort() + "/file"));
+                    BrideVan.SolutionManager.ApplicationExceptionHandlers.ApplicationThreadException(this, new ThreadExceptionEventArgs(new InvalidOperationException("UI thread failure")));
+                    BrideVan.SolutionManager.ApplicationExceptionHandlers.UnhandledException(this, new UnhandledExceptionEventArgs(new InvalidOperationException("worker failure"), false));
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+            }
 
-            Assert.Equal(2, shown.Count);
+            Assert.Equal(3, shown.Count);
             Assert.StartsWith("System.Net.WebException", shown[0]);
             Assert.StartsWith("System.InvalidOperationException: UI thread failure", shown[1]);
+            Assert.StartsWith("System.InvalidOperationException: worker failure", shown[2]);
+        }
+
+        [Fact]
+        public void SolutionCenterFiles_AreFetchedWithTheSolutionCentersScheme()
+        {
+            string location = "127.0.0.1:" + standIns.CdnPort + "/solutions/SolutionManager/Manifest.xml";
+            Assert.NotNull(SolutionManagerHelpers.DownloadFile(location).Data);
+
+            // The stand-in speaks plain HTTP only, so with HTTPS set it hands out nothing.
+            WebConstants.CDNHttpProtocol = "https";
+            byte[] data = null;
+            List<string> shown = Drive(() => data = SolutionManagerHelpers.DownloadFile(location).Data);
+
+            Assert.Null(data);
+            Assert.StartsWith("System.Net.WebException", Assert.Single(shown));
+        }
+
+        [Fact]
+        public void AModelessWindow_LocksTheSiteMapWhileOpen_AndFreesItWhenClosed()
+        {
+            Start();
+            Connect();
+            var window = new BaseModelessForm(main, Get<Controller>(main, "controller"), null);
+
+            Assert.Empty(Drive(() =>
+            {
+                window.Show();
+                Assert.False(SiteMapButton.Enabled);
+                window.Close();
+            }));
+
+            Assert.True(main.Enabled);
+            Assert.True(SiteMapButton.Enabled);
         }
 
         [Theory]
@@ -268,6 +313,7 @@ namespace BrideVan.Tests.SolutionManager
             XDocument form = XDocument.Parse("<form>" + libraries + "<tabs>" + tabs + "</tabs></form>");
 
             Assert.Equal(state, CRMForms.GetFormPlumbingStateStringFromEnum(CRMForms.CheckForFormPlumbing(form)));
+            Assert.Equal(CRMForms.CheckForFormPlumbing(form), CRMForms.GetFormPlumbingStateEnumFromString(state));
         }
 
         [Fact]
@@ -295,6 +341,35 @@ namespace BrideVan.Tests.SolutionManager
         {
             Assert.Equal(version, SolutionManagerHelpers.JSON.CheckJsonVersion(json));
             Assert.Equal(JsonVersion.Current, SolutionManagerHelpers.JSON.CheckJsonVersion(new SupportContent().SerialiseToJson()));
+        }
+
+        [Fact]
+        public void SearchFieldGroup_CopiedAsANewGroup_SharesNoFieldIDs()
+        {
+            var group = new SearchFieldGroup();
+            group.AddSearchField(new SearchField { label = "Name" });
+
+            SearchField field = group.searchFields.Single();
+            SearchField copy = group.DeepClone(false).searchFields.Single();
+
+            Assert.Equal("Name", copy.label);
+            Assert.NotEqual(field.id, copy.id);
+            Assert.NotEqual(field.fieldID, copy.fieldID);
+        }
+
+        [Fact]
+        public void TextCleansing_OfTextSetByTheProgram_KeepsTheCaretAtTheStart()
+        {
+            var textBox = new TextBox { Text = "a1" };
+            var comboBox = new ComboBox { Text = "a1" };
+
+            SolutionManagerHelpers.CleanTextBoxText(textBox, CleanseType.NumbersOnly);
+            SolutionManagerHelpers.CleanComboBoxText(comboBox, CleanseType.NumbersOnly);
+
+            Assert.Equal("1", textBox.Text);
+            Assert.Equal(0, textBox.SelectionStart);
+            Assert.Equal("1", comboBox.Text);
+            Assert.Equal(0, comboBox.SelectionStart);
         }
 
         /// <summary>Hands every call on to the organisation service and records the requests executed.</summary>

@@ -19,8 +19,8 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         private Guid _id = Guid.NewGuid();
         private string _label = string.Empty;
         /// <summary>
-        /// Each new field gets a unique fieldID string. A clone keeps it, because DeepClone never
-        /// renews it.
+        /// Each new field gets a unique fieldID string. An exact clone keeps it; a non-exact clone
+        /// gets a new one.
         /// </summary>
         private string _fieldID = Guid.NewGuid().ToString();
         private bool _enabled = true;
@@ -185,14 +185,19 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         }
 
         /// <summary>
-        /// Always copies the field as is, including id and fieldID. exactCopy has no effect here,
-        /// and only the label can differ.
+        /// Copies the field as is, with the label given. An exact copy keeps id and fieldID; a
+        /// non-exact copy gets new ones.
         /// </summary>
         internal SearchField DeepClone(string label, bool exactCopy)
         {
             System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
             string serializedData = serializer.Serialize(this);
             SearchField newObj = (SearchField)serializer.Deserialize(serializedData, typeof(SearchField));
+            if (!exactCopy)
+            {
+                newObj.id = Guid.NewGuid();
+                newObj.fieldID = Guid.NewGuid().ToString();
+            }
             // Setting the label on the copy raises no outside event, because the deserialized copy
             // has no subscribers.
             newObj.label = label;
