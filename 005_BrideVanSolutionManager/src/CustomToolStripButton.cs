@@ -34,10 +34,9 @@ namespace BrideVan.SolutionManager
             this.controller.VerbPublished += new EventHandler<VerbPublishedEventArgs>(controller_VerbPublished);
             this.controller.SolutionInstallationUpdate += new EventHandler<SolutionInstallationUpdateEventArgs>(controller_SolutionInstallationUpdate);
 
-            // Only the connectivity rule is applied at construction, so a button whose section
-            // depends on modal mode or on the installed package keeps its default enabled state
-            // until the first controller event arrives.
-            SetAccessOnConnectivity(this.controller.AppConnectivity);
+            // The button starts in the state the controller's events would give it: modal mode,
+            // connectivity and the installed package all apply at construction.
+            UpdateEnabledStatus();
 
         }
 

@@ -29,6 +29,7 @@ namespace BrideVan.SolutionManager
 
         private bool zalberioElementInSiteMap;
         private bool refreshRequired;
+        private bool siteMapSaved;
 
         #endregion
 
@@ -244,8 +245,9 @@ namespace BrideVan.SolutionManager
             //Update CRM site map
             UpdateSiteMap();
 
-            //Update Display
-            UpdateDisplay((int)numZalbeRioPosition.Value, UpdateType.Added);
+            //Update Display, unless the site map could not be saved
+            if (siteMapSaved)
+                UpdateDisplay((int)numZalbeRioPosition.Value, UpdateType.Added);
         }
 
         private void UpdateZalbeRioElement(string AreaTitle, string GroupTitle, string SubAreaTitle)
@@ -262,8 +264,9 @@ namespace BrideVan.SolutionManager
             //Update CRM site map
             UpdateSiteMap();
 
-            //Update Display
-            UpdateDisplay((int)numZalbeRioPosition.Value, UpdateType.Updated);
+            //Update Display, unless the site map could not be saved
+            if (siteMapSaved)
+                UpdateDisplay((int)numZalbeRioPosition.Value, UpdateType.Updated);
         }
 
         /// <summary>
@@ -358,7 +361,7 @@ namespace BrideVan.SolutionManager
 
         /// <summary>
         /// The item is dropped from the list and the rebuilt site map is saved. The display is then
-        /// reset to the not-found state.
+        /// reset to the not-found state, unless the save failed.
         /// </summary>
         private void RemoveZalbeRioElement()
         {
@@ -373,8 +376,9 @@ namespace BrideVan.SolutionManager
             //Update CRM site map
             UpdateSiteMap();
 
-            //Update Display
-            UpdateDisplay(-1, UpdateType.Removed);
+            //Update Display, unless the site map could not be saved
+            if (siteMapSaved)
+                UpdateDisplay(-1, UpdateType.Removed);
         }
 
         private void UpdateSiteMap()
@@ -433,9 +437,11 @@ namespace BrideVan.SolutionManager
                 // entity fetched by the most recent GetSiteMapXml.
                 siteMap["sitemapxml"] = siteMapXML.ToString();
                 SolutionManagerHelpers.CRMApps.UpdateAppSiteMap(siteMap);
+                siteMapSaved = true;
             }
             catch (Exception)
             {
+                siteMapSaved = false;
                 MessageBox.Show("A problem was encountered when attempting to update the site map.",
                     "Error Updating Site Map", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -500,6 +500,10 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         /// </summary>
         private void DisplayRelevantFormParts()
         {
+            this.rbSelectActionResponseFocus.Enabled = false;
+            this.rbSelectActionResponseAlert.Enabled = false;
+            this.txtAlertMessage.Enabled = false;
+
             if (this.cmbType.Text == "Custom")
             {
                 // Custom has no default text, so any built-in default label or tooltip is cleared.

@@ -164,6 +164,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                     && oe.color == this._color
                     && oe.colorID == this._colorID
                     && oe.icon == this._icon
+                    && oe.iconPathType == this._iconPathType
                     && oe.showMatchScore == this._showMatchScore
                     && oe.friendlyName == this._friendlyName
                     && oe.description == this._description

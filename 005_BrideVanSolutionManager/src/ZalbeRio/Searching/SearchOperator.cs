@@ -654,9 +654,9 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         }
 
         /// <summary>
-        /// The replacement is stored without moving the handler from the old item and without
-        /// raising ContentChanged. An unknown fieldID, or a replacement equal to the original,
-        /// leaves the list unchanged.
+        /// The replacement is stored with the handler moved from the old item to it, and raises
+        /// ContentChanged. An unknown fieldID, or a replacement equal to the original, leaves the
+        /// list unchanged.
         /// </summary>
         internal void UpdateFieldMapItem(FieldMapItem originalField, FieldMapItem replacementField)
         {
@@ -675,7 +675,10 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             {
                 if (!this._fieldMap[indexOfOriginal].Equals(replacementField))
                 {
+                    this._fieldMap[indexOfOriginal].ContentChanged -= SubObject_ContentChanged;
                     this._fieldMap[indexOfOriginal] = replacementField;
+                    replacementField.ContentChanged += SubObject_ContentChanged;
+                    this.RaiseContentChanged();
                 }
             }
         }

@@ -116,8 +116,9 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching {
             this._entities.RemoveAt(originalIndex);
             this._entities.Insert(newIndex, entity);
 
-            // The handler is attached again on every move, so an entity moved three times raises
-            // its changes four times over. No ContentChanged is raised for the move itself.
+            // The handler is detached before it is attached, so a moved entity raises its changes
+            // once. No ContentChanged is raised for the move itself.
+            entity.ContentChanged -= entity_ContentChanged;
             entity.ContentChanged += entity_ContentChanged;
 
             return newIndex;

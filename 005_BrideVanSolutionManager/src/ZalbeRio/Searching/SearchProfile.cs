@@ -15,7 +15,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         private string _searchTerm = "Search";
         private UCIHelpDisplayType _searchHelpDisplayType;
         /// <summary>
-        /// Stored in UTC. The modified date is reset elsewhere with local time.
+        /// Stored in UTC, as is the modified date.
         /// </summary>
         private DateTime _createDate = DateTime.Now.ToUniversalTime();        
         private DateTime _modifiedDate;
@@ -720,7 +720,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         /// </summary>
         private void ResetModifiedDate()
         {
-            _modifiedDate = DateTime.Now;
+            _modifiedDate = DateTime.Now.ToUniversalTime();
         }
         #endregion
 
