@@ -4,6 +4,7 @@ using Microsoft.Xrm.Sdk.Client;
 using Microsoft.Xrm.Sdk.Discovery;
 using Microsoft.Xrm.Tooling.Connector;
 using System;
+using System.Data.Common;
 using System.Net;
 using System.ServiceModel.Description;
 
@@ -35,7 +36,8 @@ namespace BrideVan.Components.Dynamics
             Uri discoveryServiceRoot;
 
             AuthenticationCredentials credentials;
-            DiscoveryServiceProxy proxy;
+            DiscoveryServiceProxy proxy = null;
+            OrganizationServiceProxy config = null;
             OrganizationDetailCollection organizations;
             CRMOrganization selectedOrganisation;
 
@@ -78,8 +80,8 @@ namespace BrideVan.Components.Dynamics
                 // If data is required to contain the list of organization, then the service would contain null only
                 if (mode == ConnectMode.RetrieveOrganizationList)
                 {
-                    // The discovery proxy is disposed here and on the normal path, but an
-                    // exception thrown between creation and disposal leaves it undisposed.
+                    // The discovery proxy is disposed here and on the normal path; an exception
+                    // thrown before that disposes it in the handler below.
                     proxy.Dispose();
                     return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = null };
                 }
@@ -97,7 +99,7 @@ namespace BrideVan.Components.Dynamics
                 var serviceConfig = ServiceConfigurationFactory.CreateManagement<IOrganizationService>(new Uri(selectedOrganisation.CrmServiceUrl));
 
                 credentials = GetCredentials(serviceConfig, serviceHost.ConnectionType, crmUser);
-                var config = GetProxy<IOrganizationService, OrganizationServiceProxy>(serviceConfig, credentials);
+                config = GetProxy<IOrganizationService, OrganizationServiceProxy>(serviceConfig, credentials);
 
                 // A five minute timeout applies to every request made through the returned proxy,
                 // including the WhoAmI and version calls below.
@@ -116,9 +118,10 @@ namespace BrideVan.Components.Dynamics
                 serviceHost.CRMVersion = new Version(versionResponse.Version);
 
                 // TestOnly still makes a full round trip (WhoAmI and version) to prove the
-                // credentials work, but hands back no service.
+                // credentials work, but hands back no service, so it closes the proxy.
                 if ((mode == ConnectMode.RetrieveOrganizationList) || (mode == ConnectMode.TestOnly))
                 {
+                    config.Dispose();
                     return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = null };
                 }
                 else
@@ -128,8 +131,11 @@ namespace BrideVan.Components.Dynamics
             }
             catch (Exception Exc)
             {
-                // Every failure, including the organisation-name checks above, passes through the
-                // username/password exception translator before reaching the caller.
+                // Every failure, including the organisation-name checks above, closes the proxies
+                // opened so far and passes through the username/password exception translator
+                // before reaching the caller.
+                proxy?.Dispose();
+                config?.Dispose();
                 throw ApplicationExceptionHandlers.TranslateUsernamePasswordException(Exc);
             }
         }
@@ -365,16 +371,18 @@ namespace BrideVan.Components.Dynamics
                 promptBehavior = PromptBehavior.Never;
             }
 
-            var crmClientAuth = $"AuthType=OAuth; ClientId = {clientId}; Username = {crmUser.Username}; Password = {crmUser.password}; " +
-                $"Url = {organisation.webApplicationUrl}; RedirectUri = {redirectionUri}; TokenCacheStorePath = {tokenCacheLocation}; " +
-                $"LoginPrompt = {promptBehavior}; RequireNewInstance = {UseUniqueInstance}";
+            // The builder quotes a value that holds a ';', '=', quote or edge space, so the user name
+            // and password reach the client as typed and cannot add or replace other keys.
+            var crmClientAuth = new DbConnectionStringBuilder { { "AuthType", "OAuth" }, { "ClientId", clientId }, { "Username", crmUser.Username }, { "Password", crmUser.password },
+                { "Url", organisation.webApplicationUrl }, { "RedirectUri", redirectionUri }, { "TokenCacheStorePath", tokenCacheLocation },
+                { "LoginPrompt", promptBehavior }, { "RequireNewInstance", UseUniqueInstance } }.ConnectionString;
 
 
             var crmServiceClient = new CrmServiceClient(crmClientAuth);
 
-            // Without full credentials, a failure on the first attempt is raised straight away
-            // rather than retried.
-            if (lockedConnection && !crmServiceClient.IsReady)
+            // With full credentials, a failure on the first attempt is raised straight away, as a
+            // retry without the password and without a prompt could not do better.
+            if (!lockedConnection && !crmServiceClient.IsReady)
                 throw crmServiceClient.LastCrmException;
 
             if (!crmServiceClient.IsReady)
@@ -384,9 +392,9 @@ namespace BrideVan.Components.Dynamics
                     promptBehavior = PromptBehavior.Always;
 
                 // The retry leaves the password out so the client can gather it interactively.
-                crmClientAuth = $"AuthType=OAuth; ClientId = {clientId}; Username = {crmUser.Username}; " +
-                    $"Url = {organisation.webApplicationUrl}; RedirectUri = {redirectionUri}; TokenCacheStorePath = {tokenCacheLocation}; " +
-                    $"LoginPrompt = {promptBehavior}; RequireNewInstance = {UseUniqueInstance}";
+                crmClientAuth = new DbConnectionStringBuilder { { "AuthType", "OAuth" }, { "ClientId", clientId }, { "Username", crmUser.Username },
+                    { "Url", organisation.webApplicationUrl }, { "RedirectUri", redirectionUri }, { "TokenCacheStorePath", tokenCacheLocation },
+                    { "LoginPrompt", promptBehavior }, { "RequireNewInstance", UseUniqueInstance } }.ConnectionString;
 
                 crmServiceClient = new CrmServiceClient(crmClientAuth);
 

@@ -1,7 +1,7 @@
 // Stand-in: replaces the Xrm Tooling connector (CrmServiceClient) with the members the code calls; it connects to the
 // in-memory CRM organisation of CrmStandIn. Sign-in (passwords, tokens) is not rebuilt.
 using System;
-using System.Collections.Generic;
+using System.Data.Common;
 using System.ServiceModel.Description;
 using CrmStandIn;
 using Microsoft.IdentityModel.Clients.ActiveDirectory;
@@ -17,20 +17,14 @@ namespace Microsoft.Xrm.Tooling.Connector
     /// </summary>
     public class CrmServiceClient
     {
-        /// <summary>Reads a connection string of the form <c>key = value; key = value</c> (keys ignore case).</summary>
+        /// <summary>Reads a connection string of the form <c>key = value; key = value</c> (keys ignore case; a value may be quoted), as the connector does.</summary>
         public CrmServiceClient(string connectionString)
         {
             try
             {
-                var settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                foreach (string part in (connectionString ?? string.Empty).Split(';'))
-                {
-                    int equals = part.IndexOf('=');
-                    if (equals > 0)
-                        settings[part.Substring(0, equals).Trim()] = part.Substring(equals + 1).Trim();
-                }
-                settings.TryGetValue("Url", out string url);
-                settings.TryGetValue("Username", out string userName);
+                var settings = new DbConnectionStringBuilder { ConnectionString = connectionString };
+                string url = settings.TryGetValue("Url", out object value) ? (string)value : null;
+                string userName = settings.TryGetValue("Username", out value) ? (string)value : null;
 
                 StandInOrganization organization = StandInOrganization.Current;
                 if (!string.Equals(organization.WebApplicationUrl.TrimEnd('/'), (url ?? string.Empty).TrimEnd('/'), StringComparison.OrdinalIgnoreCase))

@@ -101,6 +101,9 @@ namespace BrideVan.Tests.Components
             host.Connect(new CRMCredentials { username = StandInUser, password = "pw", domain = "BV" });
             Assert.Equal(CRMServiceConnectionState.Connected, host.State);
             Assert.NotNull(host.CRMService);
+
+            // A ';' in a password stays within its value of the connection string.
+            Assert.Equal(CRMServiceConnectionState.Connected, host.Connect(new CRMUser(CRMUserAuthentication.Specific, StandInUser, "pa;ss")));
         }
 
         [Fact]
