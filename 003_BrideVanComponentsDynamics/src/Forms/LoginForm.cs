@@ -39,6 +39,7 @@ namespace BrideVan.Components.Dynamics.Forms
             InitializeComponent();
             SetFormLayout(FormLayout.LoginCapture);
             connection = Connection;
+            cachedUser = new CRMUser();
             }
 
         /// <summary>
@@ -285,11 +286,11 @@ namespace BrideVan.Components.Dynamics.Forms
         private void ActionLogin()
             {
             // The trimmed entries are written into cachedUser before validation, so a rejected
-            // attempt still overwrites the cached values. Leading and trailing spaces are removed
-            // from the password as well.
+            // attempt still overwrites the cached values. The password is kept as typed, as its
+            // spaces are part of it.
             this.cachedUser.Domain      = cmbDomain.Text.Trim();
             this.cachedUser.Username    = txtUserName.Text.Trim();
-            this.cachedUser.password    = txtPassword.Text.Trim();
+            this.cachedUser.password    = txtPassword.Text;
 
             switch (connection.ConnectionType)
                 {
@@ -344,6 +345,10 @@ namespace BrideVan.Components.Dynamics.Forms
                     break;
                 }
             SetFormLayout(FormLayout.LoginInProcess);
+            // Set here on the UI thread before the worker starts, so a Cancel click at once asks
+            // for cancellation and the worker cannot clear a cancel already made.
+            LoginInProcess = true;
+            LoginCancelled = false;
             // RunWorkerAsync throws InvalidOperationException if the worker is still busy. The
             // LoginInProcess layout set just before it disables btnAction so a second click cannot
             // start another run.
@@ -390,7 +395,7 @@ namespace BrideVan.Components.Dynamics.Forms
             {
             // A domain is stored only after a successful login and only once. The settings are
             // saved right away, so it appears in the list next time.
-            if (cmbDomain.Text.Length > 0 && !Unity.CachedDomains.Contains(cmbDomain.Text.Trim()))
+            if (cmbDomain.Text.Trim().Length > 0 && !Unity.CachedDomains.Contains(cmbDomain.Text.Trim()))
                 {
                 Unity.CachedDomains.Add(cmbDomain.Text.Trim());
                 Unity.ApplicationSettings.Settingschanged = true;
@@ -417,10 +422,6 @@ namespace BrideVan.Components.Dynamics.Forms
             {
             try
                 {
-                // These flags are written on the worker thread and read on the UI thread by
-                // btnCancel_Click and RunWorkerCompleted.
-                LoginInProcess = true;
-                LoginCancelled = false;
                 connection.Connect(this.cachedUser,mode);
                 e.Result = LoginResult.OK;
                 }

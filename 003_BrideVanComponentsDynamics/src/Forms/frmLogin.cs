@@ -45,6 +45,7 @@ namespace BrideVan.Components.Dynamics.Forms
             SetFormLayout(FormLayout.LoginCapture);
 
             myConnection = Connection;
+            myCachedUser = new CRMUser();
         }
 
         /// <summary>
@@ -317,10 +318,10 @@ namespace BrideVan.Components.Dynamics.Forms
         private void ActionLogin()
         {
             // Values are trimmed before they are validated and used, so input made only of spaces
-            // counts as empty. The password is trimmed as well.
+            // counts as empty. The password is kept as typed, as its spaces are part of it.
             myCachedUser.Domain = cmbDomain.Text.Trim();
             myCachedUser.Username = txtUserName.Text.Trim();
-            myCachedUser.password = txtPassword.Text.Trim();
+            myCachedUser.password = txtPassword.Text;
 
             // Each branch either returns after focusing the first missing field and beeping, or
             // falls through to start the worker. A failed check leaves the form in capture layout
@@ -388,6 +389,11 @@ namespace BrideVan.Components.Dynamics.Forms
             //-- Switch display to login in process mode --//
             this.SetFormLayout(FormLayout.LoginInProcess);
 
+            // Set on the UI thread before the worker starts, so a Cancel click at once asks for
+            // cancellation and the worker cannot clear a cancel already made.
+            LoginInProcess = true;
+            LoginCancelled = false;
+
             //-- Initiate Login -- //
             thread_Logon.RunWorkerAsync();
         }
@@ -439,7 +445,7 @@ namespace BrideVan.Components.Dynamics.Forms
         private void ProcessSuccessfulLogin()
         {
             //-- Store domain cache --//
-            if ((cmbDomain.Text.Length > 0) && (!Unity.CachedDomains.Contains(cmbDomain.Text.Trim())))
+            if ((cmbDomain.Text.Trim().Length > 0) && (!Unity.CachedDomains.Contains(cmbDomain.Text.Trim())))
             {
                 Unity.CachedDomains.Add(cmbDomain.Text.Trim());
                 Unity.ApplicationSettings.Settingschanged = true;
@@ -479,11 +485,6 @@ namespace BrideVan.Components.Dynamics.Forms
         {
             try
             {
-                // Set on the worker thread. Between RunWorkerAsync and this line, btnCancel_Click
-                // still sees no login in progress.
-                LoginInProcess = true;
-                LoginCancelled = false;
-
                 //-- Connect to CRM Server --//
                 myConnection.Connect(myCachedUser, mode);
                 e.Result = LoginResult.OK;

@@ -169,6 +169,28 @@ namespace BrideVan.Tests.Components
         }
 
         [Fact]
+        public void LoginDialogs_MadeWithTheConnectionAlone_Connect()
+        {
+            var host = StandInHost();
+            using (var form = new LoginForm(host))
+            {
+                form.txtUserName.Text = StandInUser;
+                form.txtPassword.Text = "pw";
+                Assert.Empty(Drive(() => { Call(form, "ActionLogin"); PumpUntil(() => !form.thread_Logon.IsBusy); }));
+            }
+            Assert.Equal(CRMServiceConnectionState.Connected, host.State);
+            host.Disconnect();
+
+            using (var form = new frmLogin(host))
+            {
+                form.txtUserName.Text = StandInUser;
+                form.txtPassword.Text = "pw";
+                Assert.Empty(Drive(() => { Call(form, "ActionLogin"); PumpUntil(() => !form.thread_Logon.IsBusy); }));
+            }
+            Assert.Equal(CRMServiceConnectionState.Connected, host.State);
+        }
+
+        [Fact]
         public void CachedCredentialsEditor_RequiresAliasAndUser_AndWritesBackOnOK()
         {
             var credentials = new CRMCredentials();
