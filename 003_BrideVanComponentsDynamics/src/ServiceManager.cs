@@ -65,7 +65,15 @@ namespace BrideVan.Components.Dynamics
         }
 
         /// <summary>
-        /// ServiceManager has only static members, so this runs only if an instance was created. It
+        /// ServiceManager has only static members and shares its services and host list with the
+        /// whole process, so no instance is made whose collection could close them.
+        /// </summary>
+        private ServiceManager()
+        {
+        }
+
+        /// <summary>
+        /// Runs only if an instance was created, which the private constructor prevents. It
         /// closes all services and then sets the shared host list to null.
         /// </summary>
         ~ServiceManager()
@@ -99,9 +107,9 @@ namespace BrideVan.Components.Dynamics
         /// <param name="serializedXml"></param>
         public static void Initialize(string serializedXml)
         {
-            // Uses a placeholder client id string rather than an empty one; pass a real client id
+            // Uses the same empty default client id as the other overloads; pass a real client id
             // through the three-argument overload.
-            Initialize(serializedXml, "YOUR_APPLICATION_CLIENT_ID", "http://localhost");
+            Initialize(serializedXml, "", "http://localhost");
         }
 
         /// <summary>

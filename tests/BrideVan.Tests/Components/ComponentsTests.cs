@@ -54,6 +54,7 @@ namespace BrideVan.Tests.Components
             Assert.DoesNotContain("S3cret!", xml);
 
             ServiceManager.Initialize(xml);
+            Assert.Equal(string.Empty, ServiceManager.ApplicationClientId);
             var outline = Assert.Single(ServiceManager.CRMServices.GetCRMServiceList());
             Assert.Equal(host.ID, outline.ID);
             var loaded = ServiceManager.CRMServices.GetCRMServiceHost(host.ID);
