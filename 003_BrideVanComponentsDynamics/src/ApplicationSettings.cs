@@ -145,7 +145,7 @@ namespace BrideVan.Components.Dynamics
                 throw new ArgumentNullException("doc");
 
             StringBuilder sb = new StringBuilder();
-            using (TextWriter writer = new StringWriterWithEncoding(Encoding.GetEncoding(doc.Declaration.Encoding), sb))
+            using (TextWriter writer = new StringWriterWithEncoding(Encoding.GetEncoding(doc.Declaration?.Encoding ?? "utf-8"), sb))
             {
                 doc.Save(writer);
             }

@@ -230,15 +230,16 @@ namespace BrideVan.Components.Dynamics
 
         /// <summary>
         /// Any exception from building or showing the dialog is shown to the user and reported as
-        /// Cancel, so callers never see it thrown. The dialog is disposed only on the success path.
+        /// Cancel, so callers never see it thrown. The dialog is disposed on either path.
         /// </summary>
         internal View.DialogResult ConnectLogin(View.IWin32Window windowOwner, CRMUser defaultUser, string dialogTitle, ConnectMode mode)
         {
             View.DialogResult Result;
+            LoginForm LoginDialog = null;
 
             try
             {
-                LoginForm LoginDialog = new LoginForm(this, defaultUser, mode);
+                LoginDialog = new LoginForm(this, defaultUser, mode);
                 // A null, empty or whitespace title keeps the form's own caption.
                 if (!string.IsNullOrWhiteSpace(dialogTitle))
                 {
@@ -252,6 +253,7 @@ namespace BrideVan.Components.Dynamics
             }
             catch (Exception ex)
             {
+                LoginDialog?.Dispose();
                 ApplicationExceptionHandlers.DisplayException(ex);
             }
 
@@ -303,9 +305,10 @@ namespace BrideVan.Components.Dynamics
         public View.DialogResult Edit(View.IWin32Window WindowOwner)
         {
             View.DialogResult result;
+            ConnectionEditForm EditForm = null;
             try
             {
-                ConnectionEditForm EditForm = new ConnectionEditForm(this);
+                EditForm = new ConnectionEditForm(this);
                 result = EditForm.ShowDialog(WindowOwner);
 
                 // Inform Host App that settings have changed
@@ -317,13 +320,14 @@ namespace BrideVan.Components.Dynamics
                     Unity.ApplicationSettings.Save("Manual configuration change");
                 }
 
-                // Not reached if ShowDialog throws; that case goes to the handler and returns
-                // Cancel.
+                // Not reached if ShowDialog or the save throws; that case goes to the handler, which
+                // disposes the form, and returns Cancel.
                 EditForm.Dispose();
                 return result;
             }
             catch (Exception ex)
             {
+                EditForm?.Dispose();
                 ApplicationExceptionHandlers.DisplayException(ex);
             }
 

@@ -26,6 +26,8 @@ namespace BrideVan.Components.Dynamics
         /// <param name="Mode">Connection mode.</param>
         internal static ServiceConnectRequest ConnectToService(CRMServiceHost ServiceHost, CRMUser User, ConnectMode Mode)
         {
+            OrganizationServiceProxy proxy = null;
+
             // Every failure passes through the catch below, including the "not found" exceptions
             // thrown here, so callers only see translated exceptions.
             try
@@ -99,7 +101,7 @@ namespace BrideVan.Components.Dynamics
                     }
 
                     // Test for valid CRM Organization in the request
-                    if (ServiceHost.Server.Organization.organizationName.Length == 0)
+                    if (ServiceHost.Server.Organization == null || ServiceHost.Server.Organization.organizationName.Length == 0)
                         throw new Exception("No CRM Organization name specified in connection request.");
                     // Also reached when discovery returned no organizations, because nothing could
                     // match.
@@ -118,7 +120,7 @@ namespace BrideVan.Components.Dynamics
                     // given.
                     AuthenticationCredentials credentials2 = GetCredentials<IOrganizationService>(servMgmtOrganizations, ServiceHost.ConnectionType, User);
 
-                    OrganizationServiceProxy proxy =
+                    proxy =
                         GetProxy<IOrganizationService, OrganizationServiceProxy>(servMgmtOrganizations, credentials2);
 
                     // The arguments are days, hours, minutes and seconds, so this sets a 5-minute
@@ -140,9 +142,12 @@ namespace BrideVan.Components.Dynamics
                     ServiceHost.CRMVersion = new Version(vResp.Version);
 
                     // TestOnly has connected and verified the user by this point but hands back no
-                    // service.
+                    // service, so it closes the proxy.
                     if (Mode == ConnectMode.RetrieveOrganizationList || Mode == ConnectMode.TestOnly)
+                    {
+                        proxy.Dispose();
                         return new ServiceConnectRequest {Return = ConnectReturn.ConnectOK, Service = null};
+                    }
 
                     // The caller owns the returned proxy and is responsible for disposing it.
                     return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = proxy };
@@ -151,8 +156,10 @@ namespace BrideVan.Components.Dynamics
             catch (Exception ex)
             {
                 // Writes the full exception to any attached debugger before it is translated,
-                // because the translated exception may lose detail.
+                // because the translated exception may lose detail. A proxy opened before the
+                // failure is closed.
                 OutputDebugString(ex.ToString());
+                proxy?.Dispose();
                 throw ApplicationExceptionHandlers.TranslateUsernamePasswordException(ex);
             }
         }
