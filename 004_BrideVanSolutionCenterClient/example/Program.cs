@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using BrideVan.SolutionCenter.Client.Solutions;
 using BrideVan.SolutionCenter.Client.WebServices;
 namespace BrideVan.SolutionCenter.Client.Example
 {
 	/// <summary>
 	/// Points the library at the stand-ins on 127.0.0.1 and prints what the catalogue, the web access check and Guardian answer.
-	/// Usage: mono BrideVan.SolutionCenter.Client.Example.exe [cdnPort (8000)] [guardianPort (8081)]
+	/// Usage: mono BrideVan.SolutionCenter.Client.Example.exe [cdnPort (8000)] [guardianPort (8081)] [guardianCertificate]
+	/// Guardian is reached over HTTPS only; the Guardian stand-in's certificate file (PEM), when given, is trusted besides the machine's roots.
 	/// </summary>
 	static class Program
 	{
@@ -14,10 +18,13 @@ namespace BrideVan.SolutionCenter.Client.Example
 		{
 			var CDNPort = args.Length > 0 ? int.Parse(args[0]) : 8000;
 			var GuardianPort = args.Length > 1 ? int.Parse(args[1]) : 8081;
+			var GuardianCertificate = args.Length > 2 ? new X509Certificate2(args[2]) : null;
 			WebConstants.CDNHttpProtocol = "http";
 			CDNClient.CDNLocation = "127.0.0.1";
 			CDNClient.CDNHttpPort = CDNPort;
-			Guardian.ServicePrimaryAddress = Guardian.ServiceSecondaryAddress = string.Format("http://127.0.0.1:{0}/BrideVanSolutionCenter/Guardian", GuardianPort);
+			Guardian.ServicePrimaryAddress = Guardian.ServiceSecondaryAddress = string.Format("https://127.0.0.1:{0}/BrideVanSolutionCenter/Guardian", GuardianPort);
+			ServicePointManager.ServerCertificateValidationCallback = (Sender, Certificate, Chain, Errors) => Errors == SslPolicyErrors.None
+				|| (GuardianCertificate != null && Certificate.GetCertHashString() == GuardianCertificate.GetCertHashString());
 
 			Console.WriteLine("Web access: {0}", CDNClient.CheckWebAccessState());
 			try

@@ -7,8 +7,8 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 {
 	public class Guardian
 	{
-		public static string ServicePrimaryAddress { get; set; } = new UriBuilder(@"http", WebConstants.ServicePrimaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString();
-		public static string ServiceSecondaryAddress { get; set; } = new UriBuilder(@"http", WebConstants.ServiceSecondaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString();
+		public static string ServicePrimaryAddress { get; set; } = new UriBuilder(@"https", WebConstants.ServicePrimaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString();
+		public static string ServiceSecondaryAddress { get; set; } = new UriBuilder(@"https", WebConstants.ServiceSecondaryAddress, WebConstants.GuardianServicePortNumber, WebConstants.GuardianServiceEndpointAddress).ToString();
 		GuardianClient client;
 		Exception lastException;
 		public Exception LastException
@@ -39,7 +39,7 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 			{
 				return true;
 			}
-			var NTB = new BasicHttpBinding(BasicHttpSecurityMode.None);
+			var NTB = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
 			var Wqs = new XmlDictionaryReaderQuotas();
 			Wqs.MaxStringContentLength = WebConstants.WebClientMaxStringLengthQuota;
 			NTB.ReaderQuotas = Wqs;
@@ -71,6 +71,10 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 			}
 			catch (Exception E)
 			{
+				if (client.State != CommunicationState.Created)
+				{
+					client.Abort();
+				}
 				return E;
 			}
 		}

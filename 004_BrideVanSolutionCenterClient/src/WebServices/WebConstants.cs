@@ -5,7 +5,7 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 	{
 		internal const string ServicePrimaryAddress = "webservices.example";
 		internal const string ServiceSecondaryAddress = "webservices2.example";
-		internal const int GuardianServicePortNumber = 80;
+		internal const int GuardianServicePortNumber = 443;
 		internal const string GuardianServiceEndpointAddress = "BrideVanSolutionCenter/Guardian";
 		internal const string GuardianServicesInterfaceID = "121101";
 		internal const int ClientServiceTimeout = 45;

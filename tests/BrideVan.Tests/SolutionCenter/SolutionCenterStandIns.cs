@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using Xunit;
 
@@ -10,15 +12,20 @@ namespace BrideVan.Tests.SolutionCenter
 {
     /// <summary>
     /// Starts the Solution Center stand-ins on free 127.0.0.1 ports: the CDN (python3 -m http.server over a copy of
-    /// stubs/solutioncenter whose links name that port) and Guardian (stubs/guardian/guardian.py); stops them at the end.
+    /// stubs/solutioncenter whose links name that port) and Guardian (stubs/guardian/guardian.py, over HTTPS with a
+    /// certificate made for the run, which this process trusts besides the machine's roots, and once more over plain HTTP);
+    /// stops them at the end.
     /// </summary>
     public sealed class SolutionCenterStandIns : IDisposable
     {
         public readonly int CdnPort = FreePort();
         public readonly int GuardianPort = FreePort();
+        public readonly int PlainGuardianPort = FreePort();
         readonly string cdnFolder = Path.Combine(Path.GetTempPath(), "solutioncenter-" + Guid.NewGuid().ToString("N"));
+        readonly string[] guardianCertificate;
         readonly Process cdn;
         readonly Process guardian;
+        readonly Process plainGuardian;
 
         public SolutionCenterStandIns()
         {
@@ -33,12 +40,21 @@ namespace BrideVan.Tests.SolutionCenter
                 else File.WriteAllText(target, File.ReadAllText(file).Replace("127.0.0.1:8000", "127.0.0.1:" + CdnPort));
             }
             cdn = Start("-m http.server " + CdnPort + " --bind 127.0.0.1 --directory \"" + cdnFolder + "\"", CdnPort);
-            guardian = Start("\"" + Path.Combine(root.FullName, "stubs", "guardian", "guardian.py") + "\" " + GuardianPort, GuardianPort);
+            guardianCertificate = new[] { cdnFolder + "-guardian.pem", cdnFolder + "-guardian.key" };
+            using (var openssl = Process.Start(new ProcessStartInfo("openssl", "req -x509 -newkey rsa:2048 -nodes -days 1 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 -out \"" + guardianCertificate[0] + "\" -keyout \"" + guardianCertificate[1] + "\"") { UseShellExecute = false, RedirectStandardError = true }))
+            {
+                openssl.StandardError.ReadToEnd();
+                openssl.WaitForExit();
+            }
+            var trusted = new X509Certificate2(guardianCertificate[0]).GetCertHashString();
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == SslPolicyErrors.None || certificate.GetCertHashString() == trusted;
+            guardian = Start("\"" + Path.Combine(root.FullName, "stubs", "guardian", "guardian.py") + "\" " + GuardianPort + " \"" + string.Join("\" \"", guardianCertificate) + "\"", GuardianPort);
+            plainGuardian = Start("\"" + Path.Combine(root.FullName, "stubs", "guardian", "guardian.py") + "\" " + PlainGuardianPort, PlainGuardianPort);
         }
 
         public static string GuardianAddress(int port)
         {
-            return "http://127.0.0.1:" + port + "/BrideVanSolutionCenter/Guardian";
+            return "https://127.0.0.1:" + port + "/BrideVanSolutionCenter/Guardian";
         }
 
         public static int FreePort()
@@ -73,12 +89,14 @@ namespace BrideVan.Tests.SolutionCenter
 
         public void Dispose()
         {
-            foreach (var process in new[] { cdn, guardian })
+            foreach (var process in new[] { cdn, guardian, plainGuardian })
             {
                 if (!process.HasExited) process.Kill();
                 process.Dispose();
             }
             Directory.Delete(cdnFolder, true);
+            ServicePointManager.ServerCertificateValidationCallback = null;
+            foreach (var file in guardianCertificate) File.Delete(file);
         }
     }
 
