@@ -87,7 +87,7 @@ namespace BrideVan.SolutionCenter.Client.Solutions
 				if (D.DependentSolution != null)
 				{
 					//2. Install. already installed content...
-					foreach (var SD in D.DependentSolution.Dependencies.GetDependencyTree())
+					foreach (var SD in D.DependentSolution.Dependencies.GetDependencyTree().Select(X => X.Copy()))
 					{
 						if (!T.ContainsKey(SD.DependentID))
 						{
@@ -290,6 +290,11 @@ namespace BrideVan.SolutionCenter.Client.Solutions
 				inheritedDependency = value;
 			}
 		}
+		//Inherited entries are copies, so flagging them leaves the dependent solution's own tree as it is...
+		internal QSDDependency Copy()
+		{
+			return (QSDDependency)MemberwiseClone();
+		}
 		//Dependency Installation...
 		public QSDSolution DependentSolution
 		{
@@ -306,12 +311,12 @@ namespace BrideVan.SolutionCenter.Client.Solutions
 			version = solution.Version;
 			state = QSDDependencyState.Valid;
 			//Min compatibility evaluation...
-			if (!string.IsNullOrEmpty(minCompatVersion) && version.CompareTo(minCompatVersion) < 0)
+			if (!string.IsNullOrEmpty(minCompatVersion) && new Version(version).CompareTo(new Version(minCompatVersion)) < 0)
 			{
 				state = QSDDependencyState.Incompatible;
 			}
 			//Max compatibility evaluation...
-			if (!string.IsNullOrEmpty(maxCompatVersion) && version.CompareTo(maxCompatVersion) > 0)
+			if (!string.IsNullOrEmpty(maxCompatVersion) && new Version(version).CompareTo(new Version(maxCompatVersion)) > 0)
 			{
 				state = QSDDependencyState.Incompatible;
 			}

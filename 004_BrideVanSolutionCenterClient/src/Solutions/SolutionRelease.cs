@@ -80,9 +80,9 @@ namespace BrideVan.SolutionCenter.Client.Solutions
 				{
 					//Update Information...
 					version = XMLRelease.Element("Version").Value;
-					buildNumber = XMLRelease.Element("Version").Attribute("BuildNumber").Value;
-					betaTag = XMLRelease.Element("Version").Attribute("BetaTag").Value;
-					language = XMLRelease.Element("Version").Attribute("Language").Value;
+					buildNumber = (string)XMLRelease.Element("Version").Attribute("BuildNumber") ?? string.Empty;
+					betaTag = (string)XMLRelease.Element("Version").Attribute("BetaTag") ?? string.Empty;
+					language = (string)XMLRelease.Element("Version").Attribute("Language") ?? string.Empty;
 					releaseDate = DateTime.Parse(XMLRelease.Element("ReleaseDate").Value);
 					outline = XMLRelease.Element("Outline").Value;
 					advisory = XMLRelease.Element("Advisory").Value;

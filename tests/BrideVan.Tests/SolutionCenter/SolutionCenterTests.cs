@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using BrideVan.SolutionCenter.Client.Solutions;
 using BrideVan.SolutionCenter.Client.WebServices;
@@ -66,6 +67,15 @@ namespace BrideVan.Tests.SolutionCenter
         }
 
         [Fact]
+        public void Guardian_DoesNotConnectOverPlainHttp()
+        {
+            Guardian.ServicePrimaryAddress = Guardian.ServiceSecondaryAddress = "http://127.0.0.1:" + standIns.PlainGuardianPort + "/BrideVanSolutionCenter/Guardian";
+            var guardian = new Guardian();
+
+            Assert.False(guardian.Connect());
+        }
+
+        [Fact]
         public void Guardian_Connect_FailsCleanlyWithNoServer()
         {
             Guardian.ServicePrimaryAddress = Guardian.ServiceSecondaryAddress = SolutionCenterStandIns.GuardianAddress(SolutionCenterStandIns.FreePort());
@@ -106,24 +116,45 @@ namespace BrideVan.Tests.SolutionCenter
         }
 
         [Fact]
-        public void Releases_WithoutNotesOrComponents_AreRead()
+        public void Releases_WithoutNotesOrComponents_AreRead_AndTheVersionAttributesAreOptional()
         {
-            var releases = new SolutionReleases("<BrideVanSolutionReleases><Releases><Release><Version BuildNumber='1' BetaTag='Beta' Language='en'>1.0</Version><ReleaseDate>2016-03-14</ReleaseDate><Outline>O</Outline><Advisory/></Release></Releases></BrideVanSolutionReleases>");
+            var releases = new SolutionReleases("<BrideVanSolutionReleases><Releases><Release><Version BuildNumber='1' BetaTag='Beta' Language='en'>1.0</Version><ReleaseDate>2016-03-14</ReleaseDate><Outline>O</Outline><Advisory/></Release>"
+                + "<Release><Version>1.1</Version><ReleaseDate>2016-04-01</ReleaseDate><Outline/><Advisory/></Release></Releases></BrideVanSolutionReleases>");
 
             Assert.Equal(string.Empty, releases.ReleaseNotesURL);
-            var release = Assert.Single(releases);
+            var release = releases.First();
             Assert.Equal("Beta", release.BetaTag);
             Assert.Equal(new DateTime(2016, 3, 14), release.ReleaseDate);
             Assert.Empty(release.ReleaseComponents);
+            var plain = releases.Last();
+            Assert.Equal("1.1", plain.Version);
+            Assert.Equal(string.Empty, plain.BetaTag);
+            Assert.Equal(string.Empty, plain.BuildNumber);
         }
 
         [Theory]
-        [InlineData("<Version BuildNumber='1' Language='en'>1.0</Version><ReleaseDate>2016-03-14</ReleaseDate><Outline/><Advisory/>")]
         [InlineData("<Version BuildNumber='1' BetaTag='' Language='en'>1.0</Version><ReleaseDate>2016-03-14</ReleaseDate><Outline/><Advisory/><Components><Component><Name>C</Name><Comment/><InfoSections><Section Label='L' Category='Trivia'>t</Section></InfoSections></Component></Components>")]
         public void Releases_Broken_AreRefused(string release)
         {
             var ex = Assert.Throws<Exception>(() => new SolutionReleases("<BrideVanSolutionReleases><Releases><Release>" + release + "</Release></Releases></BrideVanSolutionReleases>"));
             Assert.Equal("Invalid XML Document provided for Solution Releases", ex.Message);
+        }
+
+        [Theory]
+        [InlineData("9.0.0.0", "", "10.0.0.0", QSDDependencyState.Valid)]
+        [InlineData("1.0.0.0", "9.0.0.0", "10.0.0.0", QSDDependencyState.Incompatible)]
+        public void Dependency_ComparesVersionsByNumber(string minimum, string maximum, string installed, QSDDependencyState expected)
+        {
+            var dependencies = new QSDDependencies();
+            dependencies.Add(new QSDDependency(XElement.Parse("<Dependency ID='1' MinCompatibleVersion='" + minimum + "' MaxCompatibleVersion='" + maximum + "'>N</Dependency>")));
+            var solution = new QSDSolution();
+            // Nothing in this code base fills an installed solution: set its ID and version as its loader would.
+            typeof(QSDSolution).GetField("id", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(solution, "1");
+            typeof(QSDSolution).GetField("version", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(solution, installed);
+
+            dependencies.AssignDependencySolution(solution);
+
+            Assert.Equal(expected, dependencies["1"].State);
         }
 
         [Theory]
