@@ -161,9 +161,11 @@ namespace BrideVan.TNSDataLoader
 
                 chkTokenAuthentication.Checked = myConnection.Server.OAuth;
 
-                if (myConnection.Server.Organization != null && myConnection.Server.Organization.FriendlyName.Length > 0)
+                if (myConnection.Server.Organization != null && !string.IsNullOrEmpty(myConnection.Server.Organization.FriendlyName))
                 {
                     lblOrganisation.Text = myConnection.Server.Organization.FriendlyName;
+                    lblOrganisation.Visible = true;
+                    lblOrgTerm.Visible = true;
                 }
                 else
                 {
@@ -332,6 +334,9 @@ namespace BrideVan.TNSDataLoader
 
             SetFormLayout(FormLayout.LoginInProcess);
 
+            // Set here, before the worker starts, so a Cancel clicked at once is seen as a cancel.
+            LoginInProcess = true;
+            LoginCancelled = false;
             thread_Logon.RunWorkerAsync();
 
         }
@@ -454,8 +459,6 @@ namespace BrideVan.TNSDataLoader
         {
             try
             {
-                LoginInProcess = true;
-                LoginCancelled = false;
                 CRMUser crmUser = null;
                 CRMServiceConnectionState connectionToken = CRMServiceConnectionState.Disconnected;
 
@@ -487,6 +490,7 @@ namespace BrideVan.TNSDataLoader
                 // Any state other than Connected counts as a failure, not only an exception.
                 if (connectionToken != CRMServiceConnectionState.Connected)
                 {
+                    ErrorInfo = "Connection state: " + connectionToken;
                     e.Result = LoginResult.Failure;
                 }
                 else

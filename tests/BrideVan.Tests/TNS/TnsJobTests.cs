@@ -24,6 +24,9 @@ namespace BrideVan.Tests.TNS
         public void Login_RefusesAMissingUserNameOrPassword_ConnectsWithTheSavedConnection_AndOpensTheMainWindow()
         {
             CRMServiceHost stored = Start(connect: false);
+            // A connection kept with no organisation picked reads back with an empty one, which can be chosen.
+            BrideVan.Components.Dynamics.Unity.ServiceHosts.Add(new CRMServiceHost(Guid.NewGuid(), "Zeta", CRMServiceConnectionType.Passport, new CRMServer(CRMServiceConnectionType.Passport, "localhost", 0, null) { organization = null }));
+            BrideVan.Components.Dynamics.Unity.ApplicationSettings.Save();
             using (var login = new LoginForm())
             {
                 // The main window is closed once it shows the configuration.
@@ -32,6 +35,8 @@ namespace BrideVan.Tests.TNS
                     login.Show();
                     Application.DoEvents();
                     Assert.Equal(stored.ID, ((CRMServiceOutline)login.cmbServices.SelectedItem).ID);
+                    login.cmbServices.SelectedIndex = 1;
+                    login.cmbServices.SelectedIndex = 0;
 
                     Get<CheckBox>(login, "chkTokenAuthentication").Checked = false;
                     login.txtUsername.Text = StandInUser;
