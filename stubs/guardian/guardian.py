@@ -7,7 +7,7 @@ contracts expect:
   PingService     -> the server's clock in milliseconds (a long);
   GetServiceInfo  -> a ServiceInfoResponse (the contract carries no members).
 Any other operation answers a SOAP fault. The security token is not checked: sign-in is not rebuilt.
-Usage: python3 stubs/guardian/guardian.py port [certfile keyfile]   (endpoint path /BrideVanSolutionCenter/Guardian)
+Usage: python3 stubs/guardian/guardian.py [port [certfile keyfile]]   (default 8081; endpoint path /BrideVanSolutionCenter/Guardian)
 The certificate is one for 127.0.0.1 that the caller trusts, for example one made with
   openssl req -x509 -newkey rsa:2048 -nodes -days 1 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 -keyout guardian.key -out guardian.pem
 Without them it answers plain HTTP, which the client refuses (its token is never sent in clear).
@@ -53,7 +53,7 @@ class GuardianHandler(BaseHTTPRequestHandler):
 
 
 if __name__ == "__main__":
-    server = ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1])), GuardianHandler)
+    server = ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1]) if len(sys.argv) > 1 else 8081), GuardianHandler)
     if len(sys.argv) > 3:
         context = ssl.SSLContext(ssl.PROTOCOL_TLS_SERVER)
         context.load_cert_chain(sys.argv[2], sys.argv[3])
