@@ -88,22 +88,24 @@ namespace BrideVan.TNSDataLoader
             {
                 // Do the Data Load
                 RelatedForm.ReportDataLoaderProgress(50, ProcessControls[configKey]);
-                if (LoadEntity(ProcessControls[configKey].Config, RelatedForm).EntityCount > 0)
+                if (LoadEntity(ProcessControls[configKey].Config, RelatedForm).EntityCount > 0 && ProcessRC != ProcessReturn.ErrorFailure)
                 {
                     // Records are paged in ascending modifiedon order, so LastEntitySyncRef holds
                     // the modifiedon of the last record processed. The next run's "modifiedon gt"
                     // filters then start after it. The value is static and shared by all entities,
-                    // but it is only read here when this entity processed at least one record.
+                    // but it is only read here when this entity processed at least one record and
+                    // its load did not fail.
                     ProcessControls[configKey].Config.LastSyncDate = Unity.LastEntitySyncRef;
                 }
-                else
+                else if (ProcessRC == ProcessReturn.CompletedOK)
                 {
-                    // Set date to right now!
-                    ProcessControls[configKey].Config.LastSyncDate = DateTime.Now;
+                    // Nothing new since the last sync: set date to right now (in UTC, as modifiedon)!
+                    ProcessControls[configKey].Config.LastSyncDate = DateTime.UtcNow;
                 }
                 RelatedForm.ReportDataLoaderProgress(100, ProcessControls[configKey]);
-                // The configuration is saved before ProcessRC is checked below, so an entity whose
-                // load failed or was cancelled still has its new LastSyncDate stored.
+                // The configuration is saved before ProcessRC is checked below. A failed load, or a
+                // cancelled one that processed no record, keeps the LastSyncDate it had, so the
+                // next run loads those records again.
                 CRMHelper.SaveConfiguration(ProcessControls[configKey].Config);
 
                 switch (ProcessRC)
@@ -275,9 +277,9 @@ namespace BrideVan.TNSDataLoader
 
                 lvRowItem = RelatedForm.ShowOutput("intelli-TNS Update", string.Format("Processing CRM {0}...", CRMEntityPluralDisplay), "BlueT");
 
-                // Cancellation is only seen between pages. A page that has already been retrieved
-                // is fully processed first.
-                while (ProcessRC != ProcessReturn.Cancelled)
+                // Cancellation and failure (of the delete above or of a page's batch) are only seen
+                // between pages. A page that has already been retrieved is fully processed first.
+                while (ProcessRC == ProcessReturn.CompletedOK)
                 {
                     EntityCollection entityPage = myCRMServiceHost.CRMService.RetrieveMultiple(query);
 
@@ -463,7 +465,8 @@ namespace BrideVan.TNSDataLoader
                         }
                         // This is set per record before the batch below executes. If
                         // ExecuteMultiple then throws, the sync reference already points past
-                        // records whose TNS rows were not created.
+                        // records whose TNS rows were not created, so StartLoad does not read it
+                        // after a failure.
                         Unity.LastEntitySyncRef = (DateTime)de["modifiedon"];
 
                         Summary.EntityCount++;
@@ -641,6 +644,8 @@ namespace BrideVan.TNSDataLoader
                 {
                     System.Threading.Thread.Sleep(1000);
                     bkJobStatus = GetBulkDeleteStatus(bkJobGUID);
+                    // The job's row may not be listed yet, so the next poll asks again.
+                    if (bkJobStatus == null) { continue; }
                     // The label is looked up from the bulkdeleteoperation statuscode metadata on
                     // every poll. It is empty when the value has no matching option or the lookup
                     // fails.
@@ -656,7 +661,16 @@ namespace BrideVan.TNSDataLoader
                         RelatedForm.UpdateOutput(lvRowItem, "intelli-TNS Update", statusUpdate + statusLabel, "BlueT");
                     }
 
-                } while (((OptionSetValue)bkJobStatus["statecode"]).Value != (int)Utility.BulkDeleteJobState.Completed);
+                } while (bkJobStatus == null || ((OptionSetValue)bkJobStatus["statecode"]).Value != (int)Utility.BulkDeleteJobState.Completed);
+
+                // A job that completed as Failed or Canceled left TNS rows behind, which loading the
+                // records again would duplicate, so it fails the delete.
+                if (((OptionSetValue)bkJobStatus["statuscode"]).Value != (int)Utility.BulkDeleteStatusCode.Succeeded)
+                {
+                    RelatedForm.ShowOutput("intelli-TNS Update", "ERROR! - Deleting existing TNS records failed: " + GetOptionSetValueLabel(bkJobStatus, "statuscode", (OptionSetValue)bkJobStatus["statuscode"]), "RedT");
+                    ProcessRC = ProcessReturn.ErrorFailure;
+                    return;
+                }
 
                 RelatedForm.UpdateOutput(lvRowItem, "intelli-TNS Update", statusUpdate + " Complete.", "BlueT");
             }

@@ -29,7 +29,9 @@ namespace BrideVan.TNSDataLoader
         internal enum BulkDeleteStatusCode
         {
             /// <summary>In Progress</summary>
-            InProgress = 20
+            InProgress = 20,
+            /// <summary>Succeeded</summary>
+            Succeeded = 30
         }
     }
 }

@@ -309,10 +309,15 @@ namespace BrideVan.TNSDataLoader
             try
             {
                 // The timer is stopped first so a slow status query cannot be re-entered by the
-                // next tick. It is restarted only while the job's statecode is not 3, so polling
-                // runs every 1000 ms until then.
+                // next tick. It is restarted while the job's statecode is not 3, its row is not
+                // listed yet or the poll failed, so polling runs every 1000 ms until then.
                 this.timerPurgeTNS.Stop();
                 Entity bulkDeleteJobStatus = DataLoader.GetBulkDeleteStatus(bulkDeleteJobId);
+                if (bulkDeleteJobStatus == null)
+                {
+                    this.timerPurgeTNS.Start();
+                    return;
+                }
                 string strState = DataLoader.GetOptionSetValueLabel(bulkDeleteJobStatus, "statuscode", (OptionSetValue)bulkDeleteJobStatus["statuscode"]);
                 this.lblPurgeTNS.Text = strState;
 
@@ -364,6 +369,12 @@ namespace BrideVan.TNSDataLoader
             catch (Exception exc)
             {
                 TNSExceptionHandlers.DisplayException(exc);
+
+                // A failed poll does not end the job, so it is polled again while still tracked.
+                if (bulkDeleteJobId != System.Guid.Empty)
+                {
+                    this.timerPurgeTNS.Start();
+                }
             }
         }
         #region 'Internal' functions

@@ -314,10 +314,10 @@ namespace BrideVan.TNSDataLoader
         {
             try
             {
-                // EnableTNS has already saved the opposite of the pre-click state. Flipping the
-                // form state must come after that save, because both read the same TNSEnabled
-                // value.
-                UpdateTNSEnabled(!TNSEnabled);
+                // EnableTNS has already saved the opposite of the pre-click state, or put back the
+                // shared flag when a save failed. The form takes the shared flag only after that,
+                // because EnableTNS reads this form's TNSEnabled value.
+                UpdateTNSEnabled(Unity.TNSEnabled);
 
                 if (progressIndicatorTNS != null)
                 {
@@ -523,6 +523,8 @@ namespace BrideVan.TNSDataLoader
             }
             catch (System.Exception ex)
             {
+                // The toggle was not saved, so the shared state stays as it was.
+                Unity.TNSEnabled = TNSEnabled;
                 TNSExceptionHandlers.DisplayException(ex);
             }
         }

@@ -15,6 +15,10 @@ namespace BrideVan.TNSDataLoader
         private EntityConfiguration EntityConfig = new EntityConfiguration();
         private EntityField EntityField;
         private EditMode EditMode;
+        /// <summary>
+        /// The date the picker showed on loading; OK keeps the stored date while it is unchanged.
+        /// </summary>
+        private DateTime ShownSyncDate;
 
         public event EventHandler<ConfigUpdatedEventArgs> ConfigUpdated;
 
@@ -73,6 +77,7 @@ namespace BrideVan.TNSDataLoader
                 {
                     lastSyncDateTime.Value = EntityConfig.LastSyncDate;
                 }
+                ShownSyncDate = lastSyncDateTime.Value;
 
                 txtFieldName.Text = String.Empty;
                 switch (EditMode)
@@ -132,7 +137,12 @@ namespace BrideVan.TNSDataLoader
                     // shown and the dialog stays open.
                     EntityConfig.State = (ConfigState)Enum.Parse(typeof(ConfigState), cmbFieldState.Text);
                     EntityConfig.Edited = true;
-                    EntityConfig.LastSyncDate = lastSyncDateTime.Value;
+                    // An unchanged picker keeps the stored date, so a never-synced record type
+                    // keeps its marker rather than taking the picker's default.
+                    if (lastSyncDateTime.Value != ShownSyncDate)
+                    {
+                        EntityConfig.LastSyncDate = lastSyncDateTime.Value;
+                    }
                 }
                 else
                 {

@@ -7,7 +7,9 @@ using System.Windows.Forms;
 using BrideVan.Components.Dynamics;
 using BrideVan.intelliCTi.NumberSupport;
 using BrideVan.TNSDataLoader;
+using Microsoft.Crm.Sdk.Messages;
 using Microsoft.Xrm.Sdk;
+using Microsoft.Xrm.Sdk.Messages;
 using Microsoft.Xrm.Sdk.Query;
 using Xunit;
 using static BrideVan.Tests.TNS.TnsTest;
@@ -100,9 +102,9 @@ namespace BrideVan.Tests.TNS
         }
 
         [Fact]
-        public void EnableTns_RecreatesThePluginSteps_DisabledWhenOff_AndEnabledWhenOn()
+        public void EnableTns_RecreatesThePluginSteps_DisabledWhenOff_AndEnabledWhenOn_AndStaysWhenTheSaveFails()
         {
-            Start();
+            var service = new Faulty(Start());
             using (var main = ShowMainWindow())
             {
                 Assert.Empty(Drive(() => Click(main, "btnTNSEnabled_Click")));
@@ -117,6 +119,12 @@ namespace BrideVan.Tests.TNS
                 Assert.True(main.Enabled);
                 Assert.All(Rows("sdkmessageprocessingstep"), s => Assert.Equal(0, s.GetAttributeValue<OptionSetValue>("statecode").Value));
                 Assert.All(StoredConfigurations().Values, c => Assert.True(c.TNSEnabled));
+
+                // A step that cannot be deleted stops the save, and TNS is shown as it still is.
+                service.Answer = c => c is EntityReference ? Timeout : null;
+                Assert.Single(Drive(() => Click(main, "btnTNSEnabled_Click")));
+                Assert.Equal("TNS is Enabled", Get<Label>(main, "lblTNSEnabled").Text);
+                Assert.True(Unity.TNSEnabled);
             }
         }
 
@@ -180,6 +188,7 @@ namespace BrideVan.Tests.TNS
                 Assert.Contains("telephone3|Yes|Yes", listed["contact"]);
                 Dictionary<string, EntityConfiguration> stored = StoredConfigurations();
                 Assert.Equal(ConfigState.Disabled, stored["lead"].State);
+                Assert.Equal(new DateTime(1900, 1, 1), stored["lead"].LastSyncDate);
                 Assert.Equal(5, stored["contact"].Fields.Count);
                 Assert.Equal("telephone1,telephone2,telephone3", Rows("sdkmessageprocessingstep", new ConditionExpression("name", ConditionOperator.Equal,
                     "BrideVan.intelliCTi.ManageTnsEntries: Update of account"))[0].GetAttributeValue<string>("filteringattributes"));
@@ -233,6 +242,48 @@ namespace BrideVan.Tests.TNS
             row.GetAttributeValue<string>("qgcti_entityid"), row.GetAttributeValue<string>("qgcti_numbertype"), row.GetAttributeValue<string>("qgcti_cli"));
 
         [Fact]
+        public void Sync_WhenTheTnsRowsCannotBeCreatedOrDeleted_StopsThere_AndTheNextSyncLoadsThem()
+        {
+            var service = new Faulty(Start());
+            Func<Guid[]> rows = () => Rows("qgcti_intellitns").Select(r => r.Id).OrderBy(i => i).ToArray();
+            using (var main = ShowMainWindow())
+            {
+                // The contacts' batch fails: they stay never synced, and the next sync creates their rows.
+                service.Answer = c => c is ExecuteMultipleRequest m && ((CreateRequest)m.Requests[0]).Target["qgcti_entitytype"].Equals("contact") ? Timeout : null;
+                Assert.Empty(Sync(main));
+                Assert.Equal(new DateTime(1900, 1, 1), StoredConfigurations()["contact"].LastSyncDate);
+                service.Answer = c => null;
+                Assert.Empty(Sync(main));
+                Assert.Equal(7, Rows("qgcti_intellitns", new ConditionExpression("qgcti_entitytype", ConditionOperator.Equal, "contact")).Count);
+
+                // A changed contact whose rows cannot be deleted is not loaded twice, and its date stays.
+                Guid changed = new Guid("21000000-0000-4000-8000-000000000001");
+                Service.Update(new Entity("contact", changed) { ["telephone1"] = "+61 2 9876 5432" });
+                Guid[] before = rows();
+                DateTime synced = StoredConfigurations()["contact"].LastSyncDate;
+                service.Answer = c => c is BulkDeleteRequest ? Timeout : null;
+                Assert.Empty(Sync(main));
+                Assert.Equal(before, rows());
+                Assert.Equal(synced, StoredConfigurations()["contact"].LastSyncDate);
+
+                // So is one whose delete job ends as failed.
+                Entity failed = new Entity("bulkdeleteoperation") { ["statecode"] = new OptionSetValue(3), ["statuscode"] = new OptionSetValue(31) };
+                service.Answer = c => c is BulkDeleteRequest ? new BulkDeleteResponse { Results = { ["JobId"] = Guid.NewGuid() } }
+                    : IsJobPoll(c) ? new EntityCollection { Entities = { failed } } : (object)null;
+                Assert.Empty(Sync(main));
+                Assert.Equal(before, rows());
+                Assert.Equal(synced, StoredConfigurations()["contact"].LastSyncDate);
+
+                // A delete job that the first poll does not find yet is waited for.
+                int polls = 0;
+                service.Answer = c => IsJobPoll(c) && polls++ == 0 ? new EntityCollection() : null;
+                Assert.Empty(Sync(main));
+                Assert.Equal(new[] { "contact|" + changed + "|mobilephone|07700900123", "contact|" + changed + "|telephone1|0298765432" },
+                    Rows("qgcti_intellitns", new ConditionExpression("qgcti_entityid", ConditionOperator.Equal, changed.ToString())).Select(Describe).OrderBy(r => r));
+            }
+        }
+
+        [Fact]
         public void Purge_DeletesAllTnsRows_AndTheSyncDatesResetAndStayReset()
         {
             Start();
@@ -249,6 +300,31 @@ namespace BrideVan.Tests.TNS
             using (var main = ShowMainWindow())
             {
                 Assert.All(ListedGroups(main), g => Assert.EndsWith("[Last Sync Date: Never]", g.Header));
+            }
+        }
+
+        [Fact]
+        public void Purge_PollsOn_WhenTheJobIsNotListedYetOrAPollFails()
+        {
+            var service = new Faulty(Start());
+            using (var main = ShowMainWindow())
+            {
+                Assert.Empty(Sync(main));
+                using (var sync = new SyncScreen(Get<List<EntityConfiguration>>(main, "ConfigurationList")))
+                {
+                    int polls = 0;
+                    service.Answer = c => !IsJobPoll(c) ? null : ++polls == 1 ? new EntityCollection() : polls == 2 ? (object)Timeout : null;
+                    List<string> shown = Drive(() =>
+                    {
+                        sync.Show();
+                        Click(sync, "btnPurgeTNSData_Click");
+                        PumpUntil(() => !Get<bool>(sync, "PurgingTNSData"));
+                    }, answer: DialogResult.Yes);
+                    // The purge question and the failed poll's error.
+                    Assert.Equal(2, shown.Count);
+                    Assert.Empty(Rows("qgcti_intellitns"));
+                    Assert.All(StoredConfigurations().Values, c => Assert.Equal(new DateTime(1900, 1, 1), c.LastSyncDate));
+                }
             }
         }
 
@@ -281,6 +357,42 @@ namespace BrideVan.Tests.TNS
                 Assert.Equal(100, Unity.RecordPageSize);
                 sync.Close();
             }
+        }
+
+        private static readonly TimeoutException Timeout = new TimeoutException("The service did not answer in time.");
+
+        private static bool IsJobPoll(object call) => call is QueryExpression query && query.EntityName == "bulkdeleteoperation";
+
+        /// <summary>
+        /// Becomes the connection's organisation service and hands every call on, except that Answer may give, for a
+        /// request, a query or a deleted record (its reference), an exception to throw or the answer to give instead.
+        /// </summary>
+        class Faulty : IOrganizationService
+        {
+            readonly IOrganizationService service;
+            internal Func<object, object> Answer = c => null;
+
+            internal Faulty(CRMServiceHost host)
+            {
+                service = host.CRMService;
+                typeof(CRMServiceHost).GetProperty("CRMService").SetValue(host, this);
+            }
+
+            T Run<T>(object call, Func<T> handOn)
+            {
+                object answer = Answer(call);
+                if (answer is Exception exception) throw exception;
+                return answer is T found ? found : handOn();
+            }
+
+            public OrganizationResponse Execute(OrganizationRequest request) => Run(request, () => service.Execute(request));
+            public EntityCollection RetrieveMultiple(QueryBase query) => Run(query, () => service.RetrieveMultiple(query));
+            public void Delete(string entityName, Guid id) => Run<object>(new EntityReference(entityName, id), () => { service.Delete(entityName, id); return null; });
+            public Guid Create(Entity entity) => service.Create(entity);
+            public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet) => service.Retrieve(entityName, id, columnSet);
+            public void Update(Entity entity) => service.Update(entity);
+            public void Associate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Associate(entityName, entityId, relationship, relatedEntities);
+            public void Disassociate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Disassociate(entityName, entityId, relationship, relatedEntities);
         }
     }
 }
