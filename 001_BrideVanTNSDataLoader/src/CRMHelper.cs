@@ -653,9 +653,10 @@ namespace BrideVan.TNSDataLoader
 
         internal static string GetEntityPrimaryID(string EntityLogicalName)
         {
-            string EntityIdField = EntityLogicalName;
+            // Without cached metadata for the entity, the usual "<entity>id" is assumed.
+            string EntityIdField = string.Format("{0}id", EntityLogicalName);
 
-            if (Unity.CRMEntityData == null) { return EntityLogicalName; }
+            if (Unity.CRMEntityData == null) { return EntityIdField; }
 
             if (Unity.CRMEntityData.ContainsKey(EntityLogicalName))
             {

@@ -183,10 +183,10 @@ namespace BrideVan.TNSDataLoader
 								    </entity>
 							    </fetch>";
 
-                // The '/' in the custom format is the culture's date separator, and seconds are
-                // the finest precision. Sub-second parts of modifiedOn are dropped from the fetch
-                // condition.
-                string fetchXMLFormatted = string.Format(countFetchXML, entityTypeName, countAttributeName, modifiedOn.ToString(@"yyyy/MM/dd HH:mm:ss"));
+                // The fetch condition takes modifiedOn in UTC, in the culture-free "u" format,
+                // with seconds as the finest precision. Sub-second parts of modifiedOn are dropped
+                // from the fetch condition.
+                string fetchXMLFormatted = string.Format(countFetchXML, entityTypeName, countAttributeName, modifiedOn.ToUniversalTime().ToString("u"));
 
                 EntityCollection ec = myCRMServiceHost.CRMService.RetrieveMultiple(new FetchExpression(fetchXMLFormatted));
 
@@ -563,7 +563,7 @@ namespace BrideVan.TNSDataLoader
                                         </filter>
                                     </link-entity>
 							  </entity>
-						  </fetch>", entityTypeName, entityIdFieldname, modifiedOn.ToString(@"yyyy/MM/dd HH:mm:ss"));
+						  </fetch>", entityTypeName, entityIdFieldname, modifiedOn.ToUniversalTime().ToString("u"));
 
                 EntityCollection ec = myCRMServiceHost.CRMService.RetrieveMultiple(new FetchExpression(countFetchXML));
 

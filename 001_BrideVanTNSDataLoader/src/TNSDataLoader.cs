@@ -177,6 +177,7 @@ namespace BrideVan.TNSDataLoader
             {
                 var frmConfig = new TNSConfiguration(ConfigurationList);
                 var dr = frmConfig.ShowDialog(this);
+                frmConfig.Dispose();
                 switch (dr)
                 {
                     case DialogResult.OK:
@@ -686,7 +687,7 @@ namespace BrideVan.TNSDataLoader
         #region Disposables
 
         /// <summary>
-        /// This releases the designer components, the progress dialog and the workers the form
+        /// This releases the designer components, the progress dialogs and the workers the form
         /// still holds.
         /// </summary>
         protected override void Dispose(bool disposing)
@@ -701,6 +702,11 @@ namespace BrideVan.TNSDataLoader
                 {
                     progressIndicator.Dispose();
                     progressIndicator = null;
+                }
+                if (progressIndicatorTNS != null)
+                {
+                    progressIndicatorTNS.Dispose();
+                    progressIndicatorTNS = null;
                 }
 
                 if (bgw != null)
