@@ -375,10 +375,10 @@ namespace BrideVan.Components.Dynamics
             // and password reach the client as typed and cannot add or replace other keys.
             var crmClientAuth = new DbConnectionStringBuilder { { "AuthType", "OAuth" }, { "ClientId", clientId }, { "Username", crmUser.Username }, { "Password", crmUser.password },
                 { "Url", organisation.webApplicationUrl }, { "RedirectUri", redirectionUri }, { "TokenCacheStorePath", tokenCacheLocation },
-                { "LoginPrompt", promptBehavior }, { "RequireNewInstance", UseUniqueInstance } }.ConnectionString;
+                { "LoginPrompt", promptBehavior }, { "RequireNewInstance", UseUniqueInstance } };
 
 
-            var crmServiceClient = new CrmServiceClient(crmClientAuth);
+            var crmServiceClient = new CrmServiceClient(crmClientAuth.ConnectionString);
 
             // With full credentials, a failure on the first attempt is raised straight away, as a
             // retry without the password and without a prompt could not do better.
@@ -392,11 +392,10 @@ namespace BrideVan.Components.Dynamics
                     promptBehavior = PromptBehavior.Always;
 
                 // The retry leaves the password out so the client can gather it interactively.
-                crmClientAuth = new DbConnectionStringBuilder { { "AuthType", "OAuth" }, { "ClientId", clientId }, { "Username", crmUser.Username },
-                    { "Url", organisation.webApplicationUrl }, { "RedirectUri", redirectionUri }, { "TokenCacheStorePath", tokenCacheLocation },
-                    { "LoginPrompt", promptBehavior }, { "RequireNewInstance", UseUniqueInstance } }.ConnectionString;
+                crmClientAuth.Remove("Password");
+                crmClientAuth["LoginPrompt"] = promptBehavior;
 
-                crmServiceClient = new CrmServiceClient(crmClientAuth);
+                crmServiceClient = new CrmServiceClient(crmClientAuth.ConnectionString);
 
                 if (!crmServiceClient.IsReady)
                     throw crmServiceClient.LastCrmException;
