@@ -109,23 +109,6 @@ namespace BrideVan.SolutionManager
 
         #region Private Methods
 
-        private void SetAccessOnConnectivity(AppConnectivity connectivity)
-        {
-            // Sections that do not depend on connectivity are left untouched here rather than
-            // forced on.
-            if (this.section.AppConnectivityDependent == true)
-            {
-                if (connectivity == AppConnectivity.Connected)
-                {
-                    this.Enabled = true;
-                }
-                else
-                {
-                    this.Enabled = false;
-                }
-            }
-        }
-
         /// <summary>
         /// The status passed in is used instead of the controller's stored status, and a section
         /// that does not depend on installation keeps its current state.
