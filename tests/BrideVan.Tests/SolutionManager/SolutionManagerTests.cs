@@ -80,7 +80,7 @@ namespace BrideVan.Tests.SolutionManager
         {
             CRMServiceHost host = ServiceManager.CRMServices.GetCRMServiceHost(storedConnectionID);
             host.Connect(ServiceManager.CRMUsers.GetCRMUser(CRMUserAuthentication.Passport, Admin, "secret"));
-            typeof(CRMServiceHost).GetProperty("CRMService").SetValue(host, new Recorder(host.CRMService, executed));
+            new Faulty(host).Answer = call => { if (call is OrganizationRequest request) executed.Add(request); return null; };
             if (main != null) main.Connect(host);
             return host;
         }
@@ -370,33 +370,6 @@ namespace BrideVan.Tests.SolutionManager
             Assert.Equal(0, textBox.SelectionStart);
             Assert.Equal("1", comboBox.Text);
             Assert.Equal(0, comboBox.SelectionStart);
-        }
-
-        /// <summary>Hands every call on to the organisation service and records the requests executed.</summary>
-        class Recorder : IOrganizationService
-        {
-            readonly IOrganizationService service;
-            readonly List<OrganizationRequest> executed;
-
-            internal Recorder(IOrganizationService service, List<OrganizationRequest> executed)
-            {
-                this.service = service;
-                this.executed = executed;
-            }
-
-            public OrganizationResponse Execute(OrganizationRequest request)
-            {
-                executed.Add(request);
-                return service.Execute(request);
-            }
-
-            public Guid Create(Entity entity) => service.Create(entity);
-            public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet) => service.Retrieve(entityName, id, columnSet);
-            public void Update(Entity entity) => service.Update(entity);
-            public void Delete(string entityName, Guid id) => service.Delete(entityName, id);
-            public void Associate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Associate(entityName, entityId, relationship, relatedEntities);
-            public void Disassociate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Disassociate(entityName, entityId, relationship, relatedEntities);
-            public EntityCollection RetrieveMultiple(QueryBase query) => service.RetrieveMultiple(query);
         }
     }
 }

@@ -362,37 +362,5 @@ namespace BrideVan.Tests.TNS
         private static readonly TimeoutException Timeout = new TimeoutException("The service did not answer in time.");
 
         private static bool IsJobPoll(object call) => call is QueryExpression query && query.EntityName == "bulkdeleteoperation";
-
-        /// <summary>
-        /// Becomes the connection's organisation service and hands every call on, except that Answer may give, for a
-        /// request, a query or a deleted record (its reference), an exception to throw or the answer to give instead.
-        /// </summary>
-        class Faulty : IOrganizationService
-        {
-            readonly IOrganizationService service;
-            internal Func<object, object> Answer = c => null;
-
-            internal Faulty(CRMServiceHost host)
-            {
-                service = host.CRMService;
-                typeof(CRMServiceHost).GetProperty("CRMService").SetValue(host, this);
-            }
-
-            T Run<T>(object call, Func<T> handOn)
-            {
-                object answer = Answer(call);
-                if (answer is Exception exception) throw exception;
-                return answer is T found ? found : handOn();
-            }
-
-            public OrganizationResponse Execute(OrganizationRequest request) => Run(request, () => service.Execute(request));
-            public EntityCollection RetrieveMultiple(QueryBase query) => Run(query, () => service.RetrieveMultiple(query));
-            public void Delete(string entityName, Guid id) => Run<object>(new EntityReference(entityName, id), () => { service.Delete(entityName, id); return null; });
-            public Guid Create(Entity entity) => service.Create(entity);
-            public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet) => service.Retrieve(entityName, id, columnSet);
-            public void Update(Entity entity) => service.Update(entity);
-            public void Associate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Associate(entityName, entityId, relationship, relatedEntities);
-            public void Disassociate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Disassociate(entityName, entityId, relationship, relatedEntities);
-        }
     }
 }

@@ -207,5 +207,37 @@ namespace BrideVan.Tests.TNS
         /// <summary>A private field of the program, such as a window's control.</summary>
         internal static T Get<T>(object target, string field) =>
             (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+        /// <summary>
+        /// Becomes the connection's organisation service and hands every call on. Answer sees each request, query and
+        /// deleted record (its reference), and may give an exception to throw or the answer to give instead.
+        /// </summary>
+        internal class Faulty : IOrganizationService
+        {
+            readonly IOrganizationService service;
+            internal Func<object, object> Answer = c => null;
+
+            internal Faulty(CRMServiceHost host)
+            {
+                service = host.CRMService;
+                typeof(CRMServiceHost).GetProperty("CRMService").SetValue(host, this);
+            }
+
+            T Run<T>(object call, Func<T> handOn)
+            {
+                object answer = Answer(call);
+                if (answer is Exception exception) throw exception;
+                return answer is T found ? found : handOn();
+            }
+
+            public OrganizationResponse Execute(OrganizationRequest request) => Run(request, () => service.Execute(request));
+            public EntityCollection RetrieveMultiple(QueryBase query) => Run(query, () => service.RetrieveMultiple(query));
+            public void Delete(string entityName, Guid id) => Run<object>(new EntityReference(entityName, id), () => { service.Delete(entityName, id); return null; });
+            public Guid Create(Entity entity) => service.Create(entity);
+            public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet) => service.Retrieve(entityName, id, columnSet);
+            public void Update(Entity entity) => service.Update(entity);
+            public void Associate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Associate(entityName, entityId, relationship, relatedEntities);
+            public void Disassociate(string entityName, Guid entityId, Relationship relationship, EntityReferenceCollection relatedEntities) => service.Disassociate(entityName, entityId, relationship, relatedEntities);
+        }
     }
 }
