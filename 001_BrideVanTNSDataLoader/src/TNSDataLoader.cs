@@ -524,8 +524,10 @@ namespace BrideVan.TNSDataLoader
             }
             catch (System.Exception ex)
             {
-                // The toggle was not saved, so the shared state stays as it was.
+                // The toggle was not saved, so the shared state and each configuration stay as they
+                // were, and a later save does not apply it unasked.
                 Unity.TNSEnabled = TNSEnabled;
+                ConfigurationList?.ForEach(entityconfig => entityconfig.TNSEnabled = TNSEnabled);
                 TNSExceptionHandlers.DisplayException(ex);
             }
         }

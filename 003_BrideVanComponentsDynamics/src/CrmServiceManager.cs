@@ -374,7 +374,7 @@ namespace BrideVan.Components.Dynamics
             // The builder quotes a value that holds a ';', '=', quote or edge space, so the user name
             // and password reach the client as typed and cannot add or replace other keys.
             var crmClientAuth = new DbConnectionStringBuilder { { "AuthType", "OAuth" }, { "ClientId", clientId }, { "Username", crmUser.Username }, { "Password", crmUser.password },
-                { "Url", organisation.webApplicationUrl }, { "RedirectUri", redirectionUri }, { "TokenCacheStorePath", tokenCacheLocation },
+                { "Url", organisation.webApplicationUrl }, { "RedirectUri", redirectionUri?.ToString() }, { "TokenCacheStorePath", tokenCacheLocation },
                 { "LoginPrompt", promptBehavior }, { "RequireNewInstance", UseUniqueInstance } };
 
 

@@ -125,6 +125,11 @@ namespace BrideVan.Tests.TNS
                 Assert.Single(Drive(() => Click(main, "btnTNSEnabled_Click")));
                 Assert.Equal("TNS is Enabled", Get<Label>(main, "lblTNSEnabled").Text);
                 Assert.True(Unity.TNSEnabled);
+
+                // The next Sync saves the configurations as they are shown, not the toggle that failed.
+                service.Answer = c => null;
+                Assert.Empty(Sync(main));
+                Assert.All(StoredConfigurations().Values, c => Assert.True(c.TNSEnabled));
             }
         }
 
