@@ -70,7 +70,7 @@ namespace BrideVan.Components.Dynamics.Forms
         /// Order matters: defaults first, so DefineDialog sees the restored radio selection, then
         /// the OAuth auto-connect.
         /// </summary>
-        private void frmLogin_Load(object sender, EventArgs e)
+        private void LoginForm_Load(object sender, EventArgs e)
             {
             FormLoading = false;
             LoadUserDefaults(cachedUser);
@@ -84,7 +84,7 @@ namespace BrideVan.Components.Dynamics.Forms
                 }
             }
 
-        private void BtnAction_MouseClick(object sender, EventArgs e)
+        private void btnAction_Click(object sender, EventArgs e)
             {
             ActionLogin();
             }
@@ -186,7 +186,7 @@ namespace BrideVan.Components.Dynamics.Forms
                         lblDomain.Visible = true;
                         cmbDomain.Visible = true;
                         // Hides and disables the Remember Me box.
-                        EnableUserCaching();
+                        DisableUserCaching();
 
                         if (rbCRMAuthentication.Checked)
                             {
@@ -212,7 +212,7 @@ namespace BrideVan.Components.Dynamics.Forms
 
                         lblDomain.Visible = false;
                         cmbDomain.Visible = false;
-                        EnableUserCaching();
+                        DisableUserCaching();
                         
                         if (rbCRMAuthentication.Checked)
                             {
@@ -408,7 +408,7 @@ namespace BrideVan.Components.Dynamics.Forms
             Close();
             }
 
-        private void EnableUserCaching()
+        private void DisableUserCaching()
             {
             chkCacheUser.Enabled = false;
             chkCacheUser.Visible = false;
@@ -588,7 +588,7 @@ namespace BrideVan.Components.Dynamics.Forms
             this.btnAction.TabIndex = 2;
             this.btnAction.Text = "&Connect";
             this.btnAction.UseVisualStyleBackColor = true;
-            this.btnAction.Click += new System.EventHandler(this.BtnAction_MouseClick);
+            this.btnAction.Click += new System.EventHandler(this.btnAction_Click);
 
             this.gbxLoginCredentials.AutoSize = true;
             this.gbxLoginCredentials.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
@@ -958,7 +958,7 @@ namespace BrideVan.Components.Dynamics.Forms
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "<companyname> - Login";
-            this.Load += new System.EventHandler(this.frmLogin_Load);
+            this.Load += new System.EventHandler(this.LoginForm_Load);
 
             this.pnlButtons.ResumeLayout(false);
             this.pnlButtons.PerformLayout();

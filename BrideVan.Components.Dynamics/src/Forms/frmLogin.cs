@@ -210,7 +210,7 @@ namespace BrideVan.Components.Dynamics.Forms
                     lblDomain.Visible = true;
                     cmbDomain.Visible = true;
 
-                    this.EnableUserCaching();
+                    this.DisableUserCaching();
 
                     if (this.rbCRMAuthentication.Checked)
                     {
@@ -239,7 +239,7 @@ namespace BrideVan.Components.Dynamics.Forms
                     lblDomain.Visible = false;
                     cmbDomain.Visible = false;
 
-                    this.EnableUserCaching();
+                    this.DisableUserCaching();
 
                     if (this.rbCRMAuthentication.Checked)
                     {
@@ -463,7 +463,7 @@ namespace BrideVan.Components.Dynamics.Forms
         /// <summary>
         /// Disable user caching
         /// </summary>
-        private void EnableUserCaching()
+        private void DisableUserCaching()
         {
             this.chkCacheUser.Enabled = false;
             this.chkCacheUser.Visible = false;

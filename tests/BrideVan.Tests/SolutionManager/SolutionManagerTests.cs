@@ -133,7 +133,7 @@ namespace BrideVan.Tests.SolutionManager
                 if (form is Dynamics.Forms.LoginForm login && login.btnAction.Enabled && login.gbxLoginCredentials.Visible && userNames.Count > 0)
                 {
                     login.txtUserName.Text = userNames.Dequeue();
-                    Click(login, "BtnAction_MouseClick");
+                    Click(login, "btnAction_Click");
                 }
             });
 
