@@ -67,7 +67,7 @@ namespace BrideVan.Components.Dynamics
             SerializerFactory.XMLEncoding = XMLEncodings.UTF8;
             SerializerFactory.DefinitionIDOffset = 100;
 
-            serializer = SerializerFactory.GetSerializer((IQGateSerializable)this);
+            serializer = SerializerFactory.GetSerializer(this);
             lockOrganizationSelection = true;
             allowUserCaching = true;
 

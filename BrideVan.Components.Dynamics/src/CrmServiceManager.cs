@@ -36,8 +36,8 @@ namespace BrideVan.Components.Dynamics
             Uri discoveryServiceRoot;
 
             AuthenticationCredentials credentials;
-            DiscoveryServiceProxy proxy = null;
-            OrganizationServiceProxy config = null;
+            DiscoveryServiceProxy discoveryProxy = null;
+            OrganizationServiceProxy organizationProxy = null;
             OrganizationDetailCollection organizations;
             CRMOrganization selectedOrganisation;
 
@@ -69,10 +69,10 @@ namespace BrideVan.Components.Dynamics
 
                 // Connecting to the Discovery service
                 credentials = GetCredentials(discoveryConfig, serviceHost.ConnectionType, crmUser);
-                proxy = GetProxy<IDiscoveryService, DiscoveryServiceProxy>(discoveryConfig, credentials);
+                discoveryProxy = GetProxy<IDiscoveryService, DiscoveryServiceProxy>(discoveryConfig, credentials);
 
                 // Get a list of all the available organisations
-                organizations = DiscoverOrganizations(proxy);
+                organizations = DiscoverOrganizations(discoveryProxy);
                 // Must run before the RetrieveOrganizationList return, because filling the
                 // server's organisation list is the whole output of that mode.
                 selectedOrganisation = AddOrganizationsToServiceHost(serviceHost.Server, organizations);
@@ -82,7 +82,7 @@ namespace BrideVan.Components.Dynamics
                 {
                     // The discovery proxy is disposed here and on the normal path; an exception
                     // thrown before that disposes it in the handler below.
-                    proxy.Dispose();
+                    discoveryProxy.Dispose();
                     return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = null };
                 }
 
@@ -99,19 +99,19 @@ namespace BrideVan.Components.Dynamics
                 var serviceConfig = ServiceConfigurationFactory.CreateManagement<IOrganizationService>(new Uri(selectedOrganisation.CrmServiceUrl));
 
                 credentials = GetCredentials(serviceConfig, serviceHost.ConnectionType, crmUser);
-                config = GetProxy<IOrganizationService, OrganizationServiceProxy>(serviceConfig, credentials);
+                organizationProxy = GetProxy<IOrganizationService, OrganizationServiceProxy>(serviceConfig, credentials);
 
                 // A five minute timeout applies to every request made through the returned proxy,
                 // including the WhoAmI and version calls below.
-                config.Timeout = TimeSpan.FromMinutes(5);
-                proxy.Dispose();
+                organizationProxy.Timeout = TimeSpan.FromMinutes(5);
+                discoveryProxy.Dispose();
 
                 // Execute WhoAmI request, nothing to do at this stage.
-                var whoAmIResponse = (Microsoft.Crm.Sdk.Messages.WhoAmIResponse)config.Execute(new Microsoft.Crm.Sdk.Messages.WhoAmIRequest());
+                var whoAmIResponse = (Microsoft.Crm.Sdk.Messages.WhoAmIResponse)organizationProxy.Execute(new Microsoft.Crm.Sdk.Messages.WhoAmIRequest());
 
                 // Get the version of CRM
                 var versionResponse = (Microsoft.Crm.Sdk.Messages.RetrieveVersionResponse)
-                    config.Execute(new Microsoft.Crm.Sdk.Messages.RetrieveVersionRequest());
+                    organizationProxy.Execute(new Microsoft.Crm.Sdk.Messages.RetrieveVersionRequest());
 
                 // Parsing the server's version text here throws on an unparseable string, and that
                 // exception falls through to the shared exception translation below.
@@ -121,12 +121,12 @@ namespace BrideVan.Components.Dynamics
                 // credentials work, but hands back no service, so it closes the proxy.
                 if ((mode == ConnectMode.RetrieveOrganizationList) || (mode == ConnectMode.TestOnly))
                 {
-                    config.Dispose();
+                    organizationProxy.Dispose();
                     return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = null };
                 }
                 else
                 {
-                    return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = config };
+                    return new ServiceConnectRequest { Return = ConnectReturn.ConnectOK, Service = organizationProxy };
                 }
             }
             catch (Exception Exc)
@@ -134,8 +134,8 @@ namespace BrideVan.Components.Dynamics
                 // Every failure, including the organisation-name checks above, closes the proxies
                 // opened so far and passes through the username/password exception translator
                 // before reaching the caller.
-                proxy?.Dispose();
-                config?.Dispose();
+                discoveryProxy?.Dispose();
+                organizationProxy?.Dispose();
                 throw ApplicationExceptionHandlers.TranslateUsernamePasswordException(Exc);
             }
         }
@@ -149,15 +149,15 @@ namespace BrideVan.Components.Dynamics
             if (organizationCollection == null)
                 return null;
 
-            CRMOrganization service = null;
+            CRMOrganization selected = null;
             // The list is rebuilt from scratch on each discovery, so organisations no longer
             // returned by the server disappear.
             CrmServer.OrganizationList.Clear();
 
             foreach (OrganizationDetail organization in organizationCollection)
             {
-                var host = new CRMOrganization(organization);
-                CrmServer.OrganizationList.Add(host);
+                var discovered = new CRMOrganization(organization);
+                CrmServer.OrganizationList.Add(discovered);
 
                 if (CrmServer.Organization != null)
                 {
@@ -166,14 +166,14 @@ namespace BrideVan.Components.Dynamics
                     if (organization.UniqueName.Equals(CrmServer.Organization.organizationName, StringComparison.CurrentCultureIgnoreCase) ||
                         organization.FriendlyName.Equals(CrmServer.Organization.FriendlyName, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        service = host;
+                        selected = discovered;
                         // Replaces the configured organisation with the discovered one so later
                         // calls use its service and web URLs.
-                        CrmServer.organization = host;
+                        CrmServer.organization = discovered;
                     }
                 }
             }
-            return service;
+            return selected;
         }
 
         /// <summary>
