@@ -70,7 +70,7 @@ namespace BrideVan.SolutionCenter.Client.Solutions
 						var B = CDNClient.GetBinaryWebResource(new UriBuilder(index.IconResource).Uri);
 						if (B.Length > 0)
 						{
-							var S = new MemoryStream(B); icon = Image.FromStream(S);
+							icon = Image.FromStream(new MemoryStream(B));
 						}
 					}
 					catch (Exception)
