@@ -311,7 +311,7 @@ namespace BrideVan.TNSDataLoader
             string EntityType = Config.Name;
             // Every saved configuration gets this interface ID, overwriting whatever the caller
             // set, before the steps are built from Config.
-            Config.InterfaceID = 1704;
+            Config.InterfaceID = Constants.InterfaceID;
 
             //Step 1: Delete all steps for the entity
             DeletePluginStepsForEntity(EntityType);

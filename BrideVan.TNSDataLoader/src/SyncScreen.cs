@@ -322,7 +322,7 @@ namespace BrideVan.TNSDataLoader
                 this.lblPurgeTNS.Text = strState;
 
                 // status "In Progress"
-                if (((OptionSetValue)bulkDeleteJobStatus["statuscode"]).Value == 20)
+                if (((OptionSetValue)bulkDeleteJobStatus["statuscode"]).Value == (int)Utility.BulkDeleteStatusCode.InProgress)
                 {
                     // successcount is cast straight to int. With successcount 1500 and
                     // bulkDeleteTotal 4000, the label reads as the status label followed by "
@@ -331,7 +331,7 @@ namespace BrideVan.TNSDataLoader
                 }
 
                 // state "Completed"
-                if (((OptionSetValue)bulkDeleteJobStatus["statecode"]).Value != 3)
+                if (((OptionSetValue)bulkDeleteJobStatus["statecode"]).Value != (int)Utility.BulkDeleteJobState.Completed)
                 {
                     this.timerPurgeTNS.Start();
                 }
@@ -403,7 +403,7 @@ namespace BrideVan.TNSDataLoader
             try
             {
                 // The log file sits beside the executing assembly and is opened for append.
-                Unity.fs = new FileStreamWithBackup(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "BrideVan Data Load.log"), 100000000, 2, FileMode.Append);
+                Unity.fs = new FileStreamWithBackup(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "BrideVan Data Load.log"), Constants.MAX_LOGFILE_SIZE, Constants.MAX_LOGFILE_BACKUPS, FileMode.Append);
                 Unity.fs.CanSplitData = false;
 
                 // log appends data - no directives for maintenance

@@ -157,7 +157,7 @@ namespace BrideVan.TNSDataLoader
                     pnlLockScreen.Visible = true;
                     lblMessageText.Text = "The supporting CRM Solution has not been installed to this Dynamics CRM instance." + Environment.NewLine + "Please see our intelli-CTi for Installation Guide for guidance.";
                     lblConfigInterfaceID.Text = "N/A";
-                    lblTNSUtilityInterfaceID.Text = 1704.ToString();
+                    lblTNSUtilityInterfaceID.Text = Constants.InterfaceID.ToString();
                     btnTNSEnabled.Enabled = false;
                     btnConfigSync.Enabled = false;
                     btnSync.Enabled = false;
@@ -641,11 +641,11 @@ namespace BrideVan.TNSDataLoader
                 // the interface this utility shows as its own, locks the whole form.
                 foreach (EntityConfiguration entity in ConfigurationList)
                 {
-                    if (entity.InterfaceID > 1704)
+                    if (entity.InterfaceID > Constants.InterfaceID)
                     {
                         pnlLockScreen.Visible = true;
                         lblConfigInterfaceID.Text = entity.InterfaceID.ToString();
-                        lblTNSUtilityInterfaceID.Text = 1704.ToString();
+                        lblTNSUtilityInterfaceID.Text = Constants.InterfaceID.ToString();
                         btnTNSEnabled.Enabled = false;
                         btnConfigSync.Enabled = false;
                         btnSync.Enabled = false;
