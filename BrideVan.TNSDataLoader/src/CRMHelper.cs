@@ -353,13 +353,13 @@ namespace BrideVan.TNSDataLoader
             // State 0 with status 1 is the enabled pair for a processing step, and state 1 with
             // status 2 is the disabled pair. The two values must change together as a matching
             // pair.
-            int EnableOpt = 0;
-            int StateOpt = 1;
+            int StateCode = 0;
+            int StatusCode = 1;
 
             if (Disable == true)
             {
-                EnableOpt = 1;
-                StateOpt = 2;
+                StateCode = 1;
+                StatusCode = 2;
             }
 
             foreach (Guid PluginID in PluginIDs)
@@ -369,8 +369,8 @@ namespace BrideVan.TNSDataLoader
                 Unity.ActiveConnection.CRMService.Execute(new SetStateRequest
                 {
                     EntityMoniker = new EntityReference("sdkmessageprocessingstep", PluginID),
-                    State = new OptionSetValue(EnableOpt),
-                    Status = new OptionSetValue(StateOpt)
+                    State = new OptionSetValue(StateCode),
+                    Status = new OptionSetValue(StatusCode)
                 });
             }
         }

@@ -400,7 +400,7 @@ namespace BrideVan.TNSDataLoader
         /// <summary>
         /// Load TNS records for each Scope item
         /// </summary>
-        private static LoadSummary LoadTNSForCRMEntityList(EntityConfiguration Configuration, DataCollection<Entity> Entities, string CRMEntityName, string IDFieldProperty, 
+        private static LoadSummary LoadTNSForCRMEntityList(EntityConfiguration Configuration, DataCollection<Entity> Entities, string CRMEntityPluralDisplay, string IDFieldProperty, 
             ref LoadSummary Summary, SyncScreen RelatedForm, int totalRecords, ListViewItem lvRowItem)
         {
             // Only fields flagged for Recognition become TNS entries. The other configured fields
@@ -492,7 +492,7 @@ namespace BrideVan.TNSDataLoader
                         }
                     }
 
-                    RelatedForm.UpdateOutput(lvRowItem, "intelli-TNS Update", string.Format(@"Processing CRM {0} ({1} of {2}):  TNS Numbers Captured: {3}", CRMEntityName,
+                    RelatedForm.UpdateOutput(lvRowItem, "intelli-TNS Update", string.Format(@"Processing CRM {0} ({1} of {2}):  TNS Numbers Captured: {3}", CRMEntityPluralDisplay,
                         Summary.EntityCount, totalRecords, Summary.TNSNumberCount), "BlueT");
                 }
                 catch (Exception exc)
