@@ -799,9 +799,7 @@ namespace BrideVan.TNSDataLoader
             BulkDeleteResponse response = (BulkDeleteResponse)Unity.ActiveConnection.CRMService.Execute(BDRequest);
 
             //You can use response.JobId to monitor the job's progress
-            Guid jobId = response.JobId;
-
-            return jobId;
+            return response.JobId;
         }
     }
 }

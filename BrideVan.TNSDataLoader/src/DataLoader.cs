@@ -373,7 +373,7 @@ namespace BrideVan.TNSDataLoader
                 
                 // Any successful response means the entity exists, and the response itself is not
                 // inspected. A missing entity or other failure surfaces as an exception.
-                RetrieveEntityResponse retrieveEntityResponse = (RetrieveEntityResponse)myCRMServiceHost.CRMService.Execute(retrieveEntityRequest);
+                myCRMServiceHost.CRMService.Execute(retrieveEntityRequest);
 
                 return true;
             }

@@ -375,7 +375,7 @@ namespace BrideVan.TNSDataLoader
                     {
                         if (entities.Entities[i].Contains("configuration") && entities.Entities[i].Attributes["configuration"] != null)
                         {
-                            var config = new EntityConfiguration((string)entities.Entities[i].GetAttributeValue<string>("configuration"))
+                            var config = new EntityConfiguration(entities.Entities[i].GetAttributeValue<string>("configuration"))
                             {
                                 Edited = false
                             };
