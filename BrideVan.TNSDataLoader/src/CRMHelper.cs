@@ -311,7 +311,7 @@ namespace BrideVan.TNSDataLoader
             string EntityType = Config.Name;
             // Every saved configuration gets this interface ID, overwriting whatever the caller
             // set, before the steps are built from Config.
-            Config.InterfaceID = 1704;
+            Config.InterfaceID = Constants.InterfaceID;
 
             //Step 1: Delete all steps for the entity
             DeletePluginStepsForEntity(EntityType);
@@ -353,13 +353,13 @@ namespace BrideVan.TNSDataLoader
             // State 0 with status 1 is the enabled pair for a processing step, and state 1 with
             // status 2 is the disabled pair. The two values must change together as a matching
             // pair.
-            int EnableOpt = 0;
-            int StateOpt = 1;
+            int StateCode = 0;
+            int StatusCode = 1;
 
             if (Disable == true)
             {
-                EnableOpt = 1;
-                StateOpt = 2;
+                StateCode = 1;
+                StatusCode = 2;
             }
 
             foreach (Guid PluginID in PluginIDs)
@@ -369,8 +369,8 @@ namespace BrideVan.TNSDataLoader
                 Unity.ActiveConnection.CRMService.Execute(new SetStateRequest
                 {
                     EntityMoniker = new EntityReference("sdkmessageprocessingstep", PluginID),
-                    State = new OptionSetValue(EnableOpt),
-                    Status = new OptionSetValue(StateOpt)
+                    State = new OptionSetValue(StateCode),
+                    Status = new OptionSetValue(StatusCode)
                 });
             }
         }
@@ -799,9 +799,7 @@ namespace BrideVan.TNSDataLoader
             BulkDeleteResponse response = (BulkDeleteResponse)Unity.ActiveConnection.CRMService.Execute(BDRequest);
 
             //You can use response.JobId to monitor the job's progress
-            Guid jobId = response.JobId;
-
-            return jobId;
+            return response.JobId;
         }
     }
 }
