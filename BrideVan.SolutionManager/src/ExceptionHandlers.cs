@@ -14,7 +14,7 @@ namespace BrideVan.SolutionManager
         internal static void DisplayException(Exception ex)
         {
             // The same text goes to the event log, the debugger output and the dialog.
-            string SourceName = string.Format("Application Unhandled Exception - This application experienced the following unhandled exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
+            string message = string.Format("Application Unhandled Exception - This application experienced the following unhandled exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
 
             try
             {
@@ -27,7 +27,7 @@ namespace BrideVan.SolutionManager
                 }
 
                 // Entries are written with event id 0 and category 4.
-                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, message, System.Diagnostics.EventLogEntryType.Error, 0, 4);
             }
             catch (System.Security.SecurityException)
             {
@@ -36,7 +36,7 @@ namespace BrideVan.SolutionManager
             {
             }
 
-            OutputDebugString(SourceName);
+            OutputDebugString(message);
             frmApplicationException frm = new frmApplicationException(ex);
             frm.ShowDialog();
             frm.Dispose();
@@ -47,7 +47,7 @@ namespace BrideVan.SolutionManager
             // The cast fails when a non-Exception object was thrown.
             Exception ex = (Exception)args.ExceptionObject;
 
-            string SourceName = string.Format("Application Unhandled Exception - This application experienced the following unhandled exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
+            string message = string.Format("Application Unhandled Exception - This application experienced the following unhandled exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
 
             // As in DisplayException, a missing log source without rights is passed over.
             try
@@ -57,7 +57,7 @@ namespace BrideVan.SolutionManager
                     System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
                 }
 
-                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, message, System.Diagnostics.EventLogEntryType.Error, 0, 4);
             }
             catch (System.Security.SecurityException)
             {
@@ -66,7 +66,7 @@ namespace BrideVan.SolutionManager
             {
             }
 
-            OutputDebugString(SourceName);
+            OutputDebugString(message);
             // Both branches show the same dialog; whether the runtime is terminating changes
             // nothing here.
             if (args.IsTerminating == true)
@@ -91,7 +91,7 @@ namespace BrideVan.SolutionManager
         {
             Exception ex = e.Exception;
 
-            string SourceName = string.Format("Application Threading Exception - This application experienced the following threading exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
+            string message = string.Format("Application Threading Exception - This application experienced the following threading exception:{0}{0}{1}", Environment.NewLine, ex.ToString());
 
             // As in DisplayException, a missing log source without rights is passed over.
             try
@@ -101,7 +101,7 @@ namespace BrideVan.SolutionManager
                     System.Diagnostics.EventLog.CreateEventSource(ApplicationExceptionHandlers.LoggingApplicationName, "Application");
                 }
 
-                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, SourceName, System.Diagnostics.EventLogEntryType.Error, 0, 4);
+                System.Diagnostics.EventLog.WriteEntry(ApplicationExceptionHandlers.LoggingApplicationName, message, System.Diagnostics.EventLogEntryType.Error, 0, 4);
             }
             catch (System.Security.SecurityException)
             {
@@ -110,7 +110,7 @@ namespace BrideVan.SolutionManager
             {
             }
 
-            OutputDebugString(SourceName);
+            OutputDebugString(message);
             frmApplicationException frm = new frmApplicationException(ex);
             frm.ShowDialog();
             frm.Dispose();

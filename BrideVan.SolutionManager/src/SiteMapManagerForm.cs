@@ -534,17 +534,17 @@ namespace BrideVan.SolutionManager
         }
 
         /// <summary>
-        /// The value i is used only in the message text. For Removed, callers pass -1, which is
+        /// The position is used only in the message text. For Removed, callers pass -1, which is
         /// ignored.
         /// </summary>
-        private void UpdateDisplay(int i, UpdateType type)
+        private void UpdateDisplay(int position, UpdateType type)
         {
             if (type == UpdateType.Added || type == UpdateType.Updated)
             {
                 //"ZalbeRio" element exists
                 lblInfo.Text = string.Format(
                     "Paribus menu item exists within the Microsoft Dynamics 365/CRM navigation bar, {0}at position {1}.",
-                    Environment.NewLine, i);
+                    Environment.NewLine, position);
 
                 // When the item is already present it occupies one of the slots, so the highest
                 // position equals the area count; with four areas including "ZalbeRio", positions run 1

@@ -663,8 +663,8 @@ namespace BrideVan.SolutionManager
                 {
                     for (int i = 0; i < eCollection.Entities.Count; i++)
                     {
-                        Entity app = eCollection.Entities[i];
-                        retVal.Add(app);
+                        Entity rule = eCollection.Entities[i];
+                        retVal.Add(rule);
                     }
                 }
             }
@@ -1944,14 +1944,14 @@ namespace BrideVan.SolutionManager
 
                 try
                 {
-                    var entity = new QueryExpression();
+                    var query = new QueryExpression();
 
-                    entity.EntityName = "role";
+                    query.EntityName = "role";
 
                     var column = new ColumnSet();
                     column.AddColumn("name");
 
-                    entity.ColumnSet = column;
+                    query.ColumnSet = column;
 
                     var filterByValue = new ConditionExpression();
 
@@ -1961,27 +1961,27 @@ namespace BrideVan.SolutionManager
 
                     filterByValue.Values.Add(userID);
 
-                    var from1 = new LinkEntity();
-                    from1.LinkFromAttributeName = "roleid";
-                    from1.LinkFromEntityName = "role";
-                    from1.LinkToEntityName = "systemuserroles";
-                    from1.LinkToAttributeName = "roleid";
+                    var userRolesLink = new LinkEntity();
+                    userRolesLink.LinkFromAttributeName = "roleid";
+                    userRolesLink.LinkFromEntityName = "role";
+                    userRolesLink.LinkToEntityName = "systemuserroles";
+                    userRolesLink.LinkToAttributeName = "roleid";
 
-                    var from2 = new LinkEntity();
-                    from2.LinkFromEntityName = "systemuserroles";
-                    from2.LinkFromAttributeName = "systemuserid";
-                    from2.LinkToEntityName = "systemuser";
-                    from2.LinkToAttributeName = "systemuserid";
+                    var userLink = new LinkEntity();
+                    userLink.LinkFromEntityName = "systemuserroles";
+                    userLink.LinkFromAttributeName = "systemuserid";
+                    userLink.LinkToEntityName = "systemuser";
+                    userLink.LinkToAttributeName = "systemuserid";
 
-                    from2.LinkCriteria = new FilterExpression();
+                    userLink.LinkCriteria = new FilterExpression();
 
-                    from2.LinkCriteria.Conditions.Add(filterByValue);
+                    userLink.LinkCriteria.Conditions.Add(filterByValue);
 
-                    from1.LinkEntities.Add(from2);
+                    userRolesLink.LinkEntities.Add(userLink);
 
-                    entity.LinkEntities.Add(from1);
+                    query.LinkEntities.Add(userRolesLink);
 
-                    EntityCollection roleCollection = service.RetrieveMultiple(entity);
+                    EntityCollection roleCollection = service.RetrieveMultiple(query);
 
                     if (roleCollection != null && roleCollection.Entities.Count > 0)
                     {
