@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Xrm.Sdk;
 
-namespace BrideVan.SolutionCenter.Client.Support
+namespace BrideVan.SolutionManager.Support
 {
     /// <summary>
     /// A CRM form record as an item of a form picker: it shows the form's name and keeps the

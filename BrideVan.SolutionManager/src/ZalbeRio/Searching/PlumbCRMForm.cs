@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using BrideVan.SolutionCenter.Client.Support;
+using BrideVan.SolutionManager.Support;
 using Microsoft.Xrm.Sdk;
 using System.Xml.Linq;
 
