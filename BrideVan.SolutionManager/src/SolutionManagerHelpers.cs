@@ -990,10 +990,8 @@ namespace BrideVan.SolutionManager
 
                 // Order by object type code then by form name - dunno why this isn't
                 // possible using a standard SDK sort.
-                List<Entity> list = formList.OrderBy(o => o.Attributes["objecttypecode"].ToString()).
-                                             ThenBy(o => o.Attributes["name"].ToString()).ToList();
-
-                return list;
+                return formList.OrderBy(o => o.Attributes["objecttypecode"].ToString()).
+                                ThenBy(o => o.Attributes["name"].ToString()).ToList();
             }
 
             internal static string GetFormPlumbingStateStringFromEnum(CRMFormPlumbingState state)
@@ -2661,8 +2659,7 @@ namespace BrideVan.SolutionManager
             string json = string.Empty;
             if (Unity.ActiveConnection != null)
             {
-                EntityCollection entityCollection = new EntityCollection();
-                entityCollection = GetOperatorEntities();
+                EntityCollection entityCollection = GetOperatorEntities();
                 if (entityCollection.Entities.Count > 0 && entityCollection.Entities[0].Contains("qgcomp_data"))
                 {
                     json = entityCollection.Entities[0].Attributes["qgcomp_data"].ToString();
@@ -2721,8 +2718,7 @@ namespace BrideVan.SolutionManager
             string json = string.Empty;
             if (Unity.ActiveConnection != null)
             {
-                EntityCollection entityCollection = new EntityCollection();
-                entityCollection = GetSearchProfilesEntities(type);
+                EntityCollection entityCollection = GetSearchProfilesEntities(type);
                 if (entityCollection.Entities.Count > 0 && entityCollection.Entities[0].Contains("qgcomp_data"))
                 {
                     json = entityCollection.Entities[0].Attributes["qgcomp_data"].ToString();
@@ -2745,8 +2741,7 @@ namespace BrideVan.SolutionManager
             string json = string.Empty;
             if (Unity.ActiveConnection != null)
             {
-                EntityCollection entityCollection = new EntityCollection();
-                entityCollection = GetSupportContentEntities();
+                EntityCollection entityCollection = GetSupportContentEntities();
                 if (entityCollection.Entities.Count > 0 && entityCollection.Entities[0].Contains("qgcomp_data"))
                 {
                     json = entityCollection.Entities[0].Attributes["qgcomp_data"].ToString();
