@@ -850,11 +850,11 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             this.cmbActionLayout.Items.Clear();
             // Same as for the type list: the enum order sets the layout order, and the first value
             // is the default.
-            System.Array actionTypes = System.Enum.GetValues(typeof(ActionLayout));
+            System.Array actionLayouts = System.Enum.GetValues(typeof(ActionLayout));
 
-            foreach (ActionLayout action in actionTypes)
+            foreach (ActionLayout layout in actionLayouts)
             {
-                string friendlyName = SolutionManagerHelpers.GetActionLayoutFriendlyName(action);
+                string friendlyName = SolutionManagerHelpers.GetActionLayoutFriendlyName(layout);
                 this.cmbActionLayout.Items.Add(friendlyName);
             }
 

@@ -377,10 +377,10 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                     foreach (Entity crmForm in unplumbedForms)
                     {
                         //Get the name of the form and check that it relates to the selected form type
-                        string crmFormName = crmForm.Attributes["objecttypecode"].ToString();
+                        string formEntityType = crmForm.Attributes["objecttypecode"].ToString();
                         // Forms are matched to the chosen entity by objecttypecode, the same text
                         // shown in the entity picker.
-                        if (crmFormName == selectedEntityType)
+                        if (formEntityType == selectedEntityType)
                         {
                             cmbFormName.Items.Add(new CRMFormInfo(crmForm));
                         }
@@ -427,12 +427,12 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
             List<String> entityTypes = new List<string>();
             foreach (Entity form in unplumbedForms)
             {
-                string formName = form.Attributes["objecttypecode"].ToString();
+                string entityType = form.Attributes["objecttypecode"].ToString();
 
                 //Only add a single copy of each entity type to the combo box
-                if (!entityTypes.Contains(formName))
+                if (!entityTypes.Contains(entityType))
                 {
-                    entityTypes.Add(formName);
+                    entityTypes.Add(entityType);
                 }
             }
 

@@ -154,17 +154,17 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         {
             if (obj is SearchField)
             {
-                SearchField oei = (SearchField)obj;
-                if (oei.label != this._label
-                    || oei.fieldID != this._fieldID
-                    || oei.enabled != this._enabled
-                    || oei.description != this._description
-                    || oei.hostFieldID != this._hostFieldID
-                    || oei.suppressFieldErrors != this._suppressFieldErrors   
-                    || oei.layoutColumnIndex != this._layoutColumnIndex
-                    || oei.layoutRowIndex != this._layoutRowIndex
-                    || oei.pullHostFieldValue != this._pullHostFieldValue
-                    || oei.pushHostFieldValue != this._pushHostFieldValue)
+                SearchField field = (SearchField)obj;
+                if (field.label != this._label
+                    || field.fieldID != this._fieldID
+                    || field.enabled != this._enabled
+                    || field.description != this._description
+                    || field.hostFieldID != this._hostFieldID
+                    || field.suppressFieldErrors != this._suppressFieldErrors   
+                    || field.layoutColumnIndex != this._layoutColumnIndex
+                    || field.layoutRowIndex != this._layoutRowIndex
+                    || field.pullHostFieldValue != this._pullHostFieldValue
+                    || field.pushHostFieldValue != this._pushHostFieldValue)
                 {
                     return false;
                 }

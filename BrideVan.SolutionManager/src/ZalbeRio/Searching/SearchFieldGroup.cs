@@ -115,22 +115,22 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 		{
 			if(obj is SearchFieldGroup)
 			{
-				SearchFieldGroup pc = (SearchFieldGroup)obj;
+				SearchFieldGroup group = (SearchFieldGroup)obj;
 
 				// Two groups match when name, description, flags and fields in the same order all
 				// match; the group ID is not compared.
-				if(pc.groupName != this._groupName ||
-					pc.description != this._description ||
-					pc.enabled != this._enabled ||
-					pc.autoExpand != this._autoExpand)
+				if(group.groupName != this._groupName ||
+					group.description != this._description ||
+					group.enabled != this._enabled ||
+					group.autoExpand != this._autoExpand)
 					return false;
 
-				if(pc.searchFields.Count != this._searchFields.Count)
+				if(group.searchFields.Count != this._searchFields.Count)
 					return false;
 
-				for(int i = 0; i < pc.searchFields.Count; i++)
+				for(int i = 0; i < group.searchFields.Count; i++)
 				{
-					if(!pc.searchFields[i].Equals(this._searchFields[i]))
+					if(!group.searchFields[i].Equals(this._searchFields[i]))
 						return false;
 				}
 
@@ -297,7 +297,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 		{
 			// Fields are kept sorted by row, then column, then label; every add, remove and update
 			// re-sorts, so indexes change after each of them.
-			List<SearchField> retur = this.searchFields
+			List<SearchField> sortedFields = this.searchFields
 				.OrderBy(o => o.layoutRowIndex)
 				.ThenBy(o => o.layoutColumnIndex)
 				.ThenBy(o => o.label)
@@ -305,7 +305,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 
 			// The sorted result is a new list, so a reference to the old searchFields list no
 			// longer reflects the group after a change.
-			this.searchFields = retur;
+			this.searchFields = sortedFields;
 		}
 
 		private void RaiseContentChanged()

@@ -566,9 +566,9 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 
         private void AddDefaultGroup()
         {
-            var field = new SearchFieldGroup();
-            field.groupName = "Paribus Interactive™ Search";
-            _searchGroups.Add(field);
+            var group = new SearchFieldGroup();
+            group.groupName = "Paribus Interactive™ Search";
+            _searchGroups.Add(group);
         }
         #endregion
 
