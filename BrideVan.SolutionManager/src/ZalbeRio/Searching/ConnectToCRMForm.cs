@@ -15,7 +15,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 	public class ConnectToCRMForm : BaseModelessForm
 	{
 		private Entity selectedEntity;
-		private IContainer components = (IContainer) null;
+		private IContainer components = null;
 		private Panel pnlHeader;
 		private Panel pnlHeaderBase;
 		private Label lblTitle;
@@ -47,7 +47,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         /// PopulateForm.
         /// </summary>
         public ConnectToCRMForm(Form parentForm, Controller controller, SearchProfiles currentInlineSearchProfiles)
-		  : base(parentForm, controller, SolutionManagerHelpers.GetWebResourcesURL(string.Format("{0}/{1}", (object) "SearchEngine", (object) "ConnectToCRM")))
+		  : base(parentForm, controller, SolutionManagerHelpers.GetWebResourcesURL(string.Format("{0}/{1}", "SearchEngine", "ConnectToCRM")))
 		{
 			this.InitializeComponent();
 			this.currentInlineSearchProfiles = currentInlineSearchProfiles;
@@ -133,7 +133,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                 }
             }
 
-            PlumbCRMForm plumbFormAdd = new PlumbCRMForm((Form)this, this.Controller, this.currentInlineSearchProfiles, unPlumbedForms);
+            PlumbCRMForm plumbFormAdd = new PlumbCRMForm(this, this.Controller, this.currentInlineSearchProfiles, unPlumbedForms);
             plumbFormAdd.FormClosed += plumbFormAdd_FormClosed;
             plumbFormAdd.Show();
         }
@@ -181,7 +181,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
                     return;
                 }
 
-                PlumbCRMForm plumbForm = new PlumbCRMForm((Form)this, this.Controller, this.currentInlineSearchProfiles, this.selectedEntity);
+                PlumbCRMForm plumbForm = new PlumbCRMForm(this, this.Controller, this.currentInlineSearchProfiles, this.selectedEntity);
                 plumbForm.FormClosed += plumbForm_FormClosed;
                 plumbForm.Show();
             }

@@ -166,7 +166,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 		{
 
 			JavaScriptSerializer ser = new JavaScriptSerializer();
-			String jsonData = ser.Serialize(this as SearchFieldGroup);
+			String jsonData = ser.Serialize(this);
 
 			// The JSON round trip gives a copy with its own field list and field objects, so edits
 			// to the clone leave this group untouched.

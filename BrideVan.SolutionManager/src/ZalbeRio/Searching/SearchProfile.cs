@@ -845,8 +845,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         {
             var serializer = new JavaScriptSerializer();
             var serialisedObject = serializer.Serialize(this);
-            var deserialisedObject = serializer.Deserialize<SearchProfiles>(serialisedObject);
-            return deserialisedObject;
+            return serializer.Deserialize<SearchProfiles>(serialisedObject);
         }
 
         internal void Add(SearchProfile profile)
