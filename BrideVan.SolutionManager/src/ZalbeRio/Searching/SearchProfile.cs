@@ -566,9 +566,9 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
 
         private void AddDefaultGroup()
         {
-            var field = new SearchFieldGroup();
-            field.groupName = "Paribus Interactive™ Search";
-            _searchGroups.Add(field);
+            var group = new SearchFieldGroup();
+            group.groupName = "Paribus Interactive™ Search";
+            _searchGroups.Add(group);
         }
         #endregion
 
@@ -845,8 +845,7 @@ namespace BrideVan.SolutionManager.ZalbeRio.Searching
         {
             var serializer = new JavaScriptSerializer();
             var serialisedObject = serializer.Serialize(this);
-            var deserialisedObject = serializer.Deserialize<SearchProfiles>(serialisedObject);
-            return deserialisedObject;
+            return serializer.Deserialize<SearchProfiles>(serialisedObject);
         }
 
         internal void Add(SearchProfile profile)
