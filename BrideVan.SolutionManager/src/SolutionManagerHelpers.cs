@@ -772,9 +772,9 @@ namespace BrideVan.SolutionManager
                 }
 
                 // If the Summary tab exists then check there next.
-                XElement summaryElement = xml.Element("form").Element("tabs");
+                XElement tabsElement = xml.Element("form").Element("tabs");
 
-                foreach (XElement tabElement in summaryElement.Elements())
+                foreach (XElement tabElement in tabsElement.Elements())
                 {
                     foreach (XElement columnElement in tabElement.Element("columns").Elements("column"))
                     {

@@ -39,19 +39,19 @@ namespace BrideVan.SolutionCenter.Client.WebServices
 			{
 				return true;
 			}
-			var NTB = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
-			var Wqs = new XmlDictionaryReaderQuotas();
-			Wqs.MaxStringContentLength = WebConstants.WebClientMaxStringLengthQuota;
-			NTB.ReaderQuotas = Wqs;
+			var HttpBinding = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
+			var Quotas = new XmlDictionaryReaderQuotas();
+			Quotas.MaxStringContentLength = WebConstants.WebClientMaxStringLengthQuota;
+			HttpBinding.ReaderQuotas = Quotas;
 			var Addr1 = new EndpointAddress(ServicePrimaryAddress);
-			var E1 = OpenWebServiceConnection(NTB, Addr1);
+			var E1 = OpenWebServiceConnection(HttpBinding, Addr1);
 			if (E1 == null)
 			{
 				client.InnerChannel.OperationTimeout = TimeSpan.FromSeconds(WebConstants.ClientServiceTimeout);
 				return true;
 			}
 			var Addr2 = new EndpointAddress(ServiceSecondaryAddress);
-			var E2 = OpenWebServiceConnection(NTB, Addr2);
+			var E2 = OpenWebServiceConnection(HttpBinding, Addr2);
 			if (E2 == null)
 			{
 				client.InnerChannel.OperationTimeout = TimeSpan.FromSeconds(WebConstants.ClientServiceTimeout);
