@@ -403,7 +403,7 @@ namespace BrideVan.TNSDataLoader
             try
             {
                 // The log file sits beside the executing assembly and is opened for append.
-                Unity.fs = new FileStreamWithBackup(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "BrideVan Data Load.log"), Constants.MAX_LOGFILE_SIZE, Constants.MAX_LOGFILE_BACKUPS, FileMode.Append);
+                Unity.fs = new FileStreamWithBackup(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Constants.LOGFILE_NAME), Constants.MAX_LOGFILE_SIZE, Constants.MAX_LOGFILE_BACKUPS, FileMode.Append);
                 Unity.fs.CanSplitData = false;
 
                 // log appends data - no directives for maintenance
